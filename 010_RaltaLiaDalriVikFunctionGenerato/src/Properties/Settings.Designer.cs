@@ -1,0 +1,17 @@
+using System.Configuration;
+
+namespace RaltaLia.DalriVik.FunctionGenerator.Properties
+{
+	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "15.3.0.0")]
+	internal sealed class Settings : global::System.Configuration.ApplicationSettingsBase
+	{
+		private static Settings defaultInstance = ((Settings)global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings()));
+		public static Settings Default
+		{
+			get
+			{
+				return defaultInstance;
+			}
+		}
+	}
+}

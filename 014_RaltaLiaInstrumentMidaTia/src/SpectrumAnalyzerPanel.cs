@@ -1,0 +1,118 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace RaltaLia.Instrument.MidaTia
+{
+    public class SpectrumAnalyzerPanel : RaltaLia.App.LocalizableControl
+    {
+        private System.ComponentModel.IContainer components = null;
+        public SpectrumAnalyzerPanel()
+        {
+            this.InitializeComponent();
+        }
+        /// <summary>
+        /// Points come from label.Bounds, which is in the parent's coordinates, so e must paint the
+        /// surface that holds the label.
+        /// </summary>
+        protected void DrawArrow(Label label, PaintEventArgs e, Color color, float penSize, ArrowPoint arrowPoint, bool arrowHasLine)
+        {
+            PointF[] array;
+            // The label's width is divided by 4 as an integer before the cast, so the remainder is
+            // dropped; for a width of 30, num is 7. The arrow sits in the 2num by 2num square from
+            // (num, num) to (3num, 3num) of Bounds. The height is never used, so the arrow is
+            // vertically centred only when the label is about square.
+            float num = (float)(label.Bounds.Width / 4);
+            // Slots 0 to 2 make the triangle, and slots 3 and 4 are the ends of the bar.
+            if (arrowHasLine)
+            {
+                array = new PointF[5];
+            }
+            else
+            {
+                array = new PointF[3];
+            }
+            if (arrowPoint == ArrowPoint.Left)
+            {
+                if (arrowHasLine)
+                {
+                    // The triangle is moved 1 pixel right so its tip at num + 1 sits just inside
+                    // the bar drawn at x = num.
+                    array[0] = new PointF((float)label.Bounds.X + num * 3f + 1f, (float)label.Bounds.Y + num);
+                    array[1] = new PointF((float)label.Bounds.X + num * 3f + 1f, (float)label.Bounds.Y + num * 3f);
+                    array[2] = new PointF((float)label.Bounds.X + num + 1f, (float)label.Bounds.Y + num * 2f);
+                    array[3] = new PointF((float)label.Bounds.X + num, (float)label.Bounds.Y + num);
+                    array[4] = new PointF((float)label.Bounds.X + num, (float)label.Bounds.Y + num * 3f);
+                }
+                else
+                {
+                    array[0] = new PointF((float)label.Bounds.X + num * 3f, (float)label.Bounds.Y + num);
+                    array[1] = new PointF((float)label.Bounds.X + num * 3f, (float)label.Bounds.Y + num * 3f);
+                    array[2] = new PointF((float)label.Bounds.X + num, (float)label.Bounds.Y + num * 2f);
+                }
+            }
+            else if (arrowPoint == ArrowPoint.Right)
+            {
+                if (arrowHasLine)
+                {
+                    // The bar is drawn at x = 3num, the same x as the triangle's tip.
+                    array[0] = new PointF((float)label.Bounds.X + num, (float)label.Bounds.Y + num);
+                    array[1] = new PointF((float)label.Bounds.X + num, (float)label.Bounds.Y + num * 3f);
+                    array[2] = new PointF((float)label.Bounds.X + num * 3f, (float)label.Bounds.Y + num * 2f);
+                    array[3] = new PointF((float)label.Bounds.X + num * 3f, (float)label.Bounds.Y + num);
+                    array[4] = new PointF((float)label.Bounds.X + num * 3f, (float)label.Bounds.Y + num * 3f);
+                }
+                else
+                {
+                    array[0] = new PointF((float)label.Bounds.X + num, (float)label.Bounds.Y + num);
+                    array[1] = new PointF((float)label.Bounds.X + num, (float)label.Bounds.Y + num * 3f);
+                    array[2] = new PointF((float)label.Bounds.X + num * 3f, (float)label.Bounds.Y + num * 2f);
+                }
+            }
+            else if (arrowPoint == ArrowPoint.Up)
+            {
+                // This branch sets only the triangle, whatever arrowHasLine is.
+                array[0] = new PointF((float)label.Bounds.X + num * 2f, (float)label.Bounds.Y + num);
+                array[1] = new PointF((float)label.Bounds.X + num, (float)label.Bounds.Y + num * 3f);
+                array[2] = new PointF((float)label.Bounds.X + num * 3f, (float)label.Bounds.Y + num * 3f);
+            }
+            else if (arrowPoint == ArrowPoint.Down)
+            {
+                array[0] = new PointF((float)label.Bounds.X + num * 2f, (float)label.Bounds.Y + num * 3f);
+                array[1] = new PointF((float)label.Bounds.X + num, (float)label.Bounds.Y + num);
+                array[2] = new PointF((float)label.Bounds.X + num * 3f, (float)label.Bounds.Y + num);
+            }
+            // Only the first three points are filled, so the bar points never change the triangle.
+            e.Graphics.FillPolygon(new SolidBrush(color), new PointF[]
+            {
+                array[0],
+                array[1],
+                array[2]
+            });
+            if (arrowHasLine)
+            {
+                // The bar is drawn after the fill, so it lies over the tip.
+                e.Graphics.DrawLine(new Pen(color, penSize), array[3], array[4]);
+            }
+        }
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && this.components != null)
+            {
+                this.components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            base.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
+        }
+        public enum ArrowPoint
+        {
+            Left,
+            Right,
+            Up,
+            Down
+        }
+    }
+}
