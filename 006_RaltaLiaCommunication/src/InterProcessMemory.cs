@@ -235,7 +235,7 @@ namespace RaltaLia.Communication
             // Holding the shared mutex during the copy keeps a write from another process from
             // interleaving with this read.
             mutex.WaitOne();
-            Marshal.Copy(address, data, offset, size);
+            Marshal.Copy(address + offset, data, 0, size);
             mutex.ReleaseMutex();
             return data;
         }
@@ -251,7 +251,7 @@ namespace RaltaLia.Communication
                 throw new Exception("Access to data exeeding memory size!!!");
             }
             mutex.WaitOne();
-            Marshal.Copy(data, offset, address, size);
+            Marshal.Copy(data, 0, address + offset, size);
             mutex.ReleaseMutex();
         }
 
@@ -265,13 +265,13 @@ namespace RaltaLia.Communication
         /// </summary>
         public short[] ReadShort(int offset, int size)
         {
-            if (offset + size > this.memSize)
+            if (offset + size * sizeof(short) > this.memSize)
             {
                 throw new Exception("Access to data exeeding memory size!!!");
             }
             short[] data = new short[size];
             mutex.WaitOne();
-            Marshal.Copy(address, data, offset, size);
+            Marshal.Copy(address + offset, data, 0, size);
             mutex.ReleaseMutex();
             return data;
         }
@@ -281,13 +281,13 @@ namespace RaltaLia.Communication
         /// </summary>
         public void WriteShort(short[] data, int offset, int size)
         {
-            if (offset + size > this.memSize)
+            if (offset + size * sizeof(short) > this.memSize)
             {
                 throw new Exception("Access to data exeeding memory size!!!");
             }
 
             mutex.WaitOne();
-            Marshal.Copy(data, offset, address, size);
+            Marshal.Copy(data, 0, address + offset, size);
             mutex.ReleaseMutex();
         }
 
@@ -300,26 +300,26 @@ namespace RaltaLia.Communication
         /// </summary>
         public char[] ReadChar(int offset, int size)
         {
-            if (offset + size > this.memSize)
+            if (offset + size * sizeof(char) > this.memSize)
             {
                 throw new Exception("Access to data exeeding memory size!!!");
             }
             char[] data = new char[size];
             mutex.WaitOne();
-            Marshal.Copy(address, data, offset, size);
+            Marshal.Copy(address + offset, data, 0, size);
             mutex.ReleaseMutex();
             return data;
         }
 
         public void WriteChar(char[] data, int offset, int size)
         {
-            if (offset + size > this.memSize)
+            if (offset + size * sizeof(char) > this.memSize)
             {
                 throw new Exception("Access to data exeeding memory size!!!");
             }
 
             mutex.WaitOne();
-            Marshal.Copy(data, offset, address, size);
+            Marshal.Copy(data, 0, address + offset, size);
             mutex.ReleaseMutex();
         }
 
@@ -332,26 +332,26 @@ namespace RaltaLia.Communication
         /// </summary>
         public int[] ReadInt(int offset, int size)
         {
-            if (offset + size > this.memSize)
+            if (offset + size * sizeof(int) > this.memSize)
             {
                 throw new Exception("Access to data exeeding memory size!!!");
             }
             int[] data = new int[size];
             mutex.WaitOne();
-            Marshal.Copy(address, data, offset, size);
+            Marshal.Copy(address + offset, data, 0, size);
             mutex.ReleaseMutex();
             return data;
         }
 
         public void WriteInt(int[] data, int offset, int size)
         {
-            if (offset + size > this.memSize)
+            if (offset + size * sizeof(int) > this.memSize)
             {
                 throw new Exception("Access to data exeeding memory size!!!");
             }
 
             mutex.WaitOne();
-            Marshal.Copy(data, offset, address, size);
+            Marshal.Copy(data, 0, address + offset, size);
             mutex.ReleaseMutex();
         }
 
@@ -364,26 +364,26 @@ namespace RaltaLia.Communication
         /// </summary>
         public float[] ReadFloat(int offset, int size)
         {
-            if (offset + size > this.memSize)
+            if (offset + size * sizeof(float) > this.memSize)
             {
                 throw new Exception("Access to data exeeding memory size!!!");
             }
             float[] data = new float[size];
             mutex.WaitOne();
-            Marshal.Copy(address, data, offset, size);
+            Marshal.Copy(address + offset, data, 0, size);
             mutex.ReleaseMutex();
             return data;
         }
 
         public void WriteFloat(float[] data, int offset, int size)
         {
-            if (offset + size > this.memSize)
+            if (offset + size * sizeof(float) > this.memSize)
             {
                 throw new Exception("Access to data exeeding memory size!!!");
             }
 
             mutex.WaitOne();
-            Marshal.Copy(data, offset, address, size);
+            Marshal.Copy(data, 0, address + offset, size);
             mutex.ReleaseMutex();
         }
 
@@ -396,26 +396,26 @@ namespace RaltaLia.Communication
         /// </summary>
         public long[] ReadLong(int offset, int size)
         {
-            if (offset + size > this.memSize)
+            if (offset + size * sizeof(long) > this.memSize)
             {
                 throw new Exception("Access to data exeeding memory size!!!");
             }
             long[] data = new long[size];
             mutex.WaitOne();
-            Marshal.Copy(address, data, offset, size);
+            Marshal.Copy(address + offset, data, 0, size);
             mutex.ReleaseMutex();
             return data;
         }
 
         public void WriteLong(long[] data, int offset, int size)
         {
-            if (offset + size > this.memSize)
+            if (offset + size * sizeof(long) > this.memSize)
             {
                 throw new Exception("Access to data exeeding memory size!!!");
             }
 
             mutex.WaitOne();
-            Marshal.Copy(data, offset, address, size);
+            Marshal.Copy(data, 0, address + offset, size);
             mutex.ReleaseMutex();
         }
 
@@ -428,26 +428,26 @@ namespace RaltaLia.Communication
         /// </summary>
         public double[] ReadDouble(int offset, int size)
         {
-            if (offset + size > this.memSize)
+            if (offset + size * sizeof(double) > this.memSize)
             {
                 throw new Exception("Access to data exeeding memory size!!!");
             }
             double[] data = new double[size];
             mutex.WaitOne();
-            Marshal.Copy(address, data, offset, size);
+            Marshal.Copy(address + offset, data, 0, size);
             mutex.ReleaseMutex();
             return data;
         }
 
         public void WriteDouble(double[] data, int offset, int size)
         {
-            if (offset + size > this.memSize)
+            if (offset + size * sizeof(double) > this.memSize)
             {
                 throw new Exception("Access to data exeeding memory size!!!");
             }
 
             mutex.WaitOne();
-            Marshal.Copy(data, offset, address, size);
+            Marshal.Copy(data, 0, address + offset, size);
             mutex.ReleaseMutex();
         }
 
