@@ -1,0 +1,11 @@
+using System;
+
+namespace RaltaLia.Acq
+{
+    /// <summary>
+    /// Base of every controller.
+    /// </summary>
+    public interface IController : IDisposable
+    {
+    }
+}
