@@ -313,12 +313,12 @@ namespace RaltaLia.Acq.DORVEFEN_20
                 FD1250VirtualSettings settings = GetNextControllerSettings();
                 if (settings != null )
                 {
-                    if (settings.AcqState != AcqState.NoAcq)
+                    if (settings.AcqState != AcqState.Stopped)
                     {
-                        if (settings.AcqState == AcqState.ContinuousAcq)
+                        if (settings.AcqState == AcqState.Single)
                         {
-                            // Put back the ContinuousAcq flag to be ready to handle next one
-                            settings.AcqState = AcqState.NoAcq;
+                            // Put back a Single request to Stopped to be ready to handle next one
+                            settings.AcqState = AcqState.Stopped;
                         }
 
                         // Write the settings to the 1250-20 module
@@ -804,7 +804,7 @@ namespace RaltaLia.Acq.DORVEFEN_20
             //depend on the range of the channel
             get
             {
-                MaxAmplitude maxAmpl = MaxAmplitude.Max_200mV;
+                MaxAmplitude maxAmpl = MaxAmplitude._200mV;
                 MaxAmplitude[] values = (MaxAmplitude[])Enum.GetValues(typeof(MaxAmplitude));
 
                 if (FD1250_20Module == null)
@@ -858,7 +858,7 @@ namespace RaltaLia.Acq.DORVEFEN_20
         {
             get
             {
-                Coupling coupling = Coupling.AC;
+                Coupling coupling = Coupling.AC_Volt;
 
                 if (FD1250_20Module == null)
                     throw new LV1250Exception(ErrorCode1250.NotConnected);
@@ -899,7 +899,7 @@ namespace RaltaLia.Acq.DORVEFEN_20
         {
             get
             {
-                Coupling coupling = Coupling.AC;
+                Coupling coupling = Coupling.AC_Volt;
 
                 if (FD1250_20Module == null)
                     throw new LV1250Exception(ErrorCode1250.NotConnected);
@@ -941,7 +941,7 @@ namespace RaltaLia.Acq.DORVEFEN_20
         {
             get
             {
-                Coupling coupling = Coupling.AC;
+                Coupling coupling = Coupling.AC_Volt;
 
                 if (FD1250_20Module == null)
                     throw new LV1250Exception(ErrorCode1250.NotConnected);
@@ -1108,7 +1108,7 @@ namespace RaltaLia.Acq.DORVEFEN_20
             {
                 // Only channels 1 and 2 carry a trigger. With neither enabled, Channel1 is still
                 // returned.
-                Source trigSource = Source.Channel1;
+                Source trigSource = Source.CH1;
 
                 if (FD1250_20Module == null)
                     throw new LV1250Exception(ErrorCode1250.NotConnected);
@@ -1116,9 +1116,9 @@ namespace RaltaLia.Acq.DORVEFEN_20
                 try
                 {
                     if (FD1250_20Module.Oscilloscope.Channels[ChannelOneIndex].Trigger.Enabled)
-                        trigSource = Source.Channel1;
+                        trigSource = Source.CH1;
                     else if (FD1250_20Module.Oscilloscope.Channels[ChannelTwoIndex].Trigger.Enabled)
-                        trigSource = Source.Channel2;
+                        trigSource = Source.CH2;
                 }
                 catch (LV1250Exception ex)
                 {
@@ -1138,8 +1138,8 @@ namespace RaltaLia.Acq.DORVEFEN_20
 
                     // Exactly one of the two channel triggers ends up enabled. Any source other
                     // than Channel1 or Channel2 leaves both disabled.
-                    FD1250_20Module.Oscilloscope.Channels[0].Trigger.Enabled = value == Source.Channel1;
-                    FD1250_20Module.Oscilloscope.Channels[1].Trigger.Enabled = value == Source.Channel2;
+                    FD1250_20Module.Oscilloscope.Channels[0].Trigger.Enabled = value == Source.CH1;
+                    FD1250_20Module.Oscilloscope.Channels[1].Trigger.Enabled = value == Source.CH2;
 
                 }
                 catch (LV1250Exception ex)
@@ -1158,7 +1158,7 @@ namespace RaltaLia.Acq.DORVEFEN_20
                 if (FD1250_20Module == null)
                     throw new LV1250Exception(ErrorCode1250.NotConnected);
 
-                Slope trigSlope = Slope.Rise;
+                Slope trigSlope = Slope.Rising;
 
                 try
                 {

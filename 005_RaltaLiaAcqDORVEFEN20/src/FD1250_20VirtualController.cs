@@ -21,7 +21,7 @@ namespace RaltaLia.Acq.DORVEFEN_20
     /// <summary>
     /// Version virtuelle du Controller du 1250_20
     /// </summary>
-    public class FD1250_20VirtualController : MarshalByRefObject, I1250GenericVirtualController
+    public class FD1250_20VirtualController : MarshalByRefObject, I1250GenericVirtualController, IGenericGenerationController, IGenericAcquisitionController
     {
         #region Fields 
 
@@ -34,7 +34,7 @@ namespace RaltaLia.Acq.DORVEFEN_20
         /// </summary>
         private LVAcqDataVirtualBuffer _mVirtualBuffer;
 
-        private System.Windows.Threading.Dispatcher _threadDispatcher;
+        private System.Windows.Threading.Dispatcher _threadDispatcher = System.Windows.Threading.Dispatcher.CurrentDispatcher;
 
         #endregion
 
@@ -112,7 +112,7 @@ namespace RaltaLia.Acq.DORVEFEN_20
         /// </summary>
         public void StopContinuousRefresh()
         {
-            _virtualSettings.AcqState = AcqState.Off;
+            _virtualSettings.AcqState = AcqState.Stopped;
         }
 
         /// <summary>
@@ -232,7 +232,7 @@ namespace RaltaLia.Acq.DORVEFEN_20
             set => _virtualSettings.AcqState = value;
         }
 
-        int I1250GenericVirtualController.SampleFrequency { get; set; }
+        int I1250GenericVirtualController.SampleFrequency { get => (int)SampleFrequency; set => SampleFrequency = value; }
 
         /// <summary>
         /// Le nombre de points à mesurer pendant une acq.
@@ -283,7 +283,7 @@ namespace RaltaLia.Acq.DORVEFEN_20
         /// Active le canal 3
         /// </summary>
         public bool Ch3Enable { get => _virtualSettings.Ch3Enable; set => _virtualSettings.Ch3Enable = value; }
-        int I1250GenericVirtualController.TrigLevel { get; set; }
+        int I1250GenericVirtualController.TrigLevel { get => (int)TrigLevel; set => TrigLevel = value; }
 
         /// Permet de choisir le type de couplage du canal 3
         ///    0=DC  Direct
@@ -308,7 +308,7 @@ namespace RaltaLia.Acq.DORVEFEN_20
         ///    10=TRIG IN
         /// </summary>
         public Source TrigSource { get => _virtualSettings.TrigSource; set => _virtualSettings.TrigSource = value; }
-        double I1250GenericVirtualController.TrigTimeOut { get; set; }
+        double I1250GenericVirtualController.TrigTimeOut { get => TrigTimeOut; set => TrigTimeOut = value; }
 
         /// <summary>
         /// Permet de choisir la pente du signal pour le déclenchement entre
