@@ -1,7 +1,7 @@
 using Zallevia.Generic._1250;
-using RaltaLia.DORVEFEN_10.Channel;
-using RaltaLia.DORVEFEN_10.SignalGeneration;
-using RaltaLia.DORVEFEN_10.Trigger;
+using static RaltaLia.DORVEFEN_10.Channel;
+using static RaltaLia.DORVEFEN_10.SignalGeneration;
+using static RaltaLia.DORVEFEN_10.Trigger;
 
 namespace RaltaLia.Acq.DORVEFEN_10
 {
@@ -17,17 +17,17 @@ namespace RaltaLia.Acq.DORVEFEN_10
         /// </summary>
         public static Zallevia.Generic._1250.Slope GetGenericFromSpecificSlope(TrigSlope slope)
         {
-            // Falls back to POS when the device slope matches neither case, so an unmapped value
-            // reads as positive instead of throwing.
-            Zallevia.Generic._1250.Slope returnValue = Zallevia.Generic._1250.Slope.POS;
+            // Falls back to Rising when the device slope matches neither case, so an unmapped value
+            // reads as rising instead of throwing.
+            Zallevia.Generic._1250.Slope returnValue = Zallevia.Generic._1250.Slope.Rising;
             switch (slope)
             {
-                case TrigSlope.TrigSlopePositive:
-                    returnValue = Zallevia.Generic._1250.Slope.POS;
+                case TrigSlope.Rising:
+                    returnValue = Zallevia.Generic._1250.Slope.Rising;
                     break;
 
-                case TrigSlope.TrigSlopeNegative:
-                    returnValue = Zallevia.Generic._1250.Slope.NEG;
+                case TrigSlope.Falling:
+                    returnValue = Zallevia.Generic._1250.Slope.Falling;
                     break;
             }
 
@@ -39,17 +39,17 @@ namespace RaltaLia.Acq.DORVEFEN_10
         /// </summary>
         public static TrigSlope GetSpecificFromGenericSlope(Slope slope)
         {
-            // An unmapped generic slope becomes the positive device slope, matching the fallback
+            // An unmapped generic slope becomes the rising device slope, matching the fallback
             // of the reverse method.
-            TrigSlope returnValue = TrigSlope.TrigSlopePositive;
+            TrigSlope returnValue = TrigSlope.Rising;
             switch (slope)
             {
-                case Zallevia.Generic._1250.Slope.POS:
-                    returnValue = TrigSlope.TrigSlopePositive;
+                case Zallevia.Generic._1250.Slope.Rising:
+                    returnValue = TrigSlope.Rising;
                     break;
 
-                case Zallevia.Generic._1250.Slope.NEG:
-                    returnValue = TrigSlope.TrigSlopeNegative;
+                case Zallevia.Generic._1250.Slope.Falling:
+                    returnValue = TrigSlope.Falling;
                     break;
             }
 
@@ -61,28 +61,28 @@ namespace RaltaLia.Acq.DORVEFEN_10
         /// </summary>
         public static Zallevia.Generic._1250.Coupling GetGenericFromSpecificCoupling(ChanCoupling coupling)
         {
-            // Off is both the Off mapping and the result for any coupling not listed below.
-            Zallevia.Generic._1250.Coupling returnValue = Zallevia.Generic._1250.Coupling.Off;
+            // AC_Volt is both the AC_Volt mapping and the result for any coupling not listed below.
+            Zallevia.Generic._1250.Coupling returnValue = Zallevia.Generic._1250.Coupling.AC_Volt;
             switch (coupling)
             {
-                case ChanCoupling.ChanCouplingOff:
-                    returnValue = Zallevia.Generic._1250.Coupling.Off;
+                case ChanCoupling.AC_Volt:
+                    returnValue = Zallevia.Generic._1250.Coupling.AC_Volt;
                     break;
 
-                case ChanCoupling.ChanCouplingAC:
-                    returnValue = Zallevia.Generic._1250.Coupling.AC;
+                case ChanCoupling.DC_Volt:
+                    returnValue = Zallevia.Generic._1250.Coupling.DC_Volt;
                     break;
 
-                case ChanCoupling.ChanCouplingHF:
-                    returnValue = Zallevia.Generic._1250.Coupling.HF;
+                case ChanCoupling.DC_Ampere:
+                    returnValue = Zallevia.Generic._1250.Coupling.DC_Ampere;
                     break;
 
-                case ChanCoupling.ChanCouplingDC:
-                    returnValue = Zallevia.Generic._1250.Coupling.DC;
+                case ChanCoupling.AC_Ampere:
+                    returnValue = Zallevia.Generic._1250.Coupling.AC_Ampere;
                     break;
 
-                case ChanCoupling.ChanCouplingLF:
-                    returnValue = Zallevia.Generic._1250.Coupling.LF;
+                case ChanCoupling.Ohm:
+                    returnValue = Zallevia.Generic._1250.Coupling.Ohm;
                     break;
             }
             return returnValue;
@@ -93,29 +93,29 @@ namespace RaltaLia.Acq.DORVEFEN_10
         /// </summary>
         public static ChanCoupling GetSpecificFromGenericCoupling(Zallevia.Generic._1250.Coupling coupling)
         {
-            // Unknown generic couplings map to the device's Off coupling, so the channel is not
+            // Unknown generic couplings map to the device's AC_Volt coupling, so the channel is not
             // left with an arbitrary coupling.
-            ChanCoupling returnValue = ChanCoupling.ChanCouplingOff;
+            ChanCoupling returnValue = ChanCoupling.AC_Volt;
             switch (coupling)
             {
-                case Zallevia.Generic._1250.Coupling.Off:
-                    returnValue = ChanCoupling.ChanCouplingOff;
+                case Zallevia.Generic._1250.Coupling.AC_Volt:
+                    returnValue = ChanCoupling.AC_Volt;
                     break;
 
-                case Zallevia.Generic._1250.Coupling.AC:
-                    returnValue = ChanCoupling.ChanCouplingAC;
+                case Zallevia.Generic._1250.Coupling.DC_Volt:
+                    returnValue = ChanCoupling.DC_Volt;
                     break;
 
-                case Zallevia.Generic._1250.Coupling.HF:
-                    returnValue = ChanCoupling.ChanCouplingHF;
+                case Zallevia.Generic._1250.Coupling.DC_Ampere:
+                    returnValue = ChanCoupling.DC_Ampere;
                     break;
 
-                case Zallevia.Generic._1250.Coupling.LF:
-                    returnValue = ChanCoupling.ChanCouplingLF;
+                case Zallevia.Generic._1250.Coupling.Ohm:
+                    returnValue = ChanCoupling.Ohm;
                     break;
 
-                case Zallevia.Generic._1250.Coupling.DC:
-                    returnValue = ChanCoupling.ChanCouplingDC;
+                case Zallevia.Generic._1250.Coupling.AC_Ampere:
+                    returnValue = ChanCoupling.AC_Ampere;
                     break;
             }
             return returnValue;
@@ -130,15 +130,15 @@ namespace RaltaLia.Acq.DORVEFEN_10
             Zallevia.Generic._1250.Source returnValue = Zallevia.Generic._1250.Source.CH1;
             switch (source)
             {
-                case TrigSource.TrigSourceCh1:
+                case TrigSource.Ch1:
                     returnValue = Zallevia.Generic._1250.Source.CH1;
                     break;
 
-                case TrigSource.TrigSourceCh2:
+                case TrigSource.Ch2:
                     returnValue = Zallevia.Generic._1250.Source.CH2;
                     break;
 
-                case TrigSource.TrigSourceExternal:
+                case TrigSource.ext:
                     returnValue = Zallevia.Generic._1250.Source.EXT;
                     break;
             }
@@ -151,19 +151,19 @@ namespace RaltaLia.Acq.DORVEFEN_10
         public static TrigSource GetSpecificFromGenericSource(Zallevia.Generic._1250.Source source)
         {
             // Unlisted generic sources fall back to channel 1 on the device.
-            TrigSource returnValue = TrigSource.TrigSourceCh1;
+            TrigSource returnValue = TrigSource.Ch1;
             switch (source)
             {
                 case Zallevia.Generic._1250.Source.CH1:
-                    returnValue = TrigSource.TrigSourceCh1;
+                    returnValue = TrigSource.Ch1;
                     break;
 
                 case Zallevia.Generic._1250.Source.CH2:
-                    returnValue = TrigSource.TrigSourceCh2;
+                    returnValue = TrigSource.Ch2;
                     break;
 
                 case Zallevia.Generic._1250.Source.EXT:
-                    returnValue = TrigSource.TrigSourceExternal;
+                    returnValue = TrigSource.ext;
                     break;
             }
             return returnValue;
@@ -174,31 +174,31 @@ namespace RaltaLia.Acq.DORVEFEN_10
         /// </summary>
         public static Zallevia.Generic._1250.Function GetGenericFromSpecificFunction(SignalFunction function)
         {
-            // Pulse is the result for any device function without a case, not only for the pulse
+            // DC is the result for any device function without a case, not only for the DC
             // function itself.
-            Zallevia.Generic._1250.Function returnValue = Zallevia.Generic._1250.Function.Pulse;
+            Zallevia.Generic._1250.Function returnValue = Zallevia.Generic._1250.Function.DC;
             switch (function)
             {
-                case SignalFunction.SignalFunctionSin:
-                    returnValue = Zallevia.Generic._1250.Function.Sin;
+                case SignalFunction.Sine:
+                    returnValue = Zallevia.Generic._1250.Function.Sine;
                     break;
 
-                case SignalFunction.SignalFunctionSquare:
+                case SignalFunction.Square:
                     returnValue = Zallevia.Generic._1250.Function.Square;
                     break;
 
-                case SignalFunction.SignalFunctionPulse:
-                    returnValue = Zallevia.Generic._1250.Function.Pulse;
+                case SignalFunction.DC:
+                    returnValue = Zallevia.Generic._1250.Function.DC;
                     break;
 
-                case SignalFunction.SignalFunctionTriangle:
-                    returnValue = Zallevia.Generic._1250.Function.Tri;
+                case SignalFunction.Triangle:
+                    returnValue = Zallevia.Generic._1250.Function.Triangle;
                     break;
 
-                // Triangle and ramp are separate device functions and map to separate generic
-                // values (Tri and Ramp).
-                case SignalFunction.SignalFunctionRamp:
-                    returnValue = Zallevia.Generic._1250.Function.Ramp;
+                // Triangle and noise are separate device functions and map to separate generic
+                // values (Triangle and Noise).
+                case SignalFunction.Noise:
+                    returnValue = Zallevia.Generic._1250.Function.Noise;
                     break;
             }
             return returnValue;
@@ -209,29 +209,29 @@ namespace RaltaLia.Acq.DORVEFEN_10
         /// </summary>
         public static SignalFunction GetSpecificFromGenericFunction(Zallevia.Generic._1250.Function function)
         {
-            // Unmapped generic functions become the pulse function, mirroring the default of the
+            // Unmapped generic functions become the DC function, mirroring the default of the
             // reverse method.
-            SignalFunction returnValue = SignalFunction.SignalFunctionPulse;
+            SignalFunction returnValue = SignalFunction.DC;
             switch (function)
             {
-                case Zallevia.Generic._1250.Function.Sin:
-                    returnValue = SignalFunction.SignalFunctionSin;
+                case Zallevia.Generic._1250.Function.Sine:
+                    returnValue = SignalFunction.Sine;
                     break;
 
                 case Zallevia.Generic._1250.Function.Square:
-                    returnValue = SignalFunction.SignalFunctionSquare;
+                    returnValue = SignalFunction.Square;
                     break;
 
-                case Zallevia.Generic._1250.Function.Pulse:
-                    returnValue = SignalFunction.SignalFunctionPulse;
+                case Zallevia.Generic._1250.Function.DC:
+                    returnValue = SignalFunction.DC;
                     break;
 
-                case Zallevia.Generic._1250.Function.Tri:
-                    returnValue = SignalFunction.SignalFunctionTriangle;
+                case Zallevia.Generic._1250.Function.Triangle:
+                    returnValue = SignalFunction.Triangle;
                     break;
 
-                case Zallevia.Generic._1250.Function.Ramp:
-                    returnValue = SignalFunction.SignalFunctionRamp;
+                case Zallevia.Generic._1250.Function.Noise:
+                    returnValue = SignalFunction.Noise;
                     break;
             }
             return returnValue;

@@ -118,7 +118,7 @@ namespace RaltaLia.Acq.DORVEFEN_10
                 if (module == null) throw new LV1250Exception(ErrorCode1250.NotConnected);
                 try
                 {
-                    module.Generation.Function = value;
+                    module.Generation.Function = EnumConverter.GetSpecificFromGenericFunction(value);
                 }
                 catch (RaltaLia.DORVEFEN_10.DORVEFEN_10Exception e)
                 {
@@ -489,7 +489,7 @@ namespace RaltaLia.Acq.DORVEFEN_10
                 if (module == null) throw new LV1250Exception(ErrorCode1250.NotConnected);
                 try
                 {
-                    module.Acquisition.Channel1.Sensitivity = value;
+                    module.Acquisition.Channel1.Sensitivity = (Channel.ChanSensitivity)(int)value;
                 }
                 catch (RaltaLia.DORVEFEN_10.DORVEFEN_10Exception e)
                 {
@@ -536,7 +536,7 @@ namespace RaltaLia.Acq.DORVEFEN_10
                 if (module == null) throw new LV1250Exception(ErrorCode1250.NotConnected);
                 try
                 {
-                    module.Acquisition.Channel2.Sensitivity = value;
+                    module.Acquisition.Channel2.Sensitivity = (Channel.ChanSensitivity)(int)value;
                 }
                 catch (RaltaLia.DORVEFEN_10.DORVEFEN_10Exception e)
                 {
@@ -711,7 +711,7 @@ namespace RaltaLia.Acq.DORVEFEN_10
                 if (module == null) throw new LV1250Exception(ErrorCode1250.NotConnected);
                 try
                 {
-                    module.Acquisition.Channel3.Sensitivity = value;
+                    module.Acquisition.Channel3.Sensitivity = (Channel.ChanSensitivity)(int)value;
                 }
                 catch (RaltaLia.DORVEFEN_10.DORVEFEN_10Exception e)
                 {

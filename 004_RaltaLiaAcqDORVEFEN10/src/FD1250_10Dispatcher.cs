@@ -117,7 +117,7 @@ namespace RaltaLia.Acq.DORVEFEN_10
 
                 try
                 {
-                    module.Generation.Function = value;
+                    module.Generation.Function = EnumConverter.GetSpecificFromGenericFunction(value);
                 }
                 catch (DORVEFEN_10Exception LV1250Ex)
                 {
@@ -592,7 +592,7 @@ namespace RaltaLia.Acq.DORVEFEN_10
 
                 try
                 {
-                    module.Acquisition.Channel1.Sensitivity = value;
+                    module.Acquisition.Channel1.Sensitivity = (Channel.ChanSensitivity)(int)value;
                 }
                 catch (DORVEFEN_10Exception LV1250Ex)
                 {
@@ -659,7 +659,7 @@ namespace RaltaLia.Acq.DORVEFEN_10
                 {
                     // Unlike channels 1 and 3, channel 2's coupling is read and written without
                     // EnumConverter.
-                    Ch2Coupling_local = module.Acquisition.Channel2.Coupling;
+                    Ch2Coupling_local = EnumConverter.GetGenericFromSpecificCoupling(module.Acquisition.Channel2.Coupling);
                 }
                 catch (DORVEFEN_10Exception LV1250Ex)
                 {
@@ -678,7 +678,7 @@ namespace RaltaLia.Acq.DORVEFEN_10
 
                 try
                 {
-                    module.Acquisition.Channel2.Coupling = value;
+                    module.Acquisition.Channel2.Coupling = EnumConverter.GetSpecificFromGenericCoupling(value);
                 }
                 catch (DORVEFEN_10Exception LV1250Ex)
                 {
@@ -736,7 +736,7 @@ namespace RaltaLia.Acq.DORVEFEN_10
 
                 try
                 {
-                    module.Acquisition.Channel2.Sensitivity = value;
+                    module.Acquisition.Channel2.Sensitivity = (Channel.ChanSensitivity)(int)value;
                 }
                 catch (DORVEFEN_10Exception LV1250Ex)
                 {
@@ -878,7 +878,7 @@ namespace RaltaLia.Acq.DORVEFEN_10
 
                 try
                 {
-                    module.Acquisition.Channel3.Sensitivity = value;
+                    module.Acquisition.Channel3.Sensitivity = (Channel.ChanSensitivity)(int)value;
                 }
                 catch (DORVEFEN_10Exception LV1250Ex)
                 {
@@ -1198,14 +1198,14 @@ namespace RaltaLia.Acq.DORVEFEN_10
                 FD1250VirtualSettings virtualSettings = GetNextControllerSettings();
                 if (virtualSettings != null)
                 {
-                    if (virtualSettings.AcqState != AcqState.NoAcq)
+                    if (virtualSettings.AcqState != AcqState.Stopped)
                     {
                         // A FullAcq request is consumed here and reset to NoAcq before the
                         // capture, so that controller gets exactly one capture. Any other state
                         // except NoAcq is left unchanged and captures again on every turn.
-                        if (virtualSettings.AcqState == AcqState.FullAcq)   // Disable Acq after a FullAcq
+                        if (virtualSettings.AcqState == AcqState.Single)   // Disable Acq after a Single
                         {
-                            virtualSettings.AcqState = AcqState.NoAcq;
+                            virtualSettings.AcqState = AcqState.Stopped;
                         }
 
                         try

@@ -1,7 +1,7 @@
 using System;
 using Zallevia.Generic._1250;
 using RaltaLia.DORVEFEN_10;
-using RaltaLia.DORVEFEN_10.SignalGeneration;
+using static RaltaLia.DORVEFEN_10.SignalGeneration;
 
 namespace RaltaLia.Acq.DORVEFEN_10
 {
@@ -10,7 +10,7 @@ namespace RaltaLia.Acq.DORVEFEN_10
     /// the dispatcher, and only while the instrument is connected. Acquisition settings stay in
     /// this object's own settings.
     /// </summary>
-    public class FD1250_10VirtualController : MarshalByRefObject, I1250GenericVirtualController
+    public class FD1250_10VirtualController : MarshalByRefObject, I1250GenericVirtualController, IGenericGenerationController, IGenericAcquisitionController
     {
         protected FD1250_10Dispatcher dispatcher;
 
@@ -57,24 +57,23 @@ namespace RaltaLia.Acq.DORVEFEN_10
         public void ContinuousRefresh()
         {
             // Apparemment passer par le state continuous s'occupe de tout
-            virtualSettings.AcqState = AcqState.AcqStateContinuous;
+            virtualSettings.AcqState = AcqState.Continuous;
         }
 
         public void ContinuousRefresh(int sleepDuration)
         {
             // Apparemment passer par le state continuous s'occupe de tout
-            virtualSettings.AcqState = AcqState.AcqStateContinuous;
+            virtualSettings.AcqState = AcqState.Continuous;
         }
 
         public void StopContinuousRefresh()
         {
-            // Sets the continuous state, the same value the ContinuousRefresh methods set.
-            virtualSettings.AcqState = AcqState.AcqStateContinuous;
+            virtualSettings.AcqState = AcqState.Stopped;
         }
 
         public void SingleRefresh()
         {
-            virtualSettings.AcqState = AcqState.AcqStateSingleShot;
+            virtualSettings.AcqState = AcqState.Single;
         }
 
         /// <summary>
@@ -108,7 +107,7 @@ namespace RaltaLia.Acq.DORVEFEN_10
                 // The Sin default is sent through the converter so the disconnected value stays
                 // consistent with the generic enum.
                 if (dispatcher == null || !dispatcher.Is1250Connected)
-                    return EnumConverter.GetGenericFromSpecificFunction(SignalFunction.SignalFunctionSin);
+                    return EnumConverter.GetGenericFromSpecificFunction(SignalFunction.Sine);
                 return dispatcher.Function;
             }
             set
@@ -204,11 +203,11 @@ namespace RaltaLia.Acq.DORVEFEN_10
 
         public AcqState AcqState { get { return virtualSettings.AcqState; } set { virtualSettings.AcqState = value; } }
         /// <summary>
-        /// Explicit interface implementations with their own storage. Through
-        /// I1250GenericVirtualController these int and double members are separate values, not the
-        /// settings-backed public properties of the same names.
+        /// Explicit interface implementations over the same settings. Through
+        /// I1250GenericVirtualController these int and double members reach, as whole numbers, the
+        /// settings of the public properties of the same names.
         /// </summary>
-        int I1250GenericVirtualController.SampleFrequency { get; set; }
+        int I1250GenericVirtualController.SampleFrequency { get { return (int)virtualSettings.SampleFrequency; } set { virtualSettings.SampleFrequency = value; } }
 
         /// <summary>
         /// These acquisition settings belong only to this client and are stored even when the
@@ -224,11 +223,11 @@ namespace RaltaLia.Acq.DORVEFEN_10
         public Zallevia.Generic._1250.Coupling Ch2Coupling { get { return virtualSettings.Ch2Coupling; } set { virtualSettings.Ch2Coupling = value; } }
         public Zallevia.Generic._1250.MaxAmplitude Ch2MaxAmpl { get { return virtualSettings.Ch2MaxAmpl; } set { virtualSettings.Ch2MaxAmpl = value; } }
         public bool Ch3Enable { get { return virtualSettings.Ch3Enable; } set { virtualSettings.Ch3Enable = value; } }
-        int I1250GenericVirtualController.TrigLevel { get; set; }
+        int I1250GenericVirtualController.TrigLevel { get { return (int)virtualSettings.TrigLevel; } set { virtualSettings.TrigLevel = value; } }
         public Zallevia.Generic._1250.Coupling Ch3Coupling { get { return virtualSettings.Ch3Coupling; } set { virtualSettings.Ch3Coupling = value; } }
         public Zallevia.Generic._1250.MaxAmplitude Ch3MaxAmpl { get { return virtualSettings.Ch3MaxAmpl; } set { virtualSettings.Ch3MaxAmpl = value; } }
         public Zallevia.Generic._1250.Source TrigSource { get { return virtualSettings.TrigSource; } set { virtualSettings.TrigSource = value; } }
-        double I1250GenericVirtualController.TrigTimeOut { get; set; }
+        double I1250GenericVirtualController.TrigTimeOut { get { return virtualSettings.TrigTimeout; } set { virtualSettings.TrigTimeout = value; } }
         public Zallevia.Generic._1250.Slope TrigSlope { get { return virtualSettings.TrigSlope; } set { virtualSettings.TrigSlope = value; } }
         public double TrigLevel { get { return virtualSettings.TrigLevel; } set { virtualSettings.TrigLevel = value; } }
         /// <summary>

@@ -23,7 +23,7 @@ namespace RaltaLia.Acq.DORVEFEN_10
         internal LV1250Exception(DORVEFEN_10Exception exception)
             : base(exception.Message, exception.InnerException)
         {
-            code = exception.ErrorType;
+            code = (ErrorCode1250)exception.ErrorType;
         }
 
         public LV1250Exception(ErrorCode1250 code)

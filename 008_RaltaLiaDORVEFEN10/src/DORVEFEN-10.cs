@@ -102,6 +102,22 @@ namespace RaltaLia.DORVEFEN_10
         /// <summary>Enables/Disables Acquisition</summary>
         public bool Enable
         {
+            get
+            {
+                byte enabled;
+                Monitor.Enter(DORVEFEN_10.lockObj);
+                try
+                {
+                    ushort err;
+                    unsafe { err = Fct.GetChEnabled((ushort)chan, &enabled); }
+                    if (err != 0) throw new DORVEFEN_10Exception((DORVEFEN_10Exception.Error)err);
+                }
+                finally
+                {
+                    Monitor.Exit(DORVEFEN_10.lockObj);
+                }
+                return enabled != 0;
+            }
             set
             {
                 // This value is always 0 or 1, so narrowing it back to byte for SetChEnabled loses
@@ -127,6 +143,22 @@ namespace RaltaLia.DORVEFEN_10
         /// <summary>Changes the DC/AC Coupling of the selected channel</summary>
         public ChanCoupling Coupling
         {
+            get
+            {
+                byte coupling;
+                Monitor.Enter(DORVEFEN_10.lockObj);
+                try
+                {
+                    ushort err;
+                    unsafe { err = Fct.GetCoupling((byte)chan, &coupling); }
+                    if (err != 0) throw new DORVEFEN_10Exception((DORVEFEN_10Exception.Error)err);
+                }
+                finally
+                {
+                    Monitor.Exit(DORVEFEN_10.lockObj);
+                }
+                return (ChanCoupling)coupling;
+            }
             set
             {
                 Monitor.Enter(DORVEFEN_10.lockObj);
@@ -140,6 +172,42 @@ namespace RaltaLia.DORVEFEN_10
                     // exception leaves the flag unchanged.
                     Fct.CouplingChangeJustOccured = true;                    // Need to clear group of variables used to synchronize 
                 }                                                        //  data from DLL, for accuracy and consistency's sake
+                finally
+                {
+                    Monitor.Exit(DORVEFEN_10.lockObj);
+                }
+            }
+        }
+
+        /// <summary>Input range of the selected channel, in mV (the driver takes volts)</summary>
+        public ChanSensitivity Sensitivity
+        {
+            get
+            {
+                double volts;
+                Monitor.Enter(DORVEFEN_10.lockObj);
+                try
+                {
+                    ushort err;
+                    unsafe { err = Fct.GetSensitivity((byte)chan, &volts); }
+                    if (err != 0) throw new DORVEFEN_10Exception((DORVEFEN_10Exception.Error)err);
+                }
+                finally
+                {
+                    Monitor.Exit(DORVEFEN_10.lockObj);
+                }
+                return (ChanSensitivity)(int)System.Math.Round(volts * 1000);
+            }
+            set
+            {
+                double volts = (int)value / 1000.0;
+                Monitor.Enter(DORVEFEN_10.lockObj);
+                try
+                {
+                    ushort err;
+                    unsafe { err = Fct.SetSensitivity((byte)chan, &volts); }
+                    if (err != 0) throw new DORVEFEN_10Exception((DORVEFEN_10Exception.Error)err);
+                }
                 finally
                 {
                     Monitor.Exit(DORVEFEN_10.lockObj);

@@ -31,6 +31,25 @@ namespace RaltaLia.DORVEFEN_10
         /// <summary>  Enables or Disables signal generator  </summary>
 		public bool Enable
 		{
+			get
+			{
+				ushort value;
+                System.Threading.Monitor.Enter(DORVEFEN_10.lockObj);
+                try
+                {
+                    ushort status;
+                    unsafe { status = Fct.GetFuncGenOutputOn(&value); }
+                    if (status != 0)
+                    {
+                        throw new DORVEFEN_10Exception((DORVEFEN_10Exception.Error)status);
+                    }
+                }
+                finally
+                {
+                    System.Threading.Monitor.Exit(DORVEFEN_10.lockObj);
+                }
+				return value != 0;
+			}
 			set
 			{
 				int sign;
@@ -79,6 +98,25 @@ namespace RaltaLia.DORVEFEN_10
         /// <param name="value">Signal function</param>
 		public SignalFunction Function
 		{
+			get
+			{
+				ushort value;
+                System.Threading.Monitor.Enter(DORVEFEN_10.lockObj);
+                try
+                {
+                    ushort status;
+                    unsafe { status = Fct.GetFuncGenSignalType(&value); }
+                    if (status != 0)
+                    {
+                        throw new DORVEFEN_10Exception((DORVEFEN_10Exception.Error)status);
+                    }
+                }
+                finally
+                {
+                    System.Threading.Monitor.Exit(DORVEFEN_10.lockObj);
+                }
+				return (SignalFunction) value;
+			}
 			set
 			{
 				// Sampled before the new type is applied. It records whether the generator is
@@ -123,6 +161,25 @@ namespace RaltaLia.DORVEFEN_10
         /// <summary>  Sets DC offset for the signal generator.  </summary>
 		public double DcOffset
 		{
+			get
+			{
+				double value;
+                System.Threading.Monitor.Enter(DORVEFEN_10.lockObj);
+                try
+                {
+                    ushort status;
+                    unsafe { status = Fct.GetFuncGenDCOffset(&value); }
+                    if (status != 0)
+                    {
+                        throw new DORVEFEN_10Exception((DORVEFEN_10Exception.Error)status);
+                    }
+                }
+                finally
+                {
+                    System.Threading.Monitor.Exit(DORVEFEN_10.lockObj);
+                }
+				return value;
+			}
 			set
 			{
                 System.Threading.Monitor.Enter(DORVEFEN_10.lockObj);
@@ -146,6 +203,25 @@ namespace RaltaLia.DORVEFEN_10
         /// <summary>  Sets the Symmetry of the signal generator.  </summary>
 		public double Symmetry
 		{
+			get
+			{
+				double value;
+                System.Threading.Monitor.Enter(DORVEFEN_10.lockObj);
+                try
+                {
+                    ushort status;
+                    unsafe { status = Fct.GetFuncGenSymmetry(&value); }
+                    if (status != 0)
+                    {
+                        throw new DORVEFEN_10Exception((DORVEFEN_10Exception.Error)status);
+                    }
+                }
+                finally
+                {
+                    System.Threading.Monitor.Exit(DORVEFEN_10.lockObj);
+                }
+				return value;
+			}
 			set
 			{
                 System.Threading.Monitor.Enter(DORVEFEN_10.lockObj);
@@ -169,6 +245,25 @@ namespace RaltaLia.DORVEFEN_10
         /// <summary>  Sets amplitude of the generator.  </summary>
 		public double Amplitude
 		{
+			get
+			{
+				double value;
+                System.Threading.Monitor.Enter(DORVEFEN_10.lockObj);
+                try
+                {
+                    ushort status;
+                    unsafe { status = Fct.GetFuncGenAmplitude(&value); }
+                    if (status != 0)
+                    {
+                        throw new DORVEFEN_10Exception((DORVEFEN_10Exception.Error)status);
+                    }
+                }
+                finally
+                {
+                    System.Threading.Monitor.Exit(DORVEFEN_10.lockObj);
+                }
+				return value;
+			}
 			set
 			{
                 System.Threading.Monitor.Enter(DORVEFEN_10.lockObj);
@@ -181,6 +276,48 @@ namespace RaltaLia.DORVEFEN_10
                     {
                         throw new DORVEFEN_10Exception((DORVEFEN_10Exception.Error)status);
                     }
+                }
+                finally
+                {
+                    System.Threading.Monitor.Exit(DORVEFEN_10.lockObj);
+                }
+			}
+		}
+
+        /// <summary>  Sets frequency of the generator, in Hz.  </summary>
+		public double Frequency
+		{
+			get
+			{
+				double value;
+                System.Threading.Monitor.Enter(DORVEFEN_10.lockObj);
+                try
+                {
+                    ushort status;
+                    unsafe { status = Fct.GetFuncGenFrequency(&value); }
+                    if (status != 0)
+                    {
+                        throw new DORVEFEN_10Exception((DORVEFEN_10Exception.Error)status);
+                    }
+                }
+                finally
+                {
+                    System.Threading.Monitor.Exit(DORVEFEN_10.lockObj);
+                }
+				return value;
+			}
+			set
+			{
+                System.Threading.Monitor.Enter(DORVEFEN_10.lockObj);
+                try
+                {
+                    ushort status;
+                    unsafe { status = Fct.SetFuncGenFrequency(&value); }
+                    if (status != 0)
+                    {
+                        throw new DORVEFEN_10Exception((DORVEFEN_10Exception.Error)status);
+                    }
+                    lastFrequency = value;
                 }
                 finally
                 {

@@ -40,6 +40,27 @@ namespace RaltaLia.DORVEFEN_10
         /// <summary>  Set trigger level, in volts.  </summary>
         public double Level
         {
+            get
+            {
+                double level;
+                System.Threading.Monitor.Enter(DORVEFEN_10.lockObj);
+                try
+                {
+                    ushort status;
+                    unsafe { status = Fct.GetTriggerLevel((byte) RaltaLia.DORVEFEN_10.Channel.CH1, &level); }
+                    if (status != 0)
+                    {
+                        throw new DORVEFEN_10Exception((DORVEFEN_10Exception.Error) status);
+                    }
+                }
+                finally
+                {
+                    System.Threading.Monitor.Exit(DORVEFEN_10.lockObj);
+                }
+
+                return level;
+            }
+
             set
             {
                 // Both channel writes run under one lock, so no other call can land between them.
@@ -113,6 +134,27 @@ namespace RaltaLia.DORVEFEN_10
         /// <summary>  Set Trigger slope  </summary>
         public TrigSlope Slope
         {
+            get
+            {
+                byte mode;
+                System.Threading.Monitor.Enter(DORVEFEN_10.lockObj);
+                try
+                {
+                    ushort status;
+                    unsafe { status = Fct.GetTriggerMode(&mode); }
+                    if (status != 0)
+                    {
+                        throw new DORVEFEN_10Exception((DORVEFEN_10Exception.Error) status);
+                    }
+                }
+                finally
+                {
+                    System.Threading.Monitor.Exit(DORVEFEN_10.lockObj);
+                }
+
+                return (TrigSlope) mode;
+            }
+
             set
             {
                 System.Threading.Monitor.Enter(DORVEFEN_10.lockObj);
@@ -136,6 +178,27 @@ namespace RaltaLia.DORVEFEN_10
         /// <summary>  Set trigger source  </summary>
         public TrigSource Source
         {
+            get
+            {
+                byte source;
+                System.Threading.Monitor.Enter(DORVEFEN_10.lockObj);
+                try
+                {
+                    ushort status;
+                    unsafe { status = Fct.GetTriggerSource(&source); }
+                    if (status != 0)
+                    {
+                        throw new DORVEFEN_10Exception((DORVEFEN_10Exception.Error) status);
+                    }
+                }
+                finally
+                {
+                    System.Threading.Monitor.Exit(DORVEFEN_10.lockObj);
+                }
+
+                return (TrigSource) source;
+            }
+
             set
             {
                 System.Threading.Monitor.Enter(DORVEFEN_10.lockObj);
