@@ -37,10 +37,13 @@ namespace Zallevia.Generic._1250
         /// <returns>ComboboxDevice</returns>
         public static String RetrieveConnectedDevice()
         {
-            // Load throws if the file holds no XML root, so a settings file just created empty by
-            // GetUserSettingsFilePath fails here rather than returning null.
+            // A settings file just created empty by GetUserSettingsFilePath names no device. The
+            // text is read by path, as Load(string) would take the path for a URL.
+            string text = File.ReadAllText(GetUserSettingsFilePath());
+            if (text.Length == 0)
+                return "";
             XmlDocument xmlDocument = new XmlDocument();
-            xmlDocument.Load(GetUserSettingsFilePath());
+            xmlDocument.LoadXml(text);
             // Null when the root is not VirtualInstrumentSettings or it holds no Device child.
             return xmlDocument.SelectSingleNode("VirtualInstrumentSettings")?.SelectSingleNode("Device")?.InnerText;
         }

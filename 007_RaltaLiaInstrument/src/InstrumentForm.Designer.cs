@@ -473,8 +473,6 @@ namespace RaltaLia.Instrument
       this.dockPanel.ActiveAutoHideContent = null;
       resources.ApplyResources( this.dockPanel, "dockPanel" );
       this.dockPanel.DockBackColor = System.Drawing.SystemColors.Control;
-      this.dockPanel.DockTabStatusDocument = false;
-      this.dockPanel.DockTabStatusToolWindow = false;
       this.dockPanel.DocumentStyle = WeifenLuo.WinFormsUI.Docking.DocumentStyle.DockingSdi;
       this.dockPanel.Name = "dockPanel";
       dockPanelGradient1.EndColor = System.Drawing.SystemColors.ControlLight;
@@ -520,7 +518,7 @@ namespace RaltaLia.Instrument
       dockPaneStripToolWindowGradient1.InactiveTabGradient = tabGradient7;
       dockPaneStripSkin1.ToolWindowGradient = dockPaneStripToolWindowGradient1;
       dockPanelSkin1.DockPaneStripSkin = dockPaneStripSkin1;
-      this.dockPanel.Skin = dockPanelSkin1;
+      this.dockPanel.Theme = new WeifenLuo.WinFormsUI.Docking.PlainTheme( dockPanelSkin1 );
       // 
       // toolStripPanel1
       // 

@@ -219,10 +219,6 @@ namespace RaltaLia.Instrument
     public InstrumentForm()
     {
       InitializeComponent();
-      // This runs after InitializeComponent, so these values replace the designer's tool-window
-      // tab setting.
-      dockPanel.DockTabStatusDocument = false;
-      dockPanel.DockTabStatusToolWindow = true;
 
       printDocument = new PrintDocument();
       // Zero margins hand the whole page to OnPrintPage. Derived forms draw their content in that

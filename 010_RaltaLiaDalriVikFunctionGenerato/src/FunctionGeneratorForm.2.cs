@@ -38,7 +38,7 @@ namespace RaltaLia.DalriVik.FunctionGenerator
         {
             InitializeComponent();
             var executingAssembly = Assembly.GetAssembly(typeof(FunctionGeneratorForm));
-            SettingPanel = new SettingPanel(executingAssembly, "RaltaLia.DalriVik.FunctionGenerator.LVFunctionGeneratorVI.Resources.Translation.Strings", "FuncSettings");
+            SettingPanel = new SettingPanel(executingAssembly, "RaltaLia.DalriVik.FunctionGenerator.Resources.Translation.Strings", "FuncSettings");
             // In DockPanel Suite, a portion above 1 is a width in pixels rather than a fraction.
             dockPanel.DockRightPortion = 220.0;
             // Only exactly 120 DPI (125 % scaling) gets the larger grid. Every other DPI uses

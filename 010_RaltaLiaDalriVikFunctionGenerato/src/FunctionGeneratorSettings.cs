@@ -201,7 +201,7 @@ namespace RaltaLia.DalriVik.FunctionGenerator
                         controller.Amplitude = 0;
                         _nonDcOffset = this.DCOffset;
                     }
-                    controller.Function = Function;
+                    controller.Function = (Function)Function;
                     // Leaving DC restores the remembered offset and reapplies offset and level to
                     // the hardware.
                     if (this.Function != FunctionType.DC)
@@ -220,6 +220,7 @@ namespace RaltaLia.DalriVik.FunctionGenerator
                 case "DCOffset":
                     controller.DcOffset = DCOffset;
                     DCOffset = (float)controller.DcOffset;
+                    if (this.Function != FunctionType.DC) _nonDcOffset = DCOffset;
                     break;
                 case "Symmetry":
                     controller.Symmetry = Symmetry;

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using RaltaLia.Instrument;
 using RaltaLia.Windows.Forms;
-using RaltaLia.Application;
 using WeifenLuo.WinFormsUI.Docking;
 using Uru = RaltaLia.DalriVik.FunctionGenerator.Resources.Translation.Strings;
 

@@ -259,10 +259,8 @@ namespace RaltaLia.DalriVik.LVMultimeter
             }
             else
             {
-                // For the voltmeter the lower threshold is positive, 1% of full scale (0.02 for a
-                // range of 2000), so many low readings flag under range.
                 overSamplingValue = ((float)range / 1000.0f) * 0.99f;
-                underSamplingValue = ((float)range / 1000.0f) * 0.01f;
+                underSamplingValue = (-(float)range / 1000.0f) * 0.99f;
             }
 
         }
@@ -306,7 +304,7 @@ namespace RaltaLia.DalriVik.LVMultimeter
         {
             if (_controller.Is1250Connected)
             {
-                _controller.AcqState = AcqState.Triggered;
+                _controller.AcqState = AcqState.Single;
             }
         }
 
@@ -326,7 +324,7 @@ namespace RaltaLia.DalriVik.LVMultimeter
 
             if (_controller.Is1250Connected)
             {
-                _controller.AcqState = AcqState.None;
+                _controller.AcqState = AcqState.Stopped;
             }
         }
 
@@ -409,8 +407,7 @@ namespace RaltaLia.DalriVik.LVMultimeter
         {
             MultimeterSetting settings = Instrument.Current.GetSetting<MultimeterSetting>();
 
-            // DefaultValue gets the result of a comparison (a bool), not an enum member.
-            settings["AmpRange"].DefaultValue = settings.AmpRange == MultimeterSetting.AmpList._200mA;
+            settings["AmpRange"].DefaultValue = MultimeterSetting.AmpList._200mA;
             settings["AmpRange"].AllowedEnumValues = new object[]{    MultimeterSetting.AmpList._20mA, 
 										                                MultimeterSetting.AmpList._40mA, 
 										                                MultimeterSetting.AmpList._80mA, 
@@ -423,7 +420,7 @@ namespace RaltaLia.DalriVik.LVMultimeter
         {
             MultimeterSetting settings = Instrument.Current.GetSetting<MultimeterSetting>();
 
-            settings["AmpRange"].DefaultValue = settings.AmpRange == MultimeterSetting.AmpList._1250_20_40mA;
+            settings["AmpRange"].DefaultValue = MultimeterSetting.AmpList._1250_20_40mA;
             settings["AmpRange"].AllowedEnumValues = new object[]{    MultimeterSetting.AmpList._1250_20_10mA,
                                                                         MultimeterSetting.AmpList._1250_20_20mA,
                                                                         MultimeterSetting.AmpList._1250_20_40mA,
@@ -502,7 +499,7 @@ namespace RaltaLia.DalriVik.LVMultimeter
                     _controller.Ch3Enable = true;
 
                     _controller.TrigLevel = 0;
-                    _controller.TrigSlope = Slope.Positive;
+                    _controller.TrigSlope = Slope.Rising;
                     // The trigger source is CH1 while only CH3 is enabled. A timeout of 0 is
                     // passed as-is to the controller.
                     _controller.TrigSource = Source.CH1;
@@ -527,16 +524,16 @@ namespace RaltaLia.DalriVik.LVMultimeter
         {
             string connectedDevice = GenericUtilities.RetrieveConnectedDevice();
 
-            // Compares the connected device name with the DORVEFEN_20 enum name as text, so the
+            // Compares the connected device name with the Device1250_20 enum name as text, so the
             // spelling must match exactly.
-            return connectedDevice.Equals(FunctionGeneratorSettings.DeviceType.DORVEFEN_20.ToString());
+            return connectedDevice.Equals(FunctionGeneratorSettings.DeviceType.Device1250_20.ToString());
         }
 
         private static void Define1250_20MultimeterACRangeValue()
         {
             MultimeterSetting setting = Instrument.Current.GetSetting<MultimeterSetting>();
 
-            setting["VoltRange"].DefaultValue = setting.VoltRange == MultimeterSetting.VoltList._1250_20_2V;
+            setting["VoltRange"].DefaultValue = MultimeterSetting.VoltList._1250_20_2V;
             setting["VoltRange"].AllowedEnumValues = new object[]{  MultimeterSetting.VoltList._1250_20_100mV,
                                                                         MultimeterSetting.VoltList._1250_20_200mV,
                                                                         MultimeterSetting.VoltList._1250_20_500mV,
@@ -550,7 +547,7 @@ namespace RaltaLia.DalriVik.LVMultimeter
         {
             MultimeterSetting setting = Instrument.Current.GetSetting<MultimeterSetting>();
 
-            setting["VoltRange"].DefaultValue = setting.VoltRange == MultimeterSetting.VoltList._2V;
+            setting["VoltRange"].DefaultValue = MultimeterSetting.VoltList._2V;
             setting["VoltRange"].AllowedEnumValues = new object[]{	MultimeterSetting.VoltList._200mV, 
 										                                MultimeterSetting.VoltList._20V, 
 										                                MultimeterSetting.VoltList._2V, 

@@ -72,11 +72,11 @@ namespace RaltaLia.DalriVik.LVMultimeter
             switch (s.Input)
             {
                 case MultimeterSetting.MultimeterInputType.Voltmeter:
-                    maxValue = s.DefineMaxAmplitudeEquivalence(s.VoltRange);
+                    maxValue = (int)s.DefineMaxAmplitudeEquivalence(s.VoltRange);
                     unit = Resources.Translation.Strings.Units_Volt;
                     break;
                 case MultimeterSetting.MultimeterInputType.Amperemeter:
-                    maxValue = s.DefineMaxAmplitudeAmperemeterRangeValue(s.AmpRange);
+                    maxValue = (int)s.DefineMaxAmplitudeAmperemeterRangeValue(s.AmpRange);
                     unit = Resources.Translation.Strings.Units_Ampere;
                     break;
                 case MultimeterSetting.MultimeterInputType.Ohmmeter:

@@ -107,10 +107,10 @@ namespace RaltaLia.DalriVik.LVMultimeter
                         case MultimeterInputType.Voltmeter:
                             // Maps the UI coupling and the selected mode to one combined device
                             // coupling value.
-                            generationController.Ch3Coupling = (Coupling == CouplingType.AC) ? Zallevia.Generic._1250.Coupling.AcVolt : Zallevia.Generic._1250.Coupling.DcVolt;
+                            generationController.Ch3Coupling = (Coupling == CouplingType.AC) ? Zallevia.Generic._1250.Coupling.AC_Volt : Zallevia.Generic._1250.Coupling.DC_Volt;
                             break;
                         case MultimeterInputType.Amperemeter:
-                            generationController.Ch3Coupling = (Coupling == CouplingType.AC) ? Zallevia.Generic._1250.Coupling.DcAmp : Zallevia.Generic._1250.Coupling.AcAmp;
+                            generationController.Ch3Coupling = (Coupling == CouplingType.AC) ? Zallevia.Generic._1250.Coupling.AC_Ampere : Zallevia.Generic._1250.Coupling.DC_Ampere;
                             break;
                         case MultimeterInputType.Ohmmeter:
                             // Resistance has a single coupling, so the Coupling setting is ignored
@@ -268,13 +268,13 @@ namespace RaltaLia.DalriVik.LVMultimeter
         public AmpList AmpRange { get; set; } = AmpList._20mA;
 
         /// <summary>
-        /// Compares the connected device's name with the enum name of Film1250_20 using ordinal,
+        /// Compares the connected device's name with the enum name of Device1250_20 using ordinal,
         /// case-sensitive Equals. A name that differs only in case counts as a different device.
         /// </summary>
         private static bool Is1250_20CurrentConnectedDevice()
         {
             string currentlyConnectedDevice = GenericUtilities.RetrieveConnectedDevice();
-            return currentlyConnectedDevice.Equals(FunctionGeneratorSettings.DeviceType.Film1250_20.ToString());
+            return currentlyConnectedDevice.Equals(FunctionGeneratorSettings.DeviceType.Device1250_20.ToString());
         }
 
         /// <summary>

@@ -1,0 +1,6 @@
+namespace RaltaLia.Instrument.Configuration
+{
+    internal static class NamespaceAnchor
+    {
+    }
+}

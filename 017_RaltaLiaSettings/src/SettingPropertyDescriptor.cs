@@ -1,0 +1,101 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using RaltaLia.Settings.ValueConverters;
+
+namespace RaltaLia.Settings
+{
+    /// <summary>
+    /// What a PropertyGrid sees of one item: translated texts, the item's flags, the property's
+    /// converter; values go through the item.
+    /// </summary>
+    internal class SettingPropertyDescriptor : PropertyDescriptor
+    {
+        private TypeConverter converter;
+
+        public SettingPropertyDescriptor(SettingItem item, string categoryPrefix)
+            : base(item.Name, GetAttributes(item, categoryPrefix))
+        {
+            Item = item;
+        }
+
+        public SettingItem Item { get; }
+
+        private static Attribute[] GetAttributes(SettingItem item, string categoryPrefix)
+        {
+            List<Attribute> attributes = item.Property.GetCustomAttributes(true).Cast<Attribute>()
+                .Where(a => !(a is BrowsableAttribute || a is ReadOnlyAttribute || a is CategoryAttribute || a is DescriptionAttribute || a is DisplayNameAttribute)).ToList();
+            attributes.Add(new BrowsableAttribute(item.Visible));
+            attributes.Add(new ReadOnlyAttribute(item.ReadOnly));
+            TranslationAttribute translation = item.Translation;
+            if (translation != null)
+            {
+                var assembly = item.Property.DeclaringType.Assembly;
+                string category = Translator.GetString(assembly, translation.ResourceBaseName, translation.CategoryKey);
+                if (category == null && translation.CategoryKey != null)
+                    category = translation.CategoryKey.StartsWith("Category") ? translation.CategoryKey.Substring("Category".Length) : translation.CategoryKey;
+                if (category != null)
+                    attributes.Add(new CategoryAttribute(categoryPrefix + category));
+                attributes.Add(new DisplayNameAttribute(Translator.GetString(assembly, translation.ResourceBaseName, translation.NameKey) ?? item.Name));
+                attributes.Add(new DescriptionAttribute(Translator.GetString(assembly, translation.ResourceBaseName, translation.DescriptionKey) ?? ""));
+            }
+            return attributes.ToArray();
+        }
+
+        public override Type ComponentType => Item.Owner.GetType();
+        public override Type PropertyType => Item.Property.PropertyType;
+        public override bool IsReadOnly => Item.ReadOnly;
+
+        /// <summary>
+        /// The property's TypeConverter, built with its (Type) constructor when it has one.
+        /// </summary>
+        public override TypeConverter Converter
+        {
+            get
+            {
+                if (converter == null)
+                {
+                    string name = ((TypeConverterAttribute)Attributes[typeof(TypeConverterAttribute)])?.ConverterTypeName;
+                    Type type = string.IsNullOrEmpty(name) ? null : Type.GetType(name);
+                    if (type == null)
+                        converter = TypeDescriptor.GetConverter(PropertyType);
+                    else if (type.GetConstructor(new[] { typeof(Type) }) != null)
+                        converter = (TypeConverter)Activator.CreateInstance(type, PropertyType);
+                    else
+                        converter = (TypeConverter)Activator.CreateInstance(type);
+                }
+                return converter;
+            }
+        }
+
+        public override object GetValue(object component) => Item.Value;
+
+        public override void SetValue(object component, object value)
+        {
+            Item.Value = value;
+            OnValueChanged(component, EventArgs.Empty);
+        }
+
+        public override bool CanResetValue(object component) => Item.DefaultValue != null && !Item.ReadOnly && ShouldSerializeValue(component);
+
+        public override void ResetValue(object component) => SetValue(component, Item.DefaultValue);
+
+        /// <summary>
+        /// True when the value differs from the default, which the grid shows in bold.
+        /// </summary>
+        public override bool ShouldSerializeValue(object component)
+        {
+            if (Item.DefaultValue == null)
+                return false;
+            try
+            {
+                return !Equals(Item.Value, ValueConverter.ChangeType(Item.DefaultValue, PropertyType));
+            }
+            catch (Exception e) when (e is InvalidCastException || e is FormatException || e is ArgumentException || e is OverflowException)
+            {
+                return true;
+            }
+        }
+    }
+}
