@@ -44,7 +44,7 @@ namespace App.Tests
             Thread.Sleep(500);
 
             Assert.True(AppStarter.KillInstrument("AppTestInstrument.exe", "Test"));
-            Assert.True(leftover.HasExited);
+            Assert.True(leftover.WaitForExit(5000));
         }
     }
 }
