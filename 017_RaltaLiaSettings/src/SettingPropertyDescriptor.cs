@@ -25,7 +25,9 @@ namespace RaltaLia.Settings
         private static Attribute[] GetAttributes(SettingItem item, string categoryPrefix)
         {
             List<Attribute> attributes = item.Property.GetCustomAttributes(true).Cast<Attribute>()
-                .Where(a => !(a is BrowsableAttribute || a is ReadOnlyAttribute || a is CategoryAttribute || a is DescriptionAttribute || a is DisplayNameAttribute)).ToList();
+                .Where(a => !(a is BrowsableAttribute || a is ReadOnlyAttribute || a is CategoryAttribute || a is DescriptionAttribute || a is DisplayNameAttribute || a is DefaultValueAttribute)).ToList();
+            if (item.DefaultValue != null)
+                attributes.Add(new DefaultValueAttribute(GetDefault(item)));
             attributes.Add(new BrowsableAttribute(item.Visible));
             attributes.Add(new ReadOnlyAttribute(item.ReadOnly));
             TranslationAttribute translation = item.Translation;
@@ -79,7 +81,7 @@ namespace RaltaLia.Settings
 
         public override bool CanResetValue(object component) => Item.DefaultValue != null && !Item.ReadOnly && ShouldSerializeValue(component);
 
-        public override void ResetValue(object component) => SetValue(component, Item.DefaultValue);
+        public override void ResetValue(object component) => SetValue(component, GetDefault(Item));
 
         /// <summary>
         /// True when the value differs from the default, which the grid shows in bold.
@@ -88,13 +90,21 @@ namespace RaltaLia.Settings
         {
             if (Item.DefaultValue == null)
                 return false;
+            return !Equals(Item.Value, GetDefault(Item));
+        }
+
+        /// <summary>
+        /// The item's default in the property's type; as given when it does not convert.
+        /// </summary>
+        private static object GetDefault(SettingItem item)
+        {
             try
             {
-                return !Equals(Item.Value, ValueConverter.ChangeType(Item.DefaultValue, PropertyType));
+                return ValueConverter.ChangeType(item.DefaultValue, item.Property.PropertyType);
             }
             catch (Exception e) when (e is InvalidCastException || e is FormatException || e is ArgumentException || e is OverflowException)
             {
-                return true;
+                return item.DefaultValue;
             }
         }
     }
