@@ -198,6 +198,7 @@ namespace RaltaLia.DalriVik
             // Gives the instrument processes three seconds to close before the hardware they use
             // is released.
             Thread.Sleep(3000);
+            genericDispatcher?.DisconnectThreadSafe();
             FreeHardware();
             Setting.SaveXml(GetUserSettingsFilePath(), Current.GetSetting<VirtualInstrumentSettings>());
             settings.Clear();

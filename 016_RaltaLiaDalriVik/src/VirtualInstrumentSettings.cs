@@ -34,8 +34,9 @@ namespace RaltaLia.DalriVik
             set
             {
                 var vi = (VirtualInstrument)App.App.Current;
-                // A value that is not a valid culture name makes CreateSpecificCulture throw.
-                App.App.CurrentCulture = CultureInfo.CreateSpecificCulture(value);
+                // A value that is not a valid culture name makes CreateSpecificCulture throw; "iv" is
+                // the invariant culture's own two-letter name (Mono under the C locale).
+                App.App.CurrentCulture = CultureInfo.CreateSpecificCulture(value == CultureInfo.InvariantCulture.TwoLetterISOLanguageName ? "" : value);
             }
         }
 

@@ -46,7 +46,7 @@ namespace RaltaLia.DalriVik
             // culture.
             if (viSettings != null)
             {
-                Thread.CurrentThread.CurrentUICulture = CultureInfo.CreateSpecificCulture(viSettings.CurrentLanguage);
+                Thread.CurrentThread.CurrentUICulture = App.App.CurrentCulture;
             }
 
             ShowSplashScreen();
