@@ -1,12 +1,8 @@
 using System;
 using System.Windows.Forms;
-using RaltaLia.Data;
 using RaltaLia.Instrument.Configuration;
-using RaltaLia.Instrument.IxbeRa.Data;
 using RaltaLia.Instrument.IxbeRa.Properties;
-using RaltaLia.Instrument.IxbeRa.Settings;
 using RaltaLia.Settings;
-using RaltaLia.Utility;
 using RaltaLia.Windows.Forms;
 using WeifenLuo.WinFormsUI.Docking;
 using Orientation = RaltaLia.Windows.Forms.Orientation;
@@ -588,11 +584,10 @@ namespace RaltaLia.Instrument.IxbeRa
             this.curveM2Ch[1].DotColor = colorSettings.Mem2Ch2Color;
             this.graphicPanel.AddDrawableToPanel(this.curveM2Ch[1], Orientation.All);
 
-            // The math curves are created here instead of in the designer. Every slot shares
-            // curveHAxis[0], so all math traces line up on the same sample grid.
+            // The math curves are created in InitTraces, as the TrigLevel handler above reads them.
+            // Every slot shares curveHAxis[0], so all math traces line up on the same sample grid.
             for (int index = 0; index < NBR_TRACE_MAX_PERSISTENCE; index++)
             {
-                this.curveMath[index] = new LVGraphicPointCurve();
                 this.curveMath[index].DotRadius = 1f;
                 this.curveMath[index].ShowCurves = true;
                 this.curveMath[index].ShowPoints = false;

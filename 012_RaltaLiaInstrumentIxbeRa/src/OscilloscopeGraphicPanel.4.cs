@@ -26,7 +26,7 @@ namespace RaltaLia.Instrument.IxbeRa
             bool m2Visible = (oscilloscopeSettings.ViewMemories == OscilloscopeSettings.MemoriesDisplay.Memory2) ||
                             (oscilloscopeSettings.ViewMemories == OscilloscopeSettings.MemoriesDisplay.Both);
 
-            if (oscilloscopeSettings.Format == OscilloscopeSettings.FormatTypes.XT)
+            if (oscilloscopeSettings.Format == OscilloscopeSettings.FormatTypes.Normal)
             {
                 graphicXM1Cursor.DoDraw = false;
                 graphicXM2Cursor.DoDraw = false;
@@ -77,7 +77,7 @@ namespace RaltaLia.Instrument.IxbeRa
         {
             OscilloscopeSettings oscilloscopeSettings = Instrument.Current.GetSetting<OscilloscopeSettings>();
 
-            if (oscilloscopeSettings.ChMath == OscilloscopeSettings.ChannelMath.Off)
+            if (oscilloscopeSettings.ChMath == OscilloscopeSettings.ChannelMath.None)
                 return;
             
             // Shifts the stored math curves back by one, from the last index down to 1, so index 0
@@ -188,7 +188,7 @@ namespace RaltaLia.Instrument.IxbeRa
                 // Inversion negates both limits after the position offset is applied, which flips
                 // the trace about the axis zero. It applies to the live trace only, not to the
                 // memory axes.
-                if (chInvert[iCh] == OnOff.ON)
+                if (chInvert[iCh] == OnOff.On)
                 {
                     curveVAxis[iCh].Min = -curveVAxis[iCh].Min;
                     curveVAxis[iCh].Max = -curveVAxis[iCh].Max;
@@ -303,7 +303,7 @@ namespace RaltaLia.Instrument.IxbeRa
             int c1Char = graphicHAxis.GetImgDataFromAxisData(verticalCursor1.Position);
             int c2Char = graphicHAxis.GetImgDataFromAxisData(verticalCursor2.Position);
 
-            if (oscilloscopeSettings.Format == OscilloscopeSettings.FormatTypes.XT)
+            if (oscilloscopeSettings.Format == OscilloscopeSettings.FormatTypes.Normal)
             {
                 if (oscilloscopeSettings.CurrentData == OscilloscopeSettings.CurrentDisplayData.Memory1)
                 {
@@ -435,7 +435,7 @@ namespace RaltaLia.Instrument.IxbeRa
             ch2DiffLabel.Text = (c2Ch2 - c1Ch2).ToString("0.00");
 
 
-            if (oscilloscopeSettings.Format == OscilloscopeSettings.FormatTypes.XT)
+            if (oscilloscopeSettings.Format == OscilloscopeSettings.FormatTypes.Normal)
             {
                 ch1C1Label.Text = c1Ch1.ToString("0.00");
                 ch1C2Label.Text = c2Ch1.ToString("0.00");
@@ -536,7 +536,7 @@ namespace RaltaLia.Instrument.IxbeRa
                 posTrigRel = (oscilloscopeSettings.TrigLevel-curveVAxis[0].Min) / (curveVAxis[0].Max - curveVAxis[0].Min);
             else if (oscilloscopeSettings.TrigSource == OscilloscopeSettings.Source.Ch2)
                 posTrigRel = (oscilloscopeSettings.TrigLevel-curveVAxis[1].Min) / (curveVAxis[1].Max - curveVAxis[1].Min);
-            else if (oscilloscopeSettings.TrigSource == OscilloscopeSettings.Source.Ext && oscilloscopeSettings.ChEInput == OnOff.ON)
+            else if (oscilloscopeSettings.TrigSource == OscilloscopeSettings.Source.Ext && oscilloscopeSettings.ChEInput == OnOff.On)
                 posTrigRel = (oscilloscopeSettings.TrigLevel-curveVAxis[curveVAxis.Length - 1].Min) / (curveVAxis[curveVAxis.Length - 1].Max - curveVAxis[curveVAxis.Length - 1].Min);
             else
                 return;

@@ -28,7 +28,7 @@ namespace RaltaLia.Instrument.IxbeRa
             float readableValue;
             // In YT mode the label shows the time base per division. Otherwise it shows the XY
             // sampling window, with the same unit steps but no per-division unit.
-            if (oscilloscopeSettings.Format == OscilloscopeSettings.SamplingFormat.YT)
+            if (oscilloscopeSettings.Format == OscilloscopeSettings.FormatTypes.Normal)
             {
                 desc = RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings.PanelTimeBase + " ";
 
@@ -573,7 +573,7 @@ namespace RaltaLia.Instrument.IxbeRa
                 // Update Time base desc label
                 String desc;
                 float readableValue;
-                if (oscilloscopeSettings.Format == OscilloscopeSettings.SamplingFormat.YT)
+                if (oscilloscopeSettings.Format == OscilloscopeSettings.FormatTypes.Normal)
                 {
                     desc = RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings.PanelTimeBase + " ";
 

@@ -145,6 +145,7 @@ namespace RaltaLia.Instrument.IxbeRa
                 curveM1XY[i] = new LVGraphicPointCurve();
                 curveM2XY[i] = new LVGraphicPointCurve();
                 curveHAxis[i] = new LVGraphicLinAxis();
+                curveMath[i] = new LVGraphicPointCurve();
             }
 
             // This runs to nbChannel inclusive to fill the extra vertical axis entry allocated in
@@ -208,7 +209,7 @@ namespace RaltaLia.Instrument.IxbeRa
         public virtual void DoAutoScale()
         {
             OscilloscopeSettings settings = Instrument.Current.GetSetting<OscilloscopeSettings>();
-            if (settings.Format == OscilloscopeSettings.DisplayFormat.YT)
+            if (settings.Format == OscilloscopeSettings.FormatTypes.Normal)
             {
                 settings["Ch1Scale"].Value = SelectOptimalScale(Curve.Ch1);
             }

@@ -6,6 +6,7 @@ using WeifenLuo.WinFormsUI.Docking;
 using RaltaLia.App;
 using RaltaLia.Settings;
 using RaltaLia.Windows.Forms;
+using Orientation = RaltaLia.Windows.Forms.Orientation;
 
 namespace RaltaLia.Instrument.IxbeRa
 {
@@ -171,7 +172,7 @@ namespace RaltaLia.Instrument.IxbeRa
                     Refresh();
                     break;
                 case "ChMath":
-                    graphicPosTraceMath.DoDraw = settings.ChMath == OnOff.On;
+                    graphicPosTraceMath.DoDraw = settings.ChMath != OscilloscopeSettings.ChannelMath.None;
                     UpdateCurves();
                     Refresh();
                     break;
@@ -210,7 +211,7 @@ namespace RaltaLia.Instrument.IxbeRa
 
                         graphicPosTrace[0].DoDraw = settings.Ch1Input == OnOff.On;
                         graphicPosTrace[1].DoDraw = settings.Ch2Input == OnOff.On;
-                        if (settings.ChMath == OnOff.On)
+                        if (settings.ChMath != OscilloscopeSettings.ChannelMath.None)
                             graphicPosTraceMath.DoDraw = true;
 
                         if (settings.ChEInput == OnOff.On)
@@ -269,7 +270,7 @@ namespace RaltaLia.Instrument.IxbeRa
                 case "CurrentData":
                     // The channel title colours follow the data set selected as current, so the
                     // labels match the colour of the curves the cursors measure.
-                    if((OscilloscopeSettings.CurrentDisplayData)args.Setting.Value == OscilloscopeSettings.CurrentDisplayData.Acquisition)
+                    if((OscilloscopeSettings.CurrentDisplayData)args.Setting.Value == OscilloscopeSettings.CurrentDisplayData.LastAcquisition)
                     {
                         ch1TitleLabel.ForeColor = colorSettings.LastAcq1Color;
                         ch2TitleLabel.ForeColor = colorSettings.LastAcq2Color;
@@ -472,7 +473,7 @@ namespace RaltaLia.Instrument.IxbeRa
             // whatever visibility they had before.
             for (int i = 0; i <= (int)settings.Persistence; i++)
             {
-                curveMath[i].DoDraw = settings.Format == OscilloscopeSettings.FormatTypes.Normal && settings.ChMath == OnOff.On;
+                curveMath[i].DoDraw = settings.Format == OscilloscopeSettings.FormatTypes.Normal && settings.ChMath != OscilloscopeSettings.ChannelMath.None;
             }
         }
 

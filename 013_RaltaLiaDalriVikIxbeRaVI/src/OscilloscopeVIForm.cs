@@ -18,6 +18,8 @@ using System.Threading;
 
 namespace RaltaLia.DalriVik.IxbeRaVI
 {
+    using Instrument = RaltaLia.Instrument.Instrument;
+
 	/// <summary>
 	/// Oscilloscope window tied to a 1250 controller; in standalone mode it never starts
 	/// acquisition or sends acquisition states.
@@ -143,7 +145,7 @@ namespace RaltaLia.DalriVik.IxbeRaVI
 
             if (_controller.Is1250Connected)
             {
-                _controller.AcqState = AcqState.single;
+                _controller.AcqState = AcqState.Single;
             }
         }
 
@@ -171,7 +173,7 @@ namespace RaltaLia.DalriVik.IxbeRaVI
             
             if (_controller.Is1250Connected)
             {
-                _controller.AcqState = AcqState.cont;
+                _controller.AcqState = AcqState.Continuous;
             }
         }
 
@@ -181,7 +183,7 @@ namespace RaltaLia.DalriVik.IxbeRaVI
 
             if (_controller.Is1250Connected)
             {
-                _controller.AcqState = AcqState.off;
+                _controller.AcqState = AcqState.Stopped;
             }
         }
 
@@ -239,7 +241,7 @@ namespace RaltaLia.DalriVik.IxbeRaVI
         {
             // Compares the reported connected device name with the DORVEFEN_20 enum name; anything
             // else is handled as a 1250-10.
-            return GenericUtilities.RetrieveConnectedDevice().Equals(FunctionGeneratorSettings.DeviceType.DORVEFEN_20.ToString());
+            return GenericUtilities.RetrieveConnectedDevice().Equals(FunctionGeneratorSettings.DeviceType.Device1250_20.ToString());
         }
 
         private void DefineControllerTypeOf()
@@ -259,24 +261,24 @@ namespace RaltaLia.DalriVik.IxbeRaVI
             // Time base list allowed for the 1250-20, from 0.5 up to 200000 per the trailing note.
             object[] timeBaseValues = new object[]
             {
-                OscilloscopeSettings.TimeBaseValues.V500,
-                OscilloscopeSettings.TimeBaseValues.V1000,
-                OscilloscopeSettings.TimeBaseValues.V2000,
-                OscilloscopeSettings.TimeBaseValues.V5000,
-                OscilloscopeSettings.TimeBaseValues.V10000,
-                OscilloscopeSettings.TimeBaseValues.V20000,
-                OscilloscopeSettings.TimeBaseValues.V50000,
-                OscilloscopeSettings.TimeBaseValues.V100000,
-                OscilloscopeSettings.TimeBaseValues.V200000,
-                OscilloscopeSettings.TimeBaseValues.V500000,
-                OscilloscopeSettings.TimeBaseValues.V1000000,
-                OscilloscopeSettings.TimeBaseValues.V2000000,
-                OscilloscopeSettings.TimeBaseValues.V5000000,
-                OscilloscopeSettings.TimeBaseValues.V10000000,
-                OscilloscopeSettings.TimeBaseValues.V20000000,
-                OscilloscopeSettings.TimeBaseValues.V50000000,
-                OscilloscopeSettings.TimeBaseValues.V100000000,
-                OscilloscopeSettings.TimeBaseValues.V200000000
+                OscilloscopeSettings.TimeBaseValues._500_ns,
+                OscilloscopeSettings.TimeBaseValues._1_us,
+                OscilloscopeSettings.TimeBaseValues._2_us,
+                OscilloscopeSettings.TimeBaseValues._5_us,
+                OscilloscopeSettings.TimeBaseValues._10_us,
+                OscilloscopeSettings.TimeBaseValues._20_us,
+                OscilloscopeSettings.TimeBaseValues._50_us,
+                OscilloscopeSettings.TimeBaseValues._100_us,
+                OscilloscopeSettings.TimeBaseValues._200_us,
+                OscilloscopeSettings.TimeBaseValues._500_us,
+                OscilloscopeSettings.TimeBaseValues._1_ms,
+                OscilloscopeSettings.TimeBaseValues._2_ms,
+                OscilloscopeSettings.TimeBaseValues._5_ms,
+                OscilloscopeSettings.TimeBaseValues._10_ms,
+                OscilloscopeSettings.TimeBaseValues._20_ms,
+                OscilloscopeSettings.TimeBaseValues._50_ms,
+                OscilloscopeSettings.TimeBaseValues._100_ms,
+                OscilloscopeSettings.TimeBaseValues._200_ms
             }; //0,5  1 2  5 10  20  50  100  200 500 1000 2000 5000 10000 20000 50000 100000 200000
 
             OscilloscopeSettings settings = (OscilloscopeSettings)Instrument.Current.GetSetting<OscilloscopeSettings>();
@@ -429,13 +431,13 @@ namespace RaltaLia.DalriVik.IxbeRaVI
     {
         public OscilloscopeVISetting()
         {
-            // Allowed volts per division for every channel: 0.5, 1, 2, 5, 10, 20, 50, 100, 200.
+            // Allowed volts per division for every channel: 0.05, 0.1, 0.2, 0.5, 1, 2, 5, 10, 20.
             object[] vAch = new object[] {
-                OscilloscopeSettings.Scale.V050,OscilloscopeSettings.Scale.V100,
-                OscilloscopeSettings.Scale.V200,OscilloscopeSettings.Scale.V500,
-                OscilloscopeSettings.Scale.V1000,OscilloscopeSettings.Scale.V2000,
-                OscilloscopeSettings.Scale.V5000,OscilloscopeSettings.Scale.V10000,
-                OscilloscopeSettings.Scale.V20000 }; //0,5 1 2 5 10 20 50 100 200
+                OscilloscopeSettings.Scale._50_mV,OscilloscopeSettings.Scale._100_mV,
+                OscilloscopeSettings.Scale._200_mV,OscilloscopeSettings.Scale._500_mV,
+                OscilloscopeSettings.Scale._1_V,OscilloscopeSettings.Scale._2_V,
+                OscilloscopeSettings.Scale._5_V,OscilloscopeSettings.Scale._10_V,
+                OscilloscopeSettings.Scale._20_V }; //0,5 1 2 5 10 20 50 100 200
 
             this["Ch1Scale"].AllowedEnumValues = vAch;
             this["Ch2Scale"].AllowedEnumValues = vAch;
@@ -510,23 +512,23 @@ namespace RaltaLia.DalriVik.IxbeRaVI
                     case "Ch1Coupling":
                         switch (Ch1Coupling)
                         {
-                            case AcDc.ac: vcontroller.Ch1Coupling = Coupling.ac; break;
-                            case AcDc.dc: vcontroller.Ch1Coupling = Coupling.dc; break;
+                            case AcDc.Ac: vcontroller.Ch1Coupling = Coupling.AC_Volt; break;
+                            case AcDc.Dc: vcontroller.Ch1Coupling = Coupling.DC_Volt; break;
                         }
                         break;
                     case "Ch2Coupling":
                         switch (Ch2Coupling)
                         {
-                            case AcDc.ac: vcontroller.Ch2Coupling = Coupling.ac; break;
-                            case AcDc.dc: vcontroller.Ch2Coupling = Coupling.dc; break;
+                            case AcDc.Ac: vcontroller.Ch2Coupling = Coupling.AC_Volt; break;
+                            case AcDc.Dc: vcontroller.Ch2Coupling = Coupling.DC_Volt; break;
                         }
                         break;
                     // The external channel coupling sets channel 1's coupling from Ch1Coupling.
                     case "ChECoupling":
                         switch (Ch1Coupling)
                         {
-                            case AcDc.ac: vcontroller.Ch1Coupling = Coupling.ac; break;
-                            case AcDc.dc: vcontroller.Ch1Coupling = Coupling.dc; break;
+                            case AcDc.Ac: vcontroller.Ch1Coupling = Coupling.AC_Volt; break;
+                            case AcDc.Dc: vcontroller.Ch1Coupling = Coupling.DC_Volt; break;
                         }
                         break;
 
@@ -555,9 +557,9 @@ namespace RaltaLia.DalriVik.IxbeRaVI
                     case "TrigSource":
                         switch (TrigSource)
                         {
-                            case Source.Ch1: vcontroller.TrigSource = Zallevia.Generic._1250.Source.Ch1; break;
-                            case Source.Ch2: vcontroller.TrigSource = Zallevia.Generic._1250.Source.Ch2; break;
-                            case Source.ChE: vcontroller.TrigSource = Zallevia.Generic._1250.Source.ChE; break;
+                            case Source.Ch1: vcontroller.TrigSource = Zallevia.Generic._1250.Source.CH1; break;
+                            case Source.Ch2: vcontroller.TrigSource = Zallevia.Generic._1250.Source.CH2; break;
+                            case Source.Ext: vcontroller.TrigSource = Zallevia.Generic._1250.Source.EXT; break;
                         }
 
                         break;
@@ -584,7 +586,7 @@ namespace RaltaLia.DalriVik.IxbeRaVI
                     case "Format":
                         {
                             double numberOfPoints = vcontroller.NbPoints;
-                            if (this.Format == FormatTypes.YT)
+                            if (this.Format == FormatTypes.Normal)
                             {
                                 // Screen width is 20 time base units, e.g. 1000 points over
                                 // TimeBaseValue 50 gives 1000 / 1000 = 1 sample per unit.
@@ -619,7 +621,7 @@ namespace RaltaLia.DalriVik.IxbeRaVI
 
         private static bool Is125020Connected()
         {
-            return GenericUtilities.RetrieveConnectedDevice().Equals(FunctionGeneratorSettings.DeviceType.DORVEFEN_20.ToString());
+            return GenericUtilities.RetrieveConnectedDevice().Equals(FunctionGeneratorSettings.DeviceType.Device1250_20.ToString());
         }
 
         private double GetMinTimeBeforeTrig(double timeBase)
