@@ -322,7 +322,7 @@ namespace RaltaLia.Instrument.MidaTia
 
       // In Linear scale, factor depends on MaxLinInput, at the same 1000 boundary that OnLoad uses
       // to choose the mV or V unit label. In log scale the values are shown unscaled.
-      if (settings.ScaleType == SpectrumAnalyzerSettings.YAxisValue.Linear)
+      if (settings.ScaleType == SpectrumAnalyzerSettings.ScaleTypes.Linear)
       {
         if ((int)settings.MaxLinInput < 1000)
           factor = 0.0001f;
@@ -644,7 +644,7 @@ namespace RaltaLia.Instrument.MidaTia
       if ((settings.Cursor == SpectrumAnalyzerSettings.Cursors.Horizontal)
         || (settings.Cursor == SpectrumAnalyzerSettings.Cursors.BothH))
       {
-        if (settings.ScaleType == SpectrumAnalyzerSettings.YAxisValue.Linear)
+        if (settings.ScaleType == SpectrumAnalyzerSettings.ScaleTypes.Linear)
           return (int)settings.MaxLinInput * 6f;
         else
           return (int)settings.LogScale * 6f;
@@ -768,13 +768,13 @@ namespace RaltaLia.Instrument.MidaTia
         if (curve.Data[k].X == pos)
           return k;
         else
-          if (curve.Data[j].X == pos)
+          if (j < curve.Data.Count && curve.Data[j].X == pos)
           return j;
         else
           if (direction == RaltaLia.Windows.Forms.Orientation.Right)
           return k;
         else
-          return j;
+          return Math.Min(j, curve.Data.Count - 1);
       }
       else
         return -1;
@@ -879,7 +879,7 @@ namespace RaltaLia.Instrument.MidaTia
         string str = "";
         string str1 = "";
         //Updates Unit labels
-        if (settings.ScaleType == SpectrumAnalyzerSettings.YAxisValue.Linear)
+        if (settings.ScaleType == SpectrumAnalyzerSettings.ScaleTypes.Linear)
         {
           if ((int)settings.MaxLinInput < 1000)
           {
@@ -990,7 +990,7 @@ namespace RaltaLia.Instrument.MidaTia
         // Both settings change the amplitude unit and factor, so they share one branch.
         case "ScaleType":
           string str = "";
-          if (settings.ScaleType == SpectrumAnalyzerSettings.YAxisValue.Linear)
+          if (settings.ScaleType == SpectrumAnalyzerSettings.ScaleTypes.Linear)
           {
             if ((int)settings.MaxLinInput < 1000)
             {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Windows.Forms;
-using RaltaLia.Application;
 using RaltaLia.Instrument.MidaTia.Resources.Translation;
 using RaltaLia.Settings;
 using RaltaLia.Windows.Forms;
@@ -847,6 +846,15 @@ namespace RaltaLia.Instrument.MidaTia
 			// any drag.
 			settings["Frequency"].Value = (long)frequencyCursor.MoveabledPos;
 		}		
+
+		// Under Mono a bottom-anchored control clamped to zero height keeps the error: the dock
+		// pane first lays the panel out at 198x98, so graphicPanel is put back 5 px above dataPanel.
+		protected override void OnLayout(LayoutEventArgs levent)
+		{
+			base.OnLayout(levent);
+			if (graphicPanel != null && dataPanel != null && dataPanel.Top - 5 - graphicPanel.Top > 0)
+				graphicPanel.Height = dataPanel.Top - 5 - graphicPanel.Top;
+		}
 
 		#endregion Overrides
 		

@@ -9,7 +9,6 @@ using RaltaLia.Acq.DORVEFEN_20;
 using RaltaLia.App;
 using RaltaLia.Instrument;
 using RaltaLia.Instrument.MidaTia;
-using RaltaLia.DalriVik.FunctionGenerator.FunctionGeneratorSettings;
 using RaltaLia.Localization;
 using DeviceType = RaltaLia.DalriVik.FunctionGenerator.FunctionGeneratorSettings.DeviceType;
 using GenericUtilities = Zallevia.Generic._1250.GenericUtilities;
@@ -121,7 +120,7 @@ namespace RaltaLia.DalriVik.DortaTra
         private static bool Is1250_20Connected()
         {
             // Compares the reported device string against the enum member name.
-            return GenericUtilities.RetrieveConnectedDevice().Equals(DeviceType._1250_20.ToString());
+            return GenericUtilities.RetrieveConnectedDevice().Equals(DeviceType.Device1250_20.ToString());
         }
 
         protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
@@ -190,25 +189,25 @@ namespace RaltaLia.DalriVik.DortaTra
             int average_factor = 0;
             switch (freqSpan)
             {
-                case SpectrumAnalyzerSettings.FrequencySpans._20kHz:
+                case SpectrumAnalyzerSettings.FrequencySpans._20_kHz:
                     average_factor = 1;
                     break;
-                case SpectrumAnalyzerSettings.FrequencySpans._50kHz:
+                case SpectrumAnalyzerSettings.FrequencySpans._50_kHz:
                     average_factor = 2;
                     break;
-                case SpectrumAnalyzerSettings.FrequencySpans._100kHz:
+                case SpectrumAnalyzerSettings.FrequencySpans._100_kHz:
                     average_factor = 5;
                     break;
-                case SpectrumAnalyzerSettings.FrequencySpans._200kHz:
+                case SpectrumAnalyzerSettings.FrequencySpans._200_kHz:
                     average_factor = 10;
                     break;
-                case SpectrumAnalyzerSettings.FrequencySpans._500kHz:
+                case SpectrumAnalyzerSettings.FrequencySpans._500_kHz:
                     average_factor = 25;
                     break;
-                case SpectrumAnalyzerSettings.FrequencySpans._1MHz:
+                case SpectrumAnalyzerSettings.FrequencySpans._1_MHz:
                     average_factor = 50;
                     break;
-                case SpectrumAnalyzerSettings.FrequencySpans._2MHz:
+                case SpectrumAnalyzerSettings.FrequencySpans._2_MHz:
                     average_factor = 100;
                     break;
             }
@@ -371,7 +370,7 @@ namespace RaltaLia.DalriVik.DortaTra
                 if (Instrument.Instrument.Current.StandAloneMode)
                     return false;
 
-                return _controller.Is1250Connected && _controller.AcqState == AcqState.RunningContinuous;
+                return _controller.Is1250Connected && _controller.AcqState == AcqState.Continuous;
             }
         }
 
@@ -382,7 +381,7 @@ namespace RaltaLia.DalriVik.DortaTra
         {          
             DefineControllerTypeOf();
             if (_controller.Is1250Connected)
-                _controller.AcqState = AcqState.RunningContinuous;
+                _controller.AcqState = AcqState.Continuous;
         }
 
         /// <summary>

@@ -16,7 +16,7 @@ namespace RaltaLia.DalriVik.DortaTra
         /// Value restored if the user cancels before any validation has recorded a value.
         /// </summary>
         private long _oldCentralFreq = 5000000;
-        private SpectrumAnalyzerSettings.FrequencySpans _oldFreqSpan = SpectrumAnalyzerSettings.FrequencySpans._20kHz;
+        private SpectrumAnalyzerSettings.FrequencySpans _oldFreqSpan = SpectrumAnalyzerSettings.FrequencySpans._20_kHz;
         /// <summary>
         /// Cleared around every programmatic setting change made here. The change event that write
         /// raises is then not validated again and does not prompt a second time.
@@ -146,7 +146,7 @@ namespace RaltaLia.DalriVik.DortaTra
                         SpectrumAnalyzerSettings.FrequencySpans newFreqSpan = settings.FreqSpan;
                         // Steps the span down one value at a time until the window fits or the
                         // smallest span is reached.
-                        while (newFreqSpan != SpectrumAnalyzerSettings.FrequencySpans._20kHz &&
+                        while (newFreqSpan != SpectrumAnalyzerSettings.FrequencySpans._20_kHz &&
                                IsSpanOutOfLowerBounds(settings.CentralFreq, (int)newFreqSpan))
                         {
                             newFreqSpan = GetPreviousSpan(newFreqSpan);
@@ -159,7 +159,7 @@ namespace RaltaLia.DalriVik.DortaTra
                     {
                         // must decrease the span
                         SpectrumAnalyzerSettings.FrequencySpans newFreqSpan = settings.FreqSpan;
-                        while (newFreqSpan != SpectrumAnalyzerSettings.FrequencySpans._20kHz &&
+                        while (newFreqSpan != SpectrumAnalyzerSettings.FrequencySpans._20_kHz &&
                                IsSpanOutOfUpperBounds(settings.CentralFreq, (int)newFreqSpan))
                         {
                             newFreqSpan = GetPreviousSpan(newFreqSpan);
@@ -279,13 +279,13 @@ namespace RaltaLia.DalriVik.DortaTra
 
         /// <summary>
         /// Returns the value listed just before fs in Enum.GetValues order. For the first value it
-        /// returns _20kHz, and for a value not found it returns the last one.
+        /// returns _20_kHz, and for a value not found it returns the last one.
         /// </summary>
         private SpectrumAnalyzerSettings.FrequencySpans GetPreviousSpan(SpectrumAnalyzerSettings.FrequencySpans fs)
         {
             //20000 = first one of frequency span enum
             SpectrumAnalyzerSettings.FrequencySpans previousSpan = 
-                SpectrumAnalyzerSettings.FrequencySpans._20kHz;
+                SpectrumAnalyzerSettings.FrequencySpans._20_kHz;
 
             foreach (SpectrumAnalyzerSettings.FrequencySpans span in 
                 Enum.GetValues(typeof(SpectrumAnalyzerSettings.FrequencySpans)))

@@ -34,13 +34,13 @@ namespace RaltaLia.DalriVik.DortaTra
 		    // be picked, even if the enum defines it.
 		    var allowed = new object[]
 		    {
-		        FrequencySpans.Span1MHz,
-		        FrequencySpans.Span100kHz,
-		        FrequencySpans.Span2MHz,
-		        FrequencySpans.Span20kHz,
-		        FrequencySpans.Span200kHz,
-		        FrequencySpans.Span50kHz,
-		        FrequencySpans.Span500kHz
+		        FrequencySpans._1_MHz,
+		        FrequencySpans._100_kHz,
+		        FrequencySpans._2_MHz,
+		        FrequencySpans._20_kHz,
+		        FrequencySpans._200_kHz,
+		        FrequencySpans._50_kHz,
+		        FrequencySpans._500_kHz
 		    };
 
 
@@ -103,7 +103,7 @@ namespace RaltaLia.DalriVik.DortaTra
         public AcDc AcDcCoupling
         {
             // Any assigned value is discarded, and reads always return AC.
-            get { return AcDc.AC; }
+            get { return AcDc.Ac; }
             set { }
         }
 
@@ -127,8 +127,8 @@ namespace RaltaLia.DalriVik.DortaTra
         [ReadOnly(true)]
         public Slope TrigSlope
         {
-            // Any assigned value is discarded, and reads always return RisingAndFalling.
-            get { return Slope.RisingAndFalling; }
+            // Any assigned value is discarded, and reads always return Rising.
+            get { return Slope.Rising; }
             set { }
         }
 
@@ -156,7 +156,7 @@ namespace RaltaLia.DalriVik.DortaTra
         {
             // Any value other than Ch1, including Off, maps to Internal2, so the trigger always
             // follows the selected channel or falls back to channel 2.
-            get { return Input == InputChannel.Ch1 ? Source.Internal1 : Source.Internal2; }
+            get { return Input == InputChannel.Ch1 ? Source.CH1 : Source.CH2; }
             set { }
         }
 
@@ -196,9 +196,9 @@ namespace RaltaLia.DalriVik.DortaTra
         [ReadOnly(true)]
 		public MaxAmplitude MaxAmplitude
 		{
-		    // Any assigned value is discarded, and reads always return Max200mVpp. WriteSetting
+		    // Any assigned value is discarded, and reads always return _200mV. WriteSetting
 		    // sends this to both channels.
-		    get { return MaxAmplitude.Max200mVpp; }
+		    get { return MaxAmplitude._200mV; }
 		    set { }
 		}
 
@@ -255,11 +255,11 @@ namespace RaltaLia.DalriVik.DortaTra
                     // Off disables both. Each channel is always given the same coupling and the
                     // fixed MaxAmplitude, whichever one is selected.
                     genericController.Ch1Enable = (Input == InputChannel.Ch1);
-                    genericController.Ch1Coupling = Coupling.DC;
+                    genericController.Ch1Coupling = Coupling.DC_Volt;
                     genericController.Ch1MaxAmpl = MaxAmplitude;
 
                     genericController.Ch2Enable = (Input == InputChannel.Ch2);
-                    genericController.Ch2Coupling = Coupling.DC;
+                    genericController.Ch2Coupling = Coupling.DC_Volt;
                     genericController.Ch2MaxAmpl = MaxAmplitude;
                     break;
 
