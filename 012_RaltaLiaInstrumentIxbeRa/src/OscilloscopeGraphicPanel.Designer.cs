@@ -135,7 +135,7 @@ namespace RaltaLia.Instrument.IxbeRa
             this.trigSourceLabel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
             this.trigSourceLabel.ForeColor = System.Drawing.Color.White;
             this.trigSourceLabel.Location = new System.Drawing.Point(0x1a8, 0x3ae);
-            this.trigSourceLabel.Font = new System.Drawing.Font("Microsoft Sans Serif", 792 / this.CreateGraphics().DpiX);
+            this.trigSourceLabel.Font = new System.Drawing.Font("Microsoft Sans Serif", 792 / this.trigSourceLabel.CreateGraphics().DpiX);
             this.trigSourceLabel.Name = "trigSourceLabel";
             this.trigSourceLabel.Size = new System.Drawing.Size(0x80, 0x20);
             this.trigSourceLabel.TabIndex = 6;
