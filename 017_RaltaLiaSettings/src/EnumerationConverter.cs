@@ -73,7 +73,8 @@ namespace RaltaLia.Settings
         }
 
         /// <summary>
-        /// Accepts a member's translated text or its name.
+        /// Accepts a member's translated text or its name; a text shared by several members means
+        /// the one offered in the drop-down.
         /// </summary>
         public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
         {
@@ -84,7 +85,7 @@ namespace RaltaLia.Settings
             if (!(value is string text) || enumType == null)
                 return base.ConvertFrom(context, culture, value);
             text = text.Trim();
-            foreach (string name in Enum.GetNames(enumType))
+            foreach (string name in GetStandardValues(context).Cast<object>().Select(member => member.ToString()).Concat(Enum.GetNames(enumType)))
             {
                 if (Translator.GetEnumText(enumType, name) == text)
                     return Enum.Parse(enumType, name);

@@ -7,6 +7,7 @@ namespace Settings.Tests
 {
     public enum Speed
     {
+        [Translation("Settings.Tests.Strings", "Slow")] OldSlow = 0,
         [Translation("Settings.Tests.Strings", "Slow")] Slow = 1,
         [Translation("Settings.Tests.Strings", "NoSuchKey")] _50_mV = 2,
         Fast = 3
