@@ -47,10 +47,7 @@ namespace RaltaLia.Settings
     {
         public ReloadableAttribute(bool reloadable)
         {
-            Reloadable = reloadable;
         }
-
-        public bool Reloadable { get; }
     }
 
     /// <summary>
@@ -61,12 +58,7 @@ namespace RaltaLia.Settings
     {
         public StepAttribute(object coarse, object fine)
         {
-            Coarse = coarse;
-            Fine = fine;
         }
-
-        public object Coarse { get; }
-        public object Fine { get; }
     }
 
     /// <summary>
@@ -77,27 +69,20 @@ namespace RaltaLia.Settings
     public class ValidationAttribute : Attribute
     {
         public ValidationAttribute(Type type, object min, object max, string format)
-            : this(type, min, max, format, true)
         {
-        }
-
-        public ValidationAttribute(Type type, object min, object max, string format, bool loopStep)
-        {
-            Type = type;
             Min = min;
             Max = max;
             Format = format;
-            LoopStep = loopStep;
         }
 
-        public Type Type { get; }
+        public ValidationAttribute(Type type, object min, object max, string format, bool loopStep)
+            : this(type, min, max, format)
+        {
+        }
+
         public object Min { get; }
         public object Max { get; }
         public string Format { get; }
-
-        /// <summary>
-        /// Stepping past one end wraps to the other when true, and stops at the end when false.
-        /// </summary>
         public bool LoopStep { get; set; }
 
         /// <summary>

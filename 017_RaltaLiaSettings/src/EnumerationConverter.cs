@@ -67,11 +67,6 @@ namespace RaltaLia.Settings
             return GetOtherConverter(context)?.CanConvertFrom(context, sourceType) ?? (sourceType == typeof(string) || base.CanConvertFrom(context, sourceType));
         }
 
-        public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
-        {
-            return GetOtherConverter(context)?.CanConvertTo(context, destinationType) ?? base.CanConvertTo(context, destinationType);
-        }
-
         /// <summary>
         /// Accepts a member's translated text or its name; a text shared by several members means
         /// the one offered in the drop-down.

@@ -11,11 +11,9 @@ namespace RaltaLia.Settings
     /// </summary>
     internal static class NumberText
     {
-        internal static bool CanConvertFrom(Type sourceType) => sourceType == typeof(string);
-
         internal static object Parse(ITypeDescriptorContext context, object value, Type type)
         {
-            string text = ((string)value).Replace(" ", "").Replace("\u00A0", "").Replace("\u202F", "").Replace(',', '.');
+            string text = ((string)value).Replace(" ", "").Replace(',', '.');
             object number = decimal.Parse(text, NumberStyles.Float, CultureInfo.InvariantCulture);
             ValidationAttribute validation = EnumerationConverter.ItemOf(context)?.Validation;
             return ValueConverter.ChangeType(validation == null ? number : validation.Clamp(number), type);
@@ -24,14 +22,12 @@ namespace RaltaLia.Settings
         internal static string Format(ITypeDescriptorContext context, CultureInfo culture, object value)
         {
             string format = EnumerationConverter.ItemOf(context)?.Validation?.Format;
-            return ((IFormattable)value).ToString(format, culture ?? CultureInfo.CurrentCulture).Trim();
+            return ((IFormattable)value).ToString(format, culture).Trim();
         }
     }
 
     public class FloatTypeConverter : SingleConverter
     {
-        public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType) => NumberText.CanConvertFrom(sourceType) || base.CanConvertFrom(context, sourceType);
-
         public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value) =>
             value is string ? NumberText.Parse(context, value, typeof(float)) : base.ConvertFrom(context, culture, value);
 
@@ -41,8 +37,6 @@ namespace RaltaLia.Settings
 
     public class LongTypeConverter : Int64Converter
     {
-        public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType) => NumberText.CanConvertFrom(sourceType) || base.CanConvertFrom(context, sourceType);
-
         public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value) =>
             value is string ? NumberText.Parse(context, value, typeof(long)) : base.ConvertFrom(context, culture, value);
 
@@ -52,8 +46,6 @@ namespace RaltaLia.Settings
 
     public class IntTypeConverter : Int32Converter
     {
-        public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType) => NumberText.CanConvertFrom(sourceType) || base.CanConvertFrom(context, sourceType);
-
         public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value) =>
             value is string ? NumberText.Parse(context, value, typeof(int)) : base.ConvertFrom(context, culture, value);
 

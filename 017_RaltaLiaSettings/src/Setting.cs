@@ -53,7 +53,7 @@ namespace RaltaLia.Settings
             itemsByName = new Dictionary<string, SettingItem>();
             foreach (PropertyInfo property in GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
             {
-                if (property.GetIndexParameters().Length > 0 || itemsByName.ContainsKey(property.Name))
+                if (property.GetIndexParameters().Length > 0)
                     continue;
                 SettingItem item = new SettingItem(this, property);
                 items.Add(item);
@@ -75,8 +75,6 @@ namespace RaltaLia.Settings
 
         public virtual void WriteAllSettings()
         {
-            foreach (SettingItem item in Items)
-                WriteSetting(item.Name);
         }
 
         /// <summary>

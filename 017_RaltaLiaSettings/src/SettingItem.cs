@@ -24,9 +24,6 @@ namespace RaltaLia.Settings
             visible = property.GetCustomAttribute<BrowsableAttribute>()?.Browsable ?? true;
             readOnly = (property.GetCustomAttribute<ReadOnlyAttribute>()?.IsReadOnly ?? false) || property.GetSetMethod() == null;
             DefaultValue = property.GetCustomAttribute<DefaultValueAttribute>()?.Value;
-            StepAttribute step = property.GetCustomAttribute<StepAttribute>();
-            CoarseStep = step?.Coarse;
-            FineStep = step?.Fine;
             Validation = property.GetCustomAttribute<ValidationAttribute>();
             Translation = property.GetCustomAttribute<TranslationAttribute>();
         }
@@ -93,7 +90,7 @@ namespace RaltaLia.Settings
             get { return allowedEnumValues; }
             set
             {
-                allowedEnumValues = value ?? new object[0];
+                allowedEnumValues = value;
                 owner.OnChanged();
             }
         }

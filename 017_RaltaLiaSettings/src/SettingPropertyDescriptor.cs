@@ -12,8 +12,6 @@ namespace RaltaLia.Settings
     /// </summary>
     internal class SettingPropertyDescriptor : PropertyDescriptor
     {
-        private TypeConverter converter;
-
         public SettingPropertyDescriptor(SettingItem item, string categoryPrefix)
             : base(item.Name, GetAttributes(item, categoryPrefix))
         {
@@ -34,11 +32,9 @@ namespace RaltaLia.Settings
             if (translation != null)
             {
                 var assembly = item.Property.DeclaringType.Assembly;
-                string category = Translator.GetString(assembly, translation.ResourceBaseName, translation.CategoryKey);
-                if (category == null && translation.CategoryKey != null)
-                    category = translation.CategoryKey.StartsWith("Category") ? translation.CategoryKey.Substring("Category".Length) : translation.CategoryKey;
-                if (category != null)
-                    attributes.Add(new CategoryAttribute(categoryPrefix + category));
+                string category = Translator.GetString(assembly, translation.ResourceBaseName, translation.CategoryKey)
+                    ?? (translation.CategoryKey.StartsWith("Category") ? translation.CategoryKey.Substring("Category".Length) : translation.CategoryKey);
+                attributes.Add(new CategoryAttribute(categoryPrefix + category));
                 attributes.Add(new DisplayNameAttribute(Translator.GetString(assembly, translation.ResourceBaseName, translation.NameKey) ?? item.Name));
                 attributes.Add(new DescriptionAttribute(Translator.GetString(assembly, translation.ResourceBaseName, translation.DescriptionKey) ?? ""));
             }
@@ -49,28 +45,6 @@ namespace RaltaLia.Settings
         public override Type PropertyType => Item.Property.PropertyType;
         public override bool IsReadOnly => Item.ReadOnly;
 
-        /// <summary>
-        /// The property's TypeConverter, built with its (Type) constructor when it has one.
-        /// </summary>
-        public override TypeConverter Converter
-        {
-            get
-            {
-                if (converter == null)
-                {
-                    string name = ((TypeConverterAttribute)Attributes[typeof(TypeConverterAttribute)])?.ConverterTypeName;
-                    Type type = string.IsNullOrEmpty(name) ? null : Type.GetType(name);
-                    if (type == null)
-                        converter = TypeDescriptor.GetConverter(PropertyType);
-                    else if (type.GetConstructor(new[] { typeof(Type) }) != null)
-                        converter = (TypeConverter)Activator.CreateInstance(type, PropertyType);
-                    else
-                        converter = (TypeConverter)Activator.CreateInstance(type);
-                }
-                return converter;
-            }
-        }
-
         public override object GetValue(object component) => Item.Value;
 
         public override void SetValue(object component, object value)
@@ -79,7 +53,7 @@ namespace RaltaLia.Settings
             OnValueChanged(component, EventArgs.Empty);
         }
 
-        public override bool CanResetValue(object component) => Item.DefaultValue != null && !Item.ReadOnly && ShouldSerializeValue(component);
+        public override bool CanResetValue(object component) => !Item.ReadOnly && ShouldSerializeValue(component);
 
         public override void ResetValue(object component) => SetValue(component, GetDefault(Item));
 
@@ -93,19 +67,9 @@ namespace RaltaLia.Settings
             return !Equals(Item.Value, GetDefault(Item));
         }
 
-        /// <summary>
-        /// The item's default in the property's type; as given when it does not convert.
-        /// </summary>
         private static object GetDefault(SettingItem item)
         {
-            try
-            {
-                return ValueConverter.ChangeType(item.DefaultValue, item.Property.PropertyType);
-            }
-            catch (Exception e) when (e is InvalidCastException || e is FormatException || e is ArgumentException || e is OverflowException)
-            {
-                return item.DefaultValue;
-            }
+            return ValueConverter.ChangeType(item.DefaultValue, item.Property.PropertyType);
         }
     }
 }

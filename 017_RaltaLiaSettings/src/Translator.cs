@@ -6,8 +6,8 @@ using System.Resources;
 namespace RaltaLia.Settings
 {
     /// <summary>
-    /// Reads the texts named by Translation attributes. A resource is looked up in the assembly
-    /// declaring the attribute, then in every loaded assembly; null when resource or key is missing.
+    /// Reads the texts named by Translation attributes from the resource in the assembly declaring
+    /// the attribute; null when the key is missing.
     /// </summary>
     internal static class Translator
     {
@@ -17,50 +17,13 @@ namespace RaltaLia.Settings
 
         internal static string GetString(Assembly assembly, string baseName, string key)
         {
-            if (baseName == null || key == null)
-                return null;
-            ResourceManager manager = GetManager(assembly, baseName);
-            if (manager == null)
-                return null;
-            try
-            {
-                return manager.GetString(key);
-            }
-            catch (MissingManifestResourceException)
-            {
-                return null;
-            }
-        }
-
-        private static ResourceManager GetManager(Assembly assembly, string baseName)
-        {
+            ResourceManager manager;
             lock (managers)
             {
-                if (managers.TryGetValue(baseName, out ResourceManager manager))
-                    return manager;
-                Assembly owner = HasResource(assembly, baseName) ? assembly : null;
-                if (owner == null)
-                {
-                    foreach (Assembly loaded in AppDomain.CurrentDomain.GetAssemblies())
-                    {
-                        if (HasResource(loaded, baseName))
-                        {
-                            owner = loaded;
-                            break;
-                        }
-                    }
-                }
-                if (owner == null)
-                    return null;
-                manager = new ResourceManager(baseName, owner);
-                managers.Add(baseName, manager);
-                return manager;
+                if (!managers.TryGetValue(baseName, out manager))
+                    managers.Add(baseName, manager = new ResourceManager(baseName, assembly));
             }
-        }
-
-        private static bool HasResource(Assembly assembly, string baseName)
-        {
-            return !assembly.IsDynamic && assembly.GetManifestResourceInfo(baseName + ".resources") != null;
+            return manager.GetString(key);
         }
 
         /// <summary>

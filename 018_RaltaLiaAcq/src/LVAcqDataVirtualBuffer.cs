@@ -13,8 +13,7 @@ namespace RaltaLia.Acq
         {
             lock (mBuffers)
             {
-                if (!mBuffers.Contains(buffer))
-                    mBuffers.Add(buffer);
+                mBuffers.Add(buffer);
             }
         }
 

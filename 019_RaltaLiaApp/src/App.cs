@@ -67,7 +67,7 @@ namespace RaltaLia.App
 
         protected virtual void FreeHardware()
         {
-            instrumentMngr?.Factory.Dispose();
+            instrumentMngr.Factory.Dispose();
         }
 
         internal void Start(bool isStandAlone)
@@ -77,7 +77,7 @@ namespace RaltaLia.App
 
         internal void Abort()
         {
-            instrumentMngr?.Dispose();
+            instrumentMngr.Dispose();
         }
     }
 }

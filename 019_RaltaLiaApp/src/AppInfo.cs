@@ -24,7 +24,7 @@ namespace RaltaLia.App
 
         public Bitmap Image { get; }
 
-        public string Name => resources.GetString(nameResKey) ?? nameResKey;
+        public string Name => resources.GetString(nameResKey);
     }
 
     /// <summary>

@@ -27,12 +27,10 @@ namespace RaltaLia.App
             list.HideSelection = false;
             foreach (AppInfo app in apps)
             {
-                if (app.Image != null)
-                    images.Images.Add(app.Image);
-                list.Items.Add(new ListViewItem(app.Name, app.Image != null ? images.Images.Count - 1 : -1) { Tag = app });
+                images.Images.Add(app.Image);
+                list.Items.Add(new ListViewItem(app.Name, images.Images.Count - 1) { Tag = app });
             }
-            if (list.Items.Count > 0)
-                list.Items[0].Selected = true;
+            list.Items[0].Selected = true;
             list.DoubleClick += (s, e) => { if (list.SelectedItems.Count > 0) DialogResult = DialogResult.OK; };
 
             standAlone.Text = "Run without hardware (stand-alone)";

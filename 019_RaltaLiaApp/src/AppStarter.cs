@@ -69,7 +69,7 @@ namespace RaltaLia.App
             var app = (App)Activator.CreateInstance(appToStart.Info.AppType);
             app.Start(appToStart.StandAloneMode);
             AppForm form = app.CreateApplication();
-            if (SplashScreen != null && !SplashScreen.IsDisposed)
+            if (!SplashScreen.IsDisposed)
                 SplashScreen.Close();
             if (form == null)
             {

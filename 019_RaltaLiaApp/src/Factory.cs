@@ -32,8 +32,6 @@ namespace RaltaLia.App
             LifetimeServices.LeaseTime = TimeSpan.Zero;
         }
 
-        public string ComponentName => "Factory";
-
         /// <summary>
         /// The launcher's factory, reached from another process at factoryAddress.
         /// </summary>
@@ -68,9 +66,8 @@ namespace RaltaLia.App
         {
             lock (sync)
             {
-                if (instances.TryGetValue(t, out object instance))
-                    return instance;
-                return instances.Values.FirstOrDefault(t.IsInstanceOfType);
+                instances.TryGetValue(t, out object instance);
+                return instance;
             }
         }
 
@@ -108,7 +105,7 @@ namespace RaltaLia.App
         {
             lock (sync)
             {
-                return keyedInstances.FirstOrDefault(p => p.Key == key && t != null && t.IsInstanceOfType(p.Value)).Value;
+                return keyedInstances.FirstOrDefault(p => p.Key == key && t.IsInstanceOfType(p.Value)).Value;
             }
         }
 
@@ -121,29 +118,6 @@ namespace RaltaLia.App
                 keyedInstances.RemoveAll(p => removed.Contains(p.Value));
             }
             DisposeAll(removed);
-        }
-
-        public object GetMultiInstanceOf(Type t, int index)
-        {
-            return GetMultipleInstanceOf(index.ToString(), t);
-        }
-
-        public object CreateMultiInstance(Type t, int index, object[] args)
-        {
-            return CreateMultipleInstance(index.ToString(), t, args);
-        }
-
-        public int GetNbInstance(Type t)
-        {
-            lock (sync)
-            {
-                return keyedInstances.Count(p => t.IsInstanceOfType(p.Value));
-            }
-        }
-
-        public void RemoveInstance(Type t, int index)
-        {
-            DisposeMultipleInstanceOf(index.ToString(), t);
         }
 
         /// <summary>
@@ -168,7 +142,7 @@ namespace RaltaLia.App
 
         private object[] ResolveArgs(object[] args)
         {
-            return args?.Select(a => a as string == FactoryReference ? this : a).ToArray();
+            return args.Select(a => a as string == FactoryReference ? this : a).ToArray();
         }
 
         private static void DisposeAll(IEnumerable<object> objects)

@@ -18,7 +18,7 @@ namespace RaltaLia.App
             TopMost = true;
             BackgroundImage = image;
             BackgroundImageLayout = ImageLayout.Stretch;
-            ClientSize = image != null ? image.Size : new Size(400, 250);
+            ClientSize = image.Size;
             Text = title;
 
             var titleLabel = new Label { Text = title, AutoSize = true, BackColor = Color.Transparent, Font = new Font(Font.FontFamily, 16f, FontStyle.Bold), Location = new Point(12, 12) };

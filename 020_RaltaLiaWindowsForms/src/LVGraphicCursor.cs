@@ -109,18 +109,6 @@ namespace RaltaLia.Windows.Forms
 
         public bool AxisRef { get; set; }
 
-        private PanelRegion Side
-        {
-            get
-            {
-                if (Region != PanelRegion.Plot)
-                {
-                    return Region;
-                }
-                return MoveabledAxis != null && MoveabledAxis.IsHorizontal ? PanelRegion.South : PanelRegion.West;
-            }
-        }
-
         /// <summary>Tip first, then the two corners of the base, from the current layout.</summary>
         private PointF[] Corners()
         {
@@ -128,14 +116,12 @@ namespace RaltaLia.Windows.Forms
             p = Math.Max(-30000f, Math.Min(30000f, p));
             float w = WindowSize.Width;
             float h = WindowSize.Height;
-            switch (Side)
+            switch (Region)
             {
                 case PanelRegion.East:
                     return new[] { new PointF(w, p), new PointF(w + length, p - width), new PointF(w + length, p + width) };
                 case PanelRegion.South:
                     return new[] { new PointF(p, h), new PointF(p - width, h + length), new PointF(p + width, h + length) };
-                case PanelRegion.North:
-                    return new[] { new PointF(p, 0), new PointF(p - width, -length), new PointF(p + width, -length) };
                 default:
                     return new[] { new PointF(0, p), new PointF(-length, p - width), new PointF(-length, p + width) };
             }
@@ -180,7 +166,7 @@ namespace RaltaLia.Windows.Forms
         }
     }
 
-    /// <summary>Text drawn in the region it was added to, at TextLocation from the region's corner.</summary>
+    /// <summary>Text drawn under the plot, at TextLocation from the plot's bottom-left corner.</summary>
     public class LVGraphicTitle : LVGraphicDrawable
     {
         public Pen TextPen { get; set; } = new Pen(Color.Black, 1f);
@@ -189,7 +175,7 @@ namespace RaltaLia.Windows.Forms
 
         public Point TextLocation { get; set; }
 
-        /// <summary>Centre the text horizontally on the plot (or in its side margin).</summary>
+        /// <summary>Centre the text horizontally under the plot.</summary>
         public bool Centered { get; set; }
 
         public override Color TextColor
@@ -200,42 +186,14 @@ namespace RaltaLia.Windows.Forms
 
         internal override void Draw(Graphics g)
         {
-            if (string.IsNullOrEmpty(Text))
-            {
-                return;
-            }
-            float w = WindowSize.Width;
-            float h = WindowSize.Height;
-            PointF origin;
-            float span = w;
-            switch (Region)
-            {
-                case PanelRegion.South:
-                    origin = new PointF(0, h);
-                    break;
-                case PanelRegion.North:
-                    origin = new PointF(0, -Margins.Top);
-                    break;
-                case PanelRegion.West:
-                    origin = new PointF(-Margins.Left, 0);
-                    span = Margins.Left;
-                    break;
-                case PanelRegion.East:
-                    origin = new PointF(w, 0);
-                    span = Margins.Right;
-                    break;
-                default:
-                    origin = PointF.Empty;
-                    break;
-            }
-            float x = origin.X + TextLocation.X;
+            float x = TextLocation.X;
             if (Centered)
             {
-                x += (span - g.MeasureString(Text, TextFont).Width) / 2f;
+                x += (WindowSize.Width - g.MeasureString(Text, TextFont).Width) / 2f;
             }
             using (SolidBrush brush = new SolidBrush(TextColor))
             {
-                g.DrawString(Text, TextFont, brush, x, origin.Y + TextLocation.Y);
+                g.DrawString(Text, TextFont, brush, x, WindowSize.Height + TextLocation.Y);
             }
         }
     }

@@ -22,7 +22,7 @@ namespace RaltaLia.Windows.Forms
             {
                 lock (dataLock)
                 {
-                    data = value ?? new List<PointF>();
+                    data = value;
                 }
             }
         }
@@ -97,10 +97,6 @@ namespace RaltaLia.Windows.Forms
                 }
                 PointF a = data[low];
                 PointF b = data[high];
-                if (b.X == a.X)
-                {
-                    return a.Y;
-                }
                 return a.Y + (b.Y - a.Y) * (x - a.X) / (b.X - a.X);
             }
         }

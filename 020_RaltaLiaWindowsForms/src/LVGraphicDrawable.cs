@@ -1,5 +1,4 @@
 using System.Drawing;
-using System.Windows.Forms;
 
 namespace RaltaLia.Windows.Forms
 {
@@ -37,17 +36,9 @@ namespace RaltaLia.Windows.Forms
         public virtual string Text { get; set; } = "";
 
         /// <summary>Size of the plot rectangle at the last layout.</summary>
-        public Size WindowSize { get; private set; }
+        public Size WindowSize { get; internal set; }
 
         internal PanelRegion Region { get; set; }
-
-        internal Padding Margins { get; private set; }
-
-        internal void Layout(Size plot, Padding margins)
-        {
-            WindowSize = plot;
-            Margins = margins;
-        }
 
         internal abstract void Draw(Graphics g);
 

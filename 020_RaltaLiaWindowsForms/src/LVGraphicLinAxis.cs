@@ -40,8 +40,7 @@ namespace RaltaLia.Windows.Forms
         {
             get
             {
-                return Orientation == Orientation.Horizontal || Orientation == Orientation.HorizontalInverted
-                    || Orientation == Orientation.Bottom || Orientation == Orientation.Top;
+                return Orientation == Orientation.Horizontal || Orientation == Orientation.Bottom;
             }
         }
 
@@ -104,8 +103,8 @@ namespace RaltaLia.Windows.Forms
             bool vertical = !IsHorizontal;
             int w = WindowSize.Width;
             int h = WindowSize.Height;
-            // Side of the plot the scale sits on: the margin it was added to, else left/bottom.
-            bool far = vertical ? Region == PanelRegion.East : Region == PanelRegion.North;
+            // A vertical axis added to the right margin has its scale there; any other on the left or bottom.
+            bool far = vertical && Region == PanelRegion.East;
             using (Pen pen = new Pen(ItemColor, LineWidth))
             using (Font font = new Font(FontFamily.GenericSansSerif, ScaleFontSize))
             using (SolidBrush brush = new SolidBrush(TextColor))
@@ -167,12 +166,11 @@ namespace RaltaLia.Windows.Forms
                         g.DrawString(Units, font, brush, w, textPos + outward * (ShowNumbers ? lineHeight : 0f), format);
                     }
                 }
-                float titlePos = vertical ? textPos : (ShowNumbers ? textPos + outward * lineHeight : edge + outward);
-                DrawTitle(g, vertical, titlePos, far);
+                DrawTitle(g, ShowNumbers ? textPos + outward * lineHeight : edge + outward);
             }
         }
 
-        internal virtual void DrawTitle(Graphics g, bool vertical, float textPos, bool far)
+        internal virtual void DrawTitle(Graphics g, float textPos)
         {
         }
     }
@@ -230,7 +228,7 @@ namespace RaltaLia.Windows.Forms
 
     /// <summary>
     /// Axis whose graduations start at Anchor and step by Spacing both ways; Text is its title,
-    /// drawn in its margin after the numbers.
+    /// drawn under the plot after the numbers.
     /// </summary>
     public class LVGraphicAnchorAxis : LVGraphicLinAxis
     {
@@ -261,28 +259,17 @@ namespace RaltaLia.Windows.Forms
             return values;
         }
 
-        internal override void DrawTitle(Graphics g, bool vertical, float textPos, bool far)
+        internal override void DrawTitle(Graphics g, float textPos)
         {
-            if (string.IsNullOrEmpty(Text) || Region == PanelRegion.Plot)
+            if (string.IsNullOrEmpty(Text))
             {
                 return;
             }
             using (Font font = new Font(FontFamily.GenericSansSerif, TitleFontSize))
             using (SolidBrush brush = new SolidBrush(TextColor))
-            using (StringFormat format = new StringFormat())
+            using (StringFormat format = new StringFormat { Alignment = StringAlignment.Center })
             {
-                if (vertical)
-                {
-                    format.Alignment = far ? StringAlignment.Near : StringAlignment.Far;
-                    format.LineAlignment = StringAlignment.Far;
-                    g.DrawString(Text, font, brush, textPos, 0f, format);
-                }
-                else
-                {
-                    format.Alignment = StringAlignment.Center;
-                    format.LineAlignment = far ? StringAlignment.Far : StringAlignment.Near;
-                    g.DrawString(Text, font, brush, WindowSize.Width / 2f, textPos, format);
-                }
+                g.DrawString(Text, font, brush, WindowSize.Width / 2f, textPos, format);
             }
         }
     }

@@ -44,28 +44,15 @@ namespace RaltaLia.Windows.Forms
 
         /// <summary>
         /// Sets property propertyName of c to components[i] + the resource keys[i] of resType,
-        /// concatenated over i. A missing resource gives the key itself.
+        /// concatenated over i.
         /// </summary>
-        public static void SetPropertyFromResKey(Control c, Type resType, string[] keys, string[] components, string propertyName, CultureInfo culture = null)
+        public static void SetPropertyFromResKey(Control c, Type resType, string[] keys, string[] components, string propertyName, CultureInfo culture)
         {
-            PropertyInfo managerProperty = resType.GetProperty("ResourceManager", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
-            ResourceManager manager = managerProperty?.GetValue(null, null) as ResourceManager;
+            ResourceManager manager = (ResourceManager)resType.GetProperty("ResourceManager", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null, null);
             StringBuilder text = new StringBuilder();
             for (int i = 0; i < keys.Length; i++)
             {
-                if (components != null && i < components.Length)
-                {
-                    text.Append(components[i]);
-                }
-                string value = null;
-                try
-                {
-                    value = manager?.GetString(keys[i], culture);
-                }
-                catch (MissingManifestResourceException)
-                {
-                }
-                text.Append(value ?? keys[i]);
+                text.Append(components[i]).Append(manager.GetString(keys[i], culture));
             }
             PropertyInfo property = c.GetType().GetProperty(propertyName);
             string result = text.ToString();

@@ -11,7 +11,6 @@ namespace RaltaLia.Windows.Forms
         PLAN = All,
         Left,
         Right,
-        Top,
         Bottom,
         Horizontal,
         HORIZONTAL = Horizontal,

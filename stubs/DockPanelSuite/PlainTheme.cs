@@ -8,14 +8,10 @@ namespace WeifenLuo.WinFormsUI.Docking
 {
     public class PlainTheme : ThemeBase
     {
-        public PlainTheme() : this(null)
-        {
-        }
-
         public PlainTheme(DockPanelSkin skin)
         {
             var d = new DockPanel().Theme;
-            Skin = skin ?? d.Skin;
+            Skin = skin;
             ColorPalette = d.ColorPalette;
             ImageService = d.ImageService;
             PaintingService = d.PaintingService;

@@ -6,7 +6,7 @@ namespace TiePie.LibTiePie
 {
     public enum DeviceType { Oscilloscope = 1, Generator = 2 }
 
-    public enum MeasureMode { Stream = 1, Block = 2 }
+    public enum MeasureMode { Block = 2 }
 
     public enum TriggerKind { Rising, Falling }
 

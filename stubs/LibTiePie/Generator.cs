@@ -49,25 +49,25 @@ namespace TiePie.LibTiePie
         public double Frequency
         {
             get { lock (Sync) return frequency; }
-            set { lock (Sync) if (value > 0 && !double.IsInfinity(value)) frequency = value; }
+            set { lock (Sync) frequency = value; }
         }
 
         public double Amplitude
         {
             get { lock (Sync) return amplitude; }
-            set { lock (Sync) if (!double.IsNaN(value)) amplitude = Math.Abs(value); }
+            set { lock (Sync) amplitude = Math.Abs(value); }
         }
 
         public double Offset
         {
             get { lock (Sync) return offset; }
-            set { lock (Sync) if (!double.IsNaN(value)) offset = value; }
+            set { lock (Sync) offset = value; }
         }
 
         public double Symmetry
         {
             get { lock (Sync) return symmetry; }
-            set { lock (Sync) if (!double.IsNaN(value)) symmetry = Math.Max(0, Math.Min(1, value)); }
+            set { lock (Sync) symmetry = value; }
         }
 
         public void Dispose()

@@ -25,7 +25,7 @@ namespace TiePie.LibTiePie
                 channels.Add(new OscilloscopeChannel());
         }
 
-        public uint MeasureModes => (uint)(MeasureMode.Stream | MeasureMode.Block);
+        public uint MeasureModes => (uint)MeasureMode.Block;
 
         public MeasureMode MeasureMode { get; set; } = MeasureMode.Block;
 

@@ -10,38 +10,29 @@ namespace System.Windows.Threading
         [ThreadStatic]
         private static Dispatcher current;
 
-        private readonly SynchronizationContext context;
-
-        private Dispatcher()
-        {
-            Thread = Thread.CurrentThread;
-            context = SynchronizationContext.Current;
-        }
+        private readonly Thread thread = Thread.CurrentThread;
+        private readonly SynchronizationContext context = SynchronizationContext.Current;
 
         public static Dispatcher CurrentDispatcher => current ?? (current = new Dispatcher());
 
-        public Thread Thread { get; }
-
-        public bool CheckAccess() => Thread == Thread.CurrentThread;
-
-        public object Invoke(Delegate method, params object[] args)
+        public object Invoke(Delegate method)
         {
             object result = null;
             Exception error = null;
-            if (CheckAccess() || context == null)
-                Run(method, args, ref result, ref error);
+            if (thread == Thread.CurrentThread || context == null)
+                Run(method, ref result, ref error);
             else
-                context.Send(_ => Run(method, args, ref result, ref error), null);
+                context.Send(_ => Run(method, ref result, ref error), null);
             if (error != null)
                 ExceptionDispatchInfo.Capture(error).Throw();
             return result;
         }
 
-        private static void Run(Delegate method, object[] args, ref object result, ref Exception error)
+        private static void Run(Delegate method, ref object result, ref Exception error)
         {
             try
             {
-                result = method.DynamicInvoke(args);
+                result = method.DynamicInvoke();
             }
             catch (TargetInvocationException ex) when (ex.InnerException != null)
             {

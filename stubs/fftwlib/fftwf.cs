@@ -7,20 +7,11 @@ namespace RaltaLia.FftwLib
 {
     public enum fftw_direction : int
     {
-        Forward = -1,
-        Backward = 1
+        Forward = -1
     }
 
-    [Flags]
     public enum fftw_flags : uint
     {
-        Measure = 0,
-        DestroyInput = 1,
-        Unaligned = 2,
-        ConserveMemory = 4,
-        Exhaustive = 8,
-        PreserveInput = 16,
-        Patient = 32,
         Estimate = 64
     }
 
