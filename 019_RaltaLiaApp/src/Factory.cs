@@ -32,6 +32,8 @@ namespace RaltaLia.App
             LifetimeServices.LeaseTime = TimeSpan.Zero;
         }
 
+        public string ComponentName => "Factory";
+
         /// <summary>
         /// The launcher's factory, reached from another process at factoryAddress.
         /// </summary>
@@ -66,8 +68,9 @@ namespace RaltaLia.App
         {
             lock (sync)
             {
-                instances.TryGetValue(t, out object instance);
-                return instance;
+                if (instances.TryGetValue(t, out object instance))
+                    return instance;
+                return instances.Values.FirstOrDefault(t.IsInstanceOfType);
             }
         }
 
@@ -105,7 +108,7 @@ namespace RaltaLia.App
         {
             lock (sync)
             {
-                return keyedInstances.FirstOrDefault(p => p.Key == key && t.IsInstanceOfType(p.Value)).Value;
+                return keyedInstances.FirstOrDefault(p => p.Key == key && t != null && t.IsInstanceOfType(p.Value)).Value;
             }
         }
 
@@ -118,6 +121,29 @@ namespace RaltaLia.App
                 keyedInstances.RemoveAll(p => removed.Contains(p.Value));
             }
             DisposeAll(removed);
+        }
+
+        public object GetMultiInstanceOf(Type t, int index)
+        {
+            return GetMultipleInstanceOf(index.ToString(), t);
+        }
+
+        public object CreateMultiInstance(Type t, int index, object[] args)
+        {
+            return CreateMultipleInstance(index.ToString(), t, args);
+        }
+
+        public int GetNbInstance(Type t)
+        {
+            lock (sync)
+            {
+                return keyedInstances.Count(p => t.IsInstanceOfType(p.Value));
+            }
+        }
+
+        public void RemoveInstance(Type t, int index)
+        {
+            DisposeMultipleInstanceOf(index.ToString(), t);
         }
 
         /// <summary>
@@ -142,7 +168,7 @@ namespace RaltaLia.App
 
         private object[] ResolveArgs(object[] args)
         {
-            return args.Select(a => a as string == FactoryReference ? this : a).ToArray();
+            return args?.Select(a => a as string == FactoryReference ? this : a).ToArray();
         }
 
         private static void DisposeAll(IEnumerable<object> objects)
