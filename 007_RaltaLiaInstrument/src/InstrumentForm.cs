@@ -438,9 +438,22 @@ namespace RaltaLia.Instrument
           fileMenuItem.HideDropDown();
           PrintDialog printDialog = new PrintDialog();
           printDialog.Document = printDocument;
+          // Mono's dialog wraps the document's controller in a status dialog on OK, which would make
+          // the next preview print, so the controller is put back after printing.
+          PrintController printController = printDocument.PrintController;
           if( printDialog.ShowDialog() == DialogResult.OK )
           {
+            // libgdiplus misplaces text on a printer page and leaves its VisibleClipBounds empty, so
+            // the pages are drawn as for the preview and their images are printed.
+            PreviewPrintController pageController = new PreviewPrintController();
+            printDocument.PrintController = pageController;
             printDocument.Print();
+            printDocument.PrintController = printController;
+            PreviewPageInfo[] pages = pageController.GetPreviewPageInfo();
+            int page = 0;
+            PrintDocument pageDocument = new PrintDocument { PrinterSettings = printDocument.PrinterSettings, DefaultPageSettings = printDocument.DefaultPageSettings };
+            pageDocument.PrintPage += ( s, pe ) => { pe.Graphics.DrawImage( pages[page].Image, pe.PageBounds ); pe.HasMorePages = ++page < pages.Length; };
+            pageDocument.Print();
           }
           break;
         case "File.PrintPreview":
@@ -456,7 +469,11 @@ namespace RaltaLia.Instrument
             printPreviewDialog.WindowState = FormWindowState.Maximized;
           else
             printPreviewDialog.SetBounds( 20, 20, Width, Height );
+          PrintController previewedController = printDocument.PrintController;
           printPreviewDialog.ShowDialog();
+          // Mono's preview leaves its own controller on the document: the next print would only
+          // preview again, and the next preview would stay blank.
+          printDocument.PrintController = previewedController;
           break;
         case "File.PrintSetup":
           fileMenuItem.HideDropDown();
