@@ -25,7 +25,7 @@ namespace RaltaLia.App
             var subtitleLabel = new Label { Text = subtitle, AutoSize = true, BackColor = Color.Transparent, Location = new Point(14, 44) };
             Controls.Add(titleLabel);
             Controls.Add(subtitleLabel);
-            timer.Tick += (s, e) => Close();
+            timer.Tick += (s, e) => Dispose();
         }
 
         /// <summary>
