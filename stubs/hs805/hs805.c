@@ -48,19 +48,15 @@ static int bad_channel(unsigned ch) { return ch < 1 || ch > 3; }
 /* Mean of the unit waveform, removed by AC coupling together with the offset. */
 static double shape_mean(void)
 {
-    double sym = s.gen_symmetry / 100.0;
-    if (sym < 0) sym = 0;
-    if (sym > 1) sym = 1;
-    return s.gen_type == SQUARE ? 2 * sym - 1 : 0;
+    return s.gen_type == SQUARE ? s.gen_symmetry / 50.0 - 1 : 0;
 }
 
 /* Generator output in volts at time t (0 V while the output is off). */
 static double generator(double t)
 {
     if (!(s.gen_enable && s.gen_output_on)) return 0;
+    /* SetFuncGenSymmetry keeps the symmetry within 0..100. */
     double sym = s.gen_symmetry / 100.0, a = s.gen_amplitude, p = t * s.gen_frequency;
-    if (sym < 0) sym = 0;
-    if (sym > 1) sym = 1;
     p -= floor(p);
     switch (s.gen_type) {
     case SINE: return s.gen_offset + a * sin(2 * M_PI * p);
