@@ -7,7 +7,7 @@ namespace RaltaLia.Acq
     /// Records travel from the launcher to the instruments by value.
     /// </summary>
     [Serializable]
-    public abstract class LVAcqData
+    public abstract class LVAcqData : ICloneable
     {
         private readonly LVAcqDataType mDataType;
         protected byte[] mData;
