@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Drawing;
+using System.Threading;
 using System.Windows.Forms;
 using RaltaLia.Windows.Forms;
 using Xunit;
@@ -14,6 +15,24 @@ namespace WindowsForms.Tests
             public void Press(int x, int y) => OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
             public void Drag(int x, int y) => OnMouseMove(new MouseEventArgs(MouseButtons.Left, 0, x, y, 0));
             public void Release(int x, int y) => OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+        }
+
+        // Notes the threads that invalidate and paint it.
+        private class PaintPanel : LVGraphicPanel
+        {
+            public readonly List<Thread> Threads = new List<Thread>();
+
+            protected override void OnInvalidated(InvalidateEventArgs e)
+            {
+                Threads.Add(Thread.CurrentThread);
+                base.OnInvalidated(e);
+            }
+
+            protected override void OnPaint(PaintEventArgs e)
+            {
+                Threads.Add(Thread.CurrentThread);
+                base.OnPaint(e);
+            }
         }
 
         // Plot rectangle 200 x 100 at (20, 10).
@@ -37,6 +56,26 @@ namespace WindowsForms.Tests
             Assert.Equal(75, inverted.GetImgDataFromAxisData(0.25f));
             Assert.Equal(0.25f, inverted.GetAxisDataFromImgData(75), 3);
             Assert.Equal(-1f, inverted.GetAxisDataFromImgData(-50), 3);
+        }
+
+        [Fact]
+        public void RefreshFromAnotherThreadRunsOnTheUiThread()
+        {
+            PaintPanel panel = NewPanel<PaintPanel>();
+            using (Form form = new Form())
+            {
+                form.Controls.Add(panel);
+                form.Show();
+                Application.DoEvents();
+                panel.Threads.Clear();
+                Thread acquisition = new Thread(panel.Refresh);
+                acquisition.Start();
+                while (!acquisition.Join(10))
+                    Application.DoEvents();
+
+                Assert.NotEmpty(panel.Threads);
+                Assert.All(panel.Threads, t => Assert.Same(Thread.CurrentThread, t));
+            }
         }
 
         [Fact]
