@@ -28,8 +28,10 @@ namespace RaltaLia.App
 
         static Factory()
         {
-            // Objects handed to the instruments live as long as the launcher holds them.
-            LifetimeServices.LeaseTime = TimeSpan.Zero;
+            // Objects handed to the instruments live as long as the launcher holds them. The lease
+            // is longer than any session rather than zero: Mono takes a zero lease as already over,
+            // so an object idle past one renewal on call (two minutes) was gone.
+            LifetimeServices.LeaseTime = TimeSpan.FromDays(36500);
         }
 
         public string ComponentName => "Factory";

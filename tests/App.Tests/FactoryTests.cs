@@ -1,5 +1,7 @@
 using System;
 using System.Diagnostics;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Lifetime;
 using AppTestInstrument;
 using RaltaLia.App;
 using Xunit;
@@ -32,6 +34,16 @@ namespace App.Tests
                 var fromClient = (Echo)mngr.Factory.GetMultipleInstanceOf("FromClient", typeof(IEcho));
                 Assert.Same(mngr.Factory, fromClient.Factory);
             }
+        }
+
+        [Fact]
+        public void ObjectHandedOutOutlivesAnIdleSpell()
+        {
+            var echo = (Echo)new Factory().CreateMultipleInstance("VI", typeof(Echo));
+            RemotingServices.Marshal(echo);
+            var lease = (ILease)RemotingServices.GetLifetimeService(echo);
+            Assert.True(lease.CurrentLeaseTime > TimeSpan.FromDays(365));
+            RemotingServices.Disconnect(echo);
         }
 
         [Fact]
