@@ -119,7 +119,7 @@ namespace RaltaLia.DalriVik.FunctionGenerator
 
         #region Member Functions
 
-        private float _oldOutputLevel = 0, _oldDcOffset = 0;
+        private float _oldOutputLevel = 6, _oldDcOffset = 0;
 
         /// <summary>
         /// Shows only the settings that apply to the chosen waveform, then enforces |DCOffset| +
