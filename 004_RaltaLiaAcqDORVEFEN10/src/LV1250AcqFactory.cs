@@ -94,7 +94,7 @@ namespace RaltaLia.Acq.DORVEFEN_10
                 }
             }
 
-            if (typeName.Equals("RaltaLia.Acq.DORVEFEN_10.LV1250Controller"))
+            if (typeName.Equals("RaltaLia.Acq.DORVEFEN_10.FD1250_10Controller"))
             {
                 ObjectHandle handle = null;
                 handle = (ObjectHandle)mRemoteObjects[interfaceType];

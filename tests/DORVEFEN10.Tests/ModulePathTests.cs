@@ -1,7 +1,9 @@
 using System;
 using System.Linq;
+using System.Runtime.Remoting.Channels;
 using RaltaLia.Acq;
 using RaltaLia.Acq.DORVEFEN_10;
+using RaltaLia.Communication;
 using RaltaLia.DORVEFEN_10;
 using Xunit;
 using Zallevia.Generic._1250;
@@ -102,6 +104,38 @@ namespace DORVEFEN10.Tests
 
             Assert.All(samples.Skip(N).Take(N), v => Assert.Equal(0f, v));
             Assert.Equal(1.0, samples.Skip(2 * N).Max(), 3);
+        }
+
+        [Fact]
+        public void FactoryGivesTheModuleControllerThatAcquiresIntoSharedMemory()
+        {
+            generator.Disconnect1250();
+            var controller = (FD1250_10Controller)new LV1250AcqFactory().CreateInstance(typeof(FD1250_10Controller), null);
+            ChannelServices.UnregisterChannel(ChannelServices.GetChannel("tcp"));
+            controller.Connect();
+            try
+            {
+                controller.Function = Function.Sine;
+                controller.Frequency = 1000;
+                controller.Amplitude = 1;
+                controller.Ch1Enable = true;
+                controller.Ch1MaxAmpl = MaxAmplitude._2V;
+                controller.SampleFrequency = 100000;
+                controller.NbPoints = N;
+                controller.NbPostPoints = N;
+                controller.AcqDataType = LVAcqDataType.DA_OSCILLOSCOPE;
+                controller.AddBuffer(buffer);
+                controller.SingleRefresh();
+                Assert.NotNull(buffer.Read(5000));
+
+                double[] samples = InterProcessMemory.CreateMemoryAccess("RaltaLia.Satellite.Data1", 8 * N).ReadDouble(0, N);
+                for (int i = 0; i < N; i++)
+                    Assert.Equal(Math.Sin(2 * Math.PI * 1000 * i / 100000.0), samples[i], 3);
+            }
+            finally
+            {
+                controller.Disconnect1250();
+            }
         }
 
         [Fact]
