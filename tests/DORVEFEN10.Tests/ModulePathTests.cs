@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Runtime.Remoting.Channels;
 using RaltaLia.Acq;
@@ -106,35 +107,44 @@ namespace DORVEFEN10.Tests
             Assert.Equal(1.0, samples.Skip(2 * N).Max(), 3);
         }
 
+        // The factory publishes itself as LVSatAcq.rem on port 9180, so it runs in a domain of its own.
+        private static void AcquireThroughTheFactory()
+        {
+            var controller = (FD1250_10Controller)new LV1250AcqFactory().CreateInstance(typeof(FD1250_10Controller), null);
+            ChannelServices.UnregisterChannel(ChannelServices.GetChannel("tcp"));
+            controller.Connect();
+            controller.Function = Function.Sine;
+            controller.Frequency = 1000;
+            controller.Amplitude = 1;
+            controller.Ch1Enable = true;
+            controller.Ch1MaxAmpl = MaxAmplitude._2V;
+            controller.SampleFrequency = 100000;
+            controller.NbPoints = N;
+            controller.NbPostPoints = N;
+            controller.AcqDataType = LVAcqDataType.DA_OSCILLOSCOPE;
+            var ready = new LVAcqDataBuffer(LVAcqDataType.DA_OSCILLOSCOPE);
+            controller.AddBuffer(ready);
+            controller.SingleRefresh();
+            ready.Read(5000);
+            AppDomain.CurrentDomain.SetData("Data1", InterProcessMemory.CreateMemoryAccess("RaltaLia.Satellite.Data1", 8 * N).ReadDouble(0, N));
+            controller.Disconnect1250();
+        }
+
         [Fact]
         public void FactoryGivesTheModuleControllerThatAcquiresIntoSharedMemory()
         {
             generator.Disconnect1250();
-            var controller = (FD1250_10Controller)new LV1250AcqFactory().CreateInstance(typeof(FD1250_10Controller), null);
-            ChannelServices.UnregisterChannel(ChannelServices.GetChannel("tcp"));
-            controller.Connect();
+            AppDomain domain = AppDomain.CreateDomain("Factory", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(typeof(ModulePathTests).Assembly.Location) });
             try
             {
-                controller.Function = Function.Sine;
-                controller.Frequency = 1000;
-                controller.Amplitude = 1;
-                controller.Ch1Enable = true;
-                controller.Ch1MaxAmpl = MaxAmplitude._2V;
-                controller.SampleFrequency = 100000;
-                controller.NbPoints = N;
-                controller.NbPostPoints = N;
-                controller.AcqDataType = LVAcqDataType.DA_OSCILLOSCOPE;
-                controller.AddBuffer(buffer);
-                controller.SingleRefresh();
-                Assert.NotNull(buffer.Read(5000));
-
-                double[] samples = InterProcessMemory.CreateMemoryAccess("RaltaLia.Satellite.Data1", 8 * N).ReadDouble(0, N);
+                domain.DoCallBack(AcquireThroughTheFactory);
+                var samples = (double[])domain.GetData("Data1");
                 for (int i = 0; i < N; i++)
                     Assert.Equal(Math.Sin(2 * Math.PI * 1000 * i / 100000.0), samples[i], 3);
             }
             finally
             {
-                controller.Disconnect1250();
+                AppDomain.Unload(domain);
             }
         }
 
