@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -19,6 +20,14 @@ namespace RaltaLia.App
         protected InstrumentMngr instrumentMngr;
         protected bool standAloneMode;
 
+        static App()
+        {
+            // The UI culture is kept per thread rather than in an AsyncLocal that travels with every
+            // execution context: Mono aborts the threads still running at exit, and an abort inside
+            // that AsyncLocal's change notification ends the process with FailFast and a crash dump.
+            AppContext.SetSwitch("Switch.System.Globalization.NoAsyncCurrentCulture", true);
+        }
+
         protected App()
         {
             Current = this;
@@ -27,7 +36,8 @@ namespace RaltaLia.App
         public static App Current { get; private set; }
 
         /// <summary>
-        /// The language of the application; setting it also sets the UI culture of the calling thread.
+        /// The language of the application; setting it also sets the UI culture of the calling thread
+        /// and the default UI culture of the threads started from now on.
         /// </summary>
         public static CultureInfo CurrentCulture
         {
@@ -36,6 +46,7 @@ namespace RaltaLia.App
             {
                 currentCulture = value;
                 Thread.CurrentThread.CurrentUICulture = value;
+                CultureInfo.DefaultThreadCurrentUICulture = value;
             }
         }
 
