@@ -70,6 +70,9 @@ namespace RaltaLia.Instrument
                     if (form.WindowState == FormWindowState.Minimized)
                         form.WindowState = FormWindowState.Normal;
                     form.Activate();
+                    // Under Mono, Activate only moves the focus inside the form (an MDI container);
+                    // this raises its window.
+                    form.BringToFront();
                     break;
             }
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using RaltaLia.App;
 using RaltaLia.Instrument;
@@ -36,10 +37,41 @@ namespace App.Tests
         {
             settings.Add(new LevelSetting());
         }
+
+        public void Receive(string commandId) => ReceivedCommandFromApp(commandId);
     }
 
     public class InstrumentFormTests
     {
+        [DllImport("libX11")]
+        private static extern IntPtr XOpenDisplay(IntPtr name);
+
+        [DllImport("libX11")]
+        private static extern IntPtr XDefaultRootWindow(IntPtr display);
+
+        [DllImport("libX11")]
+        private static extern int XQueryTree(IntPtr display, IntPtr window, out IntPtr root, out IntPtr parent, out IntPtr children, out int count);
+
+        [DllImport("libX11")]
+        private static extern int XCloseDisplay(IntPtr display);
+
+        // Where the form's window stands among the screen's top-level windows, bottom first.
+        private static int StackPosition(IntPtr display, Form form)
+        {
+            IntPtr screen = XDefaultRootWindow(display), window = form.Handle, root, parent, children;
+            int count;
+            for (; XQueryTree(display, window, out root, out parent, out children, out count) != 0 && parent != screen; window = parent)
+            {
+            }
+            XQueryTree(display, screen, out root, out parent, out children, out count);
+            for (int i = 0; i < count; i++)
+            {
+                if (Marshal.ReadIntPtr(children, i * IntPtr.Size) == window)
+                    return i;
+            }
+            return -1;
+        }
+
         private static string[] GridLabels(PropertyGrid grid)
         {
             GridItem root = grid.SelectedGridItem;
@@ -64,6 +96,27 @@ namespace App.Tests
             RaltaLia.Instrument.Instrument.Current.GetSetting<LevelSetting>()["Level"].Visible = false;
             Application.DoEvents();
             Assert.DoesNotContain("Level", GridLabels(form.Panel.PropertyGrid));
+            form.Close();
+        }
+
+        [Fact]
+        public void ShowCommandPutsTheInstrumentWindowOnTop()
+        {
+            var form = new LevelForm();
+            var instrument = new LevelInstrument(form);
+            var cover = new Form();
+            form.Show();
+            cover.Show();
+            Application.DoEvents();
+            IntPtr display = XOpenDisplay(IntPtr.Zero);
+            Assert.True(StackPosition(display, cover) > StackPosition(display, form));
+
+            instrument.Receive(InstrumentMngr.ShowCommand);
+            Application.DoEvents();
+
+            Assert.True(StackPosition(display, form) > StackPosition(display, cover));
+            XCloseDisplay(display);
+            cover.Close();
             form.Close();
         }
     }
