@@ -31,6 +31,9 @@ namespace RaltaLia.DalriVik.FunctionGenerator
             this["DCOffset"].SettingsChanged += new SettingsHandler(OnSettingsChanged);
             this["Symmetry"].SettingsChanged += new SettingsHandler(OnSettingsChanged);
             this["OutputLevel"].SettingsChanged += new SettingsHandler(OnSettingsChanged);
+            // The last level starts at the level, so a first offset edit past 12 is not taken for a
+            // level edit.
+            _oldOutputLevel = OutputLevel;
         }
 
         #endregion
@@ -119,7 +122,7 @@ namespace RaltaLia.DalriVik.FunctionGenerator
 
         #region Member Functions
 
-        private float _oldOutputLevel = 6, _oldDcOffset = 0;
+        private float _oldOutputLevel = 0, _oldDcOffset = 0;
 
         /// <summary>
         /// Shows only the settings that apply to the chosen waveform, then enforces |DCOffset| +
