@@ -60,9 +60,8 @@ namespace App.Tests
         {
             IntPtr screen = XDefaultRootWindow(display), window = form.Handle, root, parent, children;
             int count;
-            for (; XQueryTree(display, window, out root, out parent, out children, out count) != 0 && parent != screen; window = parent)
-            {
-            }
+            while (XQueryTree(display, window, out root, out parent, out children, out count) != 0 && parent != screen)
+                window = parent;
             XQueryTree(display, screen, out root, out parent, out children, out count);
             for (int i = 0; i < count; i++)
             {
