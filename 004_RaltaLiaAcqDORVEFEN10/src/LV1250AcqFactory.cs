@@ -106,6 +106,7 @@ namespace RaltaLia.Acq.DORVEFEN_10
                     Type[] interfaces = Type.GetType(typeName).GetInterfaces();
                     for (int i = 0; i < interfaces.Length; i++)
                         mRemoteObjects.Add(interfaces[i], handle);
+                    mRemoteObjects[Type.GetType(typeName)] = handle;
                 }
                 return handle.Unwrap();
             }
@@ -114,7 +115,7 @@ namespace RaltaLia.Acq.DORVEFEN_10
                 ObjectHandle ret = AppDomain.CurrentDomain.CreateInstance(assemblyName, typeName, true, BindingFlags.Default, null, new object[] { this }, null, null);
 
                 if (!typeof(IAcqDataProvider).IsAssignableFrom(interfaceType))
-                    mRemoteObjects.Add(interfaceType, ret);
+                    mRemoteObjects[interfaceType] = ret;
 
                 return ret.Unwrap();
             }

@@ -24,7 +24,10 @@ namespace RaltaLia.Acq.DORVEFEN_20
                 mPort = 9180;
                 try
                 {
-                    TcpChannel tcpChannel = new TcpChannel(mPort);
+                    IDictionary channelProperties = new Hashtable();
+                    channelProperties["port"] = mPort;
+                    channelProperties["rejectRemoteRequests"] = true;
+                    TcpChannel tcpChannel = new TcpChannel(channelProperties, null, null);
                     ChannelServices.RegisterChannel(tcpChannel, false);
                     RemotingConfiguration.RegisterWellKnownServiceType(typeof(LV1250AcqFactory), "LVSatAcq.rem", WellKnownObjectMode.Singleton);
                     mNumInstances++;
@@ -112,6 +115,7 @@ namespace RaltaLia.Acq.DORVEFEN_20
                     {
                         mRemoteObjects.Add(types2[i], handle); //on les registre toutes comme Type 
                     }
+                    mRemoteObjects[System.Type.GetType(typeName)] = handle; // et aussi sous sa classe
                 }
                 return handle.Unwrap();
             }
@@ -120,7 +124,7 @@ namespace RaltaLia.Acq.DORVEFEN_20
                 IObjectHandle handle = AppDomain.CurrentDomain.CreateInstance(strAssembly, typeName, true, BindingFlags.Default, null, new object[] { this }, null, null);
                 if (!typeof(IAcqDataProvider).IsAssignableFrom(interfaceType))
                 {
-                    mRemoteObjects.Add(interfaceType, handle);
+                    mRemoteObjects[interfaceType] = handle;
                 }
                 
                 return handle.Unwrap();

@@ -134,13 +134,42 @@ namespace DORVEFEN10.Tests
         public void FactoryGivesTheModuleControllerThatAcquiresIntoSharedMemory()
         {
             generator.Disconnect1250();
-            AppDomain domain = AppDomain.CreateDomain("Factory", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(typeof(ModulePathTests).Assembly.Location) });
+            AppDomain domain = FactoryDomain();
             try
             {
                 domain.DoCallBack(AcquireThroughTheFactory);
                 var samples = (double[])domain.GetData("Data1");
                 for (int i = 0; i < N; i++)
                     Assert.Equal(Math.Sin(2 * Math.PI * 1000 * i / 100000.0), samples[i], 3);
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        private static AppDomain FactoryDomain()
+        {
+            return AppDomain.CreateDomain("Factory", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(typeof(ModulePathTests).Assembly.Location) });
+        }
+
+        private static void CreateTwiceThroughTheFactory()
+        {
+            var factory = new LV1250AcqFactory();
+            ChannelServices.UnregisterChannel(ChannelServices.GetChannel("tcp"));
+            object first = factory.CreateInstance(typeof(IProbe), null);
+            object second = factory.CreateInstance(typeof(IProbe), null);
+            AppDomain.CurrentDomain.SetData("Latest", factory.GetInstanceOf(typeof(IProbe)) == second && second != first);
+        }
+
+        [Fact]
+        public void FactoryCreatesTheSameComponentTwice()
+        {
+            AppDomain domain = FactoryDomain();
+            try
+            {
+                domain.DoCallBack(CreateTwiceThroughTheFactory);
+                Assert.True((bool)domain.GetData("Latest"));
             }
             finally
             {
@@ -160,5 +189,13 @@ namespace DORVEFEN10.Tests
             Assert.False(other.Is1250Connected);
             Assert.Null(RaltaLia.DORVEFEN_10.DORVEFEN_10.GetInstance());
         }
+    }
+
+    // A component of the main assembly, made by the factory with the factory as its argument.
+    public interface IProbe { }
+
+    public class Probe : IProbe
+    {
+        public Probe(object factory) { }
     }
 }

@@ -1,5 +1,10 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.NetworkInformation;
+using System.Net.Sockets;
+using System.Runtime.Remoting.Channels;
 using RaltaLia.Acq;
 using RaltaLia.Acq.DORVEFEN_20;
 using Xunit;
@@ -113,6 +118,46 @@ namespace DORVEFEN20.Tests
             Assert.False(dispatcher.Ch3Enable);
         }
 
+        // The factory publishes itself as LVSatAcq.rem on port 9180, so it runs in a domain of its own.
+        private static void UseTheFactory()
+        {
+            var factory = new LV1250AcqFactory();
+            try
+            {
+                IPAddress other = NetworkInterface.GetAllNetworkInterfaces().SelectMany(n => n.GetIPProperties().UnicastAddresses)
+                    .Select(a => a.Address).First(a => a.AddressFamily == AddressFamily.InterNetwork && !IPAddress.IsLoopback(a));
+                using (var client = new TcpClient())
+                    AppDomain.CurrentDomain.SetData("Reached", client.ConnectAsync(other, 9180).Wait(2000) && client.Connected);
+            }
+            catch (AggregateException)
+            {
+                AppDomain.CurrentDomain.SetData("Reached", false);
+            }
+            finally
+            {
+                ChannelServices.UnregisterChannel(ChannelServices.GetChannel("tcp"));
+            }
+            object first = factory.CreateInstance(typeof(IProbe), null);
+            object second = factory.CreateInstance(typeof(IProbe), null);
+            AppDomain.CurrentDomain.SetData("Latest", factory.GetInstanceOf(typeof(IProbe)) == second && second != first);
+        }
+
+        [Fact]
+        public void FactoryListensOnThisMachineOnlyAndCreatesTwice()
+        {
+            AppDomain domain = AppDomain.CreateDomain("Factory", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(typeof(ModulePathTests).Assembly.Location) });
+            try
+            {
+                domain.DoCallBack(UseTheFactory);
+                Assert.False((bool)domain.GetData("Reached"));
+                Assert.True((bool)domain.GetData("Latest"));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
         [Fact]
         public void WithoutModuleConnectFailsQuietlyAndControllersIgnoreSettings()
         {
@@ -123,5 +168,13 @@ namespace DORVEFEN20.Tests
             Assert.Equal(1, generator.Frequency);
             Assert.Equal(Function.DC, generator.Function);
         }
+    }
+
+    // A component of the main assembly, made by the factory with the factory as its argument.
+    public interface IProbe { }
+
+    public class Probe : IProbe
+    {
+        public Probe(object factory) { }
     }
 }
