@@ -1395,8 +1395,8 @@ namespace RaltaLia.Acq.DORVEFEN_20
                 // then recomputed from that ratio. The order of these two writes matters.
                 try
                 {
-                    FD1250_20Module.Oscilloscope.PreSampleRatio = (value / (double)FD1250_20Module.Oscilloscope.RecordLength);
-                    FD1250_20Module.Oscilloscope.RecordLength = (ulong)(value / FD1250_20Module.Oscilloscope.PreSampleRatio);
+                    FD1250_20Module.Oscilloscope.PreSampleRatio = 1 - (value / (double)FD1250_20Module.Oscilloscope.RecordLength);
+                    FD1250_20Module.Oscilloscope.RecordLength = (ulong)Math.Round(value + FD1250_20Module.Oscilloscope.RecordLength * FD1250_20Module.Oscilloscope.PreSampleRatio);
 
                 }
                 catch (LV1250Exception ex)

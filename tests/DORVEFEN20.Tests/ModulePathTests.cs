@@ -118,6 +118,27 @@ namespace DORVEFEN20.Tests
             Assert.False(dispatcher.Ch3Enable);
         }
 
+        [Fact]
+        public void PostTriggerPointsPlaceTheTriggerBeforeThem()
+        {
+            Connect("1250-20");
+            IGenericGenerationController gen = generator;
+            gen.Function = Function.Sine;
+            gen.Frequency = 1000;
+            gen.Amplitude = 1;
+            gen.Enable = true;
+            scope.NbPoints = 1000;
+            scope.NbPostPoints = 200;
+
+            scope.AcqState = AcqState.Single;
+            float[] ch1 = Channel(buffer.Read(3000), 0);
+
+            Assert.Equal(1000, dispatcher.NbPoints);
+            Assert.Equal(200, dispatcher.NbPostPoints);
+            for (int i = 800; i < 1000; i++)
+                Assert.Equal(Math.Sin(2 * Math.PI * 1000 * (i - 800) / 100000.0), ch1[i], 2);
+        }
+
         // The factory publishes itself as LVSatAcq.rem on port 9180, so it runs in a domain of its own.
         private static void UseTheFactory()
         {
