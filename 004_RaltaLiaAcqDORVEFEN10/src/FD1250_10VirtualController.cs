@@ -255,10 +255,10 @@ namespace RaltaLia.Acq.DORVEFEN_10
         }
 
         /// <summary>
-        /// Unlike the other members, this getter does not check for a null dispatcher, and the
+        /// Like the other members, this getter checks for a null dispatcher (false), and the
         /// setter discards its value.
         /// </summary>
-        public bool LastAcqTriggered { get { return dispatcher.LastAcqTriggered; } set { } }
+        public bool LastAcqTriggered { get { return dispatcher != null && dispatcher.LastAcqTriggered; } set { } }
         public LVAcqDataType AcqDataType { get; set; }
     }
 }

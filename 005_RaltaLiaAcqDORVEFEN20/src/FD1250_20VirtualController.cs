@@ -60,6 +60,7 @@ namespace RaltaLia.Acq.DORVEFEN_20
         public FD1250_20VirtualController(LVAcqDataVirtualBuffer mVirtualBuffer)
         {
             _mVirtualBuffer = mVirtualBuffer;
+            _virtualSettings = new FD1250VirtualSettings();
         }
 
         public void Dispose()
@@ -326,7 +327,7 @@ namespace RaltaLia.Acq.DORVEFEN_20
         /// Snapshot de la valeur LastAcqTriggered
         /// Indique si la dernière acquisition a été déclenchée (pre and post)
         /// </summary>
-        public bool LastAcqTriggered { get => _dispatcher.LastAcqTriggered; set { } }
+        public bool LastAcqTriggered { get => _dispatcher != null && _dispatcher.LastAcqTriggered; set { } }
 
         /// <summary>
         /// Permet de choisir le temps d'attente du signal ATTENTION selon les possibilitées de l'instrument!
