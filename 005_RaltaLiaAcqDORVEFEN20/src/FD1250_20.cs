@@ -50,6 +50,8 @@ namespace RaltaLia.Acq.DORVEFEN_20
                     }
                 }
             }
+            if (Generator == null)
+                throw new LV1250Exception(ErrorCode1250.NoHardware);
             // Output starts enabled as soon as the device is built.
             Generator.OutputOn = true;
         }
