@@ -300,7 +300,7 @@ namespace RaltaLia.DORVEFEN_10
 		/// AD sample finish 		0000010000000000b
 		/// WAVE PATTERN			0000100000000000b
 		/// WAVE OUT 			0001000000000000b</remarks>
-		[DllImport(@"\HS805.dll")] internal static extern ushort SetTriggerSourceOR(long nTrigMask);
+		[DllImport(@"\HS805.dll")] internal static extern ushort SetTriggerSourceOR(int nTrigMask);
 		
 		/// <summary>  Sets trigger sources together by their AND combination.  </summary>
 		/// <remarks>
@@ -335,7 +335,7 @@ namespace RaltaLia.DORVEFEN_10
 		/// AD sample finish 		0000010000000000b
 		/// WAVE PATTERN			0000100000000000b
 		/// WAVE OUT 			0001000000000000b</remarks>
-		[DllImport(@"\HS805.dll")] internal static extern ushort SetTriggerSourceAND(long nTrigMask);
+		[DllImport(@"\HS805.dll")] internal static extern ushort SetTriggerSourceAND(int nTrigMask);
 
 		/// <summary>  Sets trigger mode for signal trigger. TRIG_MODE_RISING = 0, TRIG_MODE_FALLING = 1.  </summary>
 		/// <remarks>

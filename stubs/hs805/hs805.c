@@ -200,9 +200,9 @@ uint16_t SetTriggerSource(uint8_t src)
 
 uint16_t GetTriggerSource(uint8_t *src) { *src = s.trig_source; return OK; }
 
-uint16_t SetTriggerSourceOR(int64_t mask) { s.trig_or = mask; return OK; }
+uint16_t SetTriggerSourceOR(int32_t mask) { s.trig_or = mask; return OK; }
 
-uint16_t SetTriggerSourceAND(int64_t mask) { s.trig_and = mask; return OK; }
+uint16_t SetTriggerSourceAND(int32_t mask) { s.trig_and = mask; return OK; }
 
 uint16_t SetTriggerMode(uint8_t m)
 {
