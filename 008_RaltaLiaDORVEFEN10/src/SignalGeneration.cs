@@ -145,7 +145,11 @@ namespace RaltaLia.DORVEFEN_10
 				    {
 					    // Mode 1 is sent only when leaving Noise. The frequency is then reapplied
 					    // from lastFrequency, which starts at 1000.
-					    Fct.SetFuncGenMode(1);
+					    status = Fct.SetFuncGenMode(1);
+					    if (status != 0)
+					    {
+						    throw new DORVEFEN_10Exception((DORVEFEN_10Exception.Error) status);
+					    }
 					    // This runs while lockObj is held. Monitor is re-entrant, so the same
 					    // thread can take the lock again here without blocking.
 					    Frequency = lastFrequency;
