@@ -185,17 +185,20 @@ namespace RaltaLia.DORVEFEN_20
         }
         /// <summary>
         /// The finalizer takes the shared lock before releasing the device. It also clears the
-        /// static instance so CreateInstance will open the device again.
+        /// static instance, when it is this object, so CreateInstance will open the device again.
         /// </summary>
         ~DORVEFEN_20()
         {
             Monitor.Enter(lockObj);
             try
             {
-                instance = null;
-                this.scope.Dispose();
+                if (instance == this)
+                    instance = null;
+                if (this.scope != null)
+                    this.scope.Dispose();
                 this.scope = null;
-                this.generator.Dispose();
+                if (this.generator != null)
+                    this.generator.Dispose();
                 this.generator = null;
             }
             finally
@@ -248,12 +251,12 @@ namespace RaltaLia.DORVEFEN_20
         {
             this.error = err;
         }
-        public DORVEFEN_20Exception(Error err, String msg)
+        public DORVEFEN_20Exception(Error err, String msg) : base(msg)
         {
             this.error = err;
         }
 
-        public Error ErrorType { get; set; }
+        public Error ErrorType { get { return this.error; } set { this.error = value; } }
     }
 
     public delegate void ReceiveData(ReceiveDataEventArgs e);
@@ -408,12 +411,8 @@ namespace RaltaLia.DORVEFEN_20
                 if (this.channel1.Enable)
                     this.oscilloscope.Channels[0].Enabled = true;
 
-                this.oscilloscope.Start();
-
                 if (this.channel2.Enable)
                     this.oscilloscope.Channels[1].Enabled = true;
-
-                this.oscilloscope.Start();
 
                 if (this.channel3.Enable)
                     this.oscilloscope.Channels[2].Enabled = true;
@@ -489,11 +488,11 @@ namespace RaltaLia.DORVEFEN_20
                 else
                     this.lastAcqTriggered = false;
 
-                this.oscilloscope.GetData();
+                float[][] data = this.oscilloscope.GetData();
 
-                List<double> data1 = new List<double>();
-                List<double> data2 = new List<double>();
-                List<double> data3 = new List<double>();
+                List<double> data1 = new List<double>(Array.ConvertAll(data[0] ?? new float[0], v => (double)v));
+                List<double> data2 = new List<double>(Array.ConvertAll(data[1] ?? new float[0], v => (double)v));
+                List<double> data3 = new List<double>(Array.ConvertAll(data[2] ?? new float[0], v => (double)v));
                 // Every call builds new lists, so a handler never sees lists that a later capture
                 // could modify.
                 this.ReceivePoints(new ReceiveDataEventArgs(data1, data2, data3));
@@ -673,27 +672,24 @@ namespace RaltaLia.DORVEFEN_20
         /// </summary>
         private void DataReady()
         {
-            DORVEFEN_20 lv = new DORVEFEN_20();
-            lv.GetInstance();
-
             if (DORVEFEN_20.AbortAllAcq)
             {
-                lv.Acquisition.AcqRunning = false;
+                this.AcqRunning = false;
                 return;
             }
-            lv.Acquisition.AcquireData();
+            this.AcquireData();
             if (DORVEFEN_20.Continuous)
             {
                 // The sleep happens outside the lock, so settings can still be changed during the
                 // pause between captures.
-                Thread.Sleep(lv.Acquisition.contRefreshSleep);
+                Thread.Sleep(this.contRefreshSleep);
 
                 Monitor.Enter(DORVEFEN_20.lockObj);
                 try
                 {
                     // AcqRunning is set again before Start, because AcquireData cleared it at the
                     // end of the read.
-                    lv.Acquisition.AcqRunning = true;
+                    this.AcqRunning = true;
                     this.oscilloscope.Start();
                 }
                 finally
