@@ -982,8 +982,8 @@ namespace RaltaLia.Acq.DORVEFEN_10
                 // From here on, samples can arrive on the module's own thread.
                 module.Acquisition.ReceivePoints += new ReceiveData(Acquisition_ReceivePoints);
 
-                // This flag is set last. Any throw above leaves it false, so Disconnect1250 skips
-                // the module calls and only frees the memory that was created.
+                // This flag is set last. Any throw above leaves it false, so Disconnect1250 frees
+                // the memory that was created, and the module only if it was opened.
                 is1250Connected = true;
 
                 mutexConnection1250.Set();
@@ -1006,9 +1006,9 @@ namespace RaltaLia.Acq.DORVEFEN_10
         public void Disconnect1250()
         {
             mutexConnection1250.WaitOne();
-            // The module is detached and disposed only when a connection has completed. After a
-            // failed Connect, the flag is false, so the module calls are skipped.
-            if (is1250Connected)
+            // The module is detached and disposed when a connection has completed, or when a
+            // failed Connect left it open (it is still the module's instance).
+            if (is1250Connected || (module != null && module == RaltaLia.DORVEFEN_10.DORVEFEN_10.GetInstance()))
             {
                 module.Acquisition.ReceivePoints -= new ReceiveData(Acquisition_ReceivePoints);
 
