@@ -657,7 +657,7 @@ namespace RaltaLia.Acq.DORVEFEN_10
 
                 try
                 {
-                    // Unlike channels 1 and 3, channel 2's coupling is read and written without
+                    // Like channels 1 and 3, channel 2's coupling is read and written through
                     // EnumConverter.
                     Ch2Coupling_local = EnumConverter.GetGenericFromSpecificCoupling(module.Acquisition.Channel2.Coupling);
                 }
