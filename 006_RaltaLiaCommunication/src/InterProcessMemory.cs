@@ -235,8 +235,14 @@ namespace RaltaLia.Communication
             // Holding the shared mutex during the copy keeps a write from another process from
             // interleaving with this read.
             mutex.WaitOne();
-            Marshal.Copy(address + offset, data, 0, size);
-            mutex.ReleaseMutex();
+            try
+            {
+                Marshal.Copy(address + offset, data, 0, size);
+            }
+            finally
+            {
+                mutex.ReleaseMutex();
+            }
             return data;
         }
 
@@ -251,8 +257,14 @@ namespace RaltaLia.Communication
                 throw new Exception("Access to data exeeding memory size!!!");
             }
             mutex.WaitOne();
-            Marshal.Copy(data, 0, address + offset, size);
-            mutex.ReleaseMutex();
+            try
+            {
+                Marshal.Copy(data, 0, address + offset, size);
+            }
+            finally
+            {
+                mutex.ReleaseMutex();
+            }
         }
 
         #endregion
@@ -271,8 +283,14 @@ namespace RaltaLia.Communication
             }
             short[] data = new short[size];
             mutex.WaitOne();
-            Marshal.Copy(address + offset, data, 0, size);
-            mutex.ReleaseMutex();
+            try
+            {
+                Marshal.Copy(address + offset, data, 0, size);
+            }
+            finally
+            {
+                mutex.ReleaseMutex();
+            }
             return data;
         }
 
@@ -287,8 +305,14 @@ namespace RaltaLia.Communication
             }
 
             mutex.WaitOne();
-            Marshal.Copy(data, 0, address + offset, size);
-            mutex.ReleaseMutex();
+            try
+            {
+                Marshal.Copy(data, 0, address + offset, size);
+            }
+            finally
+            {
+                mutex.ReleaseMutex();
+            }
         }
 
         #endregion
@@ -306,8 +330,14 @@ namespace RaltaLia.Communication
             }
             char[] data = new char[size];
             mutex.WaitOne();
-            Marshal.Copy(address + offset, data, 0, size);
-            mutex.ReleaseMutex();
+            try
+            {
+                Marshal.Copy(address + offset, data, 0, size);
+            }
+            finally
+            {
+                mutex.ReleaseMutex();
+            }
             return data;
         }
 
@@ -319,8 +349,14 @@ namespace RaltaLia.Communication
             }
 
             mutex.WaitOne();
-            Marshal.Copy(data, 0, address + offset, size);
-            mutex.ReleaseMutex();
+            try
+            {
+                Marshal.Copy(data, 0, address + offset, size);
+            }
+            finally
+            {
+                mutex.ReleaseMutex();
+            }
         }
 
         #endregion
@@ -338,8 +374,14 @@ namespace RaltaLia.Communication
             }
             int[] data = new int[size];
             mutex.WaitOne();
-            Marshal.Copy(address + offset, data, 0, size);
-            mutex.ReleaseMutex();
+            try
+            {
+                Marshal.Copy(address + offset, data, 0, size);
+            }
+            finally
+            {
+                mutex.ReleaseMutex();
+            }
             return data;
         }
 
@@ -351,8 +393,14 @@ namespace RaltaLia.Communication
             }
 
             mutex.WaitOne();
-            Marshal.Copy(data, 0, address + offset, size);
-            mutex.ReleaseMutex();
+            try
+            {
+                Marshal.Copy(data, 0, address + offset, size);
+            }
+            finally
+            {
+                mutex.ReleaseMutex();
+            }
         }
 
         #endregion
@@ -370,8 +418,14 @@ namespace RaltaLia.Communication
             }
             float[] data = new float[size];
             mutex.WaitOne();
-            Marshal.Copy(address + offset, data, 0, size);
-            mutex.ReleaseMutex();
+            try
+            {
+                Marshal.Copy(address + offset, data, 0, size);
+            }
+            finally
+            {
+                mutex.ReleaseMutex();
+            }
             return data;
         }
 
@@ -383,8 +437,14 @@ namespace RaltaLia.Communication
             }
 
             mutex.WaitOne();
-            Marshal.Copy(data, 0, address + offset, size);
-            mutex.ReleaseMutex();
+            try
+            {
+                Marshal.Copy(data, 0, address + offset, size);
+            }
+            finally
+            {
+                mutex.ReleaseMutex();
+            }
         }
 
         #endregion
@@ -402,8 +462,14 @@ namespace RaltaLia.Communication
             }
             long[] data = new long[size];
             mutex.WaitOne();
-            Marshal.Copy(address + offset, data, 0, size);
-            mutex.ReleaseMutex();
+            try
+            {
+                Marshal.Copy(address + offset, data, 0, size);
+            }
+            finally
+            {
+                mutex.ReleaseMutex();
+            }
             return data;
         }
 
@@ -415,8 +481,14 @@ namespace RaltaLia.Communication
             }
 
             mutex.WaitOne();
-            Marshal.Copy(data, 0, address + offset, size);
-            mutex.ReleaseMutex();
+            try
+            {
+                Marshal.Copy(data, 0, address + offset, size);
+            }
+            finally
+            {
+                mutex.ReleaseMutex();
+            }
         }
 
         #endregion
@@ -434,8 +506,14 @@ namespace RaltaLia.Communication
             }
             double[] data = new double[size];
             mutex.WaitOne();
-            Marshal.Copy(address + offset, data, 0, size);
-            mutex.ReleaseMutex();
+            try
+            {
+                Marshal.Copy(address + offset, data, 0, size);
+            }
+            finally
+            {
+                mutex.ReleaseMutex();
+            }
             return data;
         }
 
@@ -447,8 +525,14 @@ namespace RaltaLia.Communication
             }
 
             mutex.WaitOne();
-            Marshal.Copy(data, 0, address + offset, size);
-            mutex.ReleaseMutex();
+            try
+            {
+                Marshal.Copy(data, 0, address + offset, size);
+            }
+            finally
+            {
+                mutex.ReleaseMutex();
+            }
         }
 
         #endregion

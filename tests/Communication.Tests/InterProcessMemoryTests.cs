@@ -50,6 +50,17 @@ public class InterProcessMemoryTests
     }
 
     [Fact]
+    public void AFailedCopyReleasesTheLock()
+    {
+        var memory = InterProcessMemory.CreateMemory("RaltaLia.Test." + Guid.NewGuid().ToString("N"), 64);
+        Assert.ThrowsAny<ArgumentException>(() => memory.WriteDouble(new[] { 1.0 }, 0, 2));
+
+        var read = System.Threading.Tasks.Task.Run(() => memory.ReadDouble(0, 1));
+        Assert.True(read.Wait(5000));
+        memory.FreeMemory();
+    }
+
+    [Fact]
     public void ReadPastTheEndThrows()
     {
         var memory = InterProcessMemory.CreateMemory("RaltaLia.Test." + Guid.NewGuid().ToString("N"), 64);
