@@ -32,7 +32,7 @@ namespace Zallevia.Generic._1250
         /// <summary>
         /// From 0V to 10V
         /// </summary>
-        _1250_20_10V = 0x0a,
+        _1250_20_10V = 0x64,
         /// <summary>
         /// From 0mV to 200mV
         /// </summary>
