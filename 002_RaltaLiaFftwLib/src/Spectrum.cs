@@ -9,6 +9,10 @@ namespace RaltaLia.FftwLib
     {
         private bool IsDisposed = false;
 
+        // fftwf.cleanup makes every plan still alive unusable, so only the last Spectrum disposed
+        // calls it.
+        private static int instances;
+
         public const float MIN_ALLOWED_VALUE = -1000;
 
         protected IntPtr pin;
@@ -31,6 +35,7 @@ namespace RaltaLia.FftwLib
             // Estimate planning leaves pin and pout untouched, so nothing has to be refilled after
             // the plan is made.
             plan = fftwf.dft_1d(nbPoints, pin, pout, fftw_direction.Forward, fftw_flags.Estimate);
+            instances++;
         }
 
         public void Dispose()
@@ -49,7 +54,8 @@ namespace RaltaLia.FftwLib
                 fftwf.free(pin);
                 fftwf.free(pout);
                 fftwf.destroy_plan(plan);
-                fftwf.cleanup();
+                if (--instances == 0)
+                    fftwf.cleanup();
             }
         }
 
