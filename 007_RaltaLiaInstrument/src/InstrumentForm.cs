@@ -14,7 +14,7 @@ namespace RaltaLia.Instrument
   {
     #region DLL Import
     [DllImport( "user32.dll", EntryPoint = "SetWindowLong" )]
-    public static extern long SetWindowLong( IntPtr hwnd, int index, long newValue );
+    public static extern int SetWindowLong( IntPtr hwnd, int index, int newValue );
     #endregion
 
     #region Properties
@@ -635,7 +635,9 @@ namespace RaltaLia.Instrument
     private void InitDefaultToolStripLocation()
     {
       //Determines if screen DPI for scaling
-      float dpiX = CreateGraphics().DpiX;
+      float dpiX;
+      using( Graphics graphics = CreateGraphics() )
+        dpiX = graphics.DpiX;
 
       // At 120 DPI the menu bar is taller, so the toolstrips are placed at y 28. At any other DPI
       // they are placed at y 24.

@@ -2,7 +2,7 @@
    window an owner; there is no such Win32 window attribute to set under Mono on X11. */
 #include <stdint.h>
 
-int64_t SetWindowLong(void *hwnd, int32_t index, int64_t newValue)
+int32_t SetWindowLong(void *hwnd, int32_t index, int32_t newValue)
 {
     (void)hwnd;
     (void)index;
