@@ -79,8 +79,9 @@ namespace RaltaLia.DalriVik.FunctionGenerator
                 System.Windows.Forms.Application.Run(form);
                 
             }
-            catch
+            catch (Exception exception)
             {
+                MessageBox.Show(exception.Message);
             }
             
         }

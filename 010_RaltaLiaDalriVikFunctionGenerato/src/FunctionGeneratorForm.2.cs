@@ -43,7 +43,8 @@ namespace RaltaLia.DalriVik.FunctionGenerator
             dockPanel.DockRightPortion = 220.0;
             // Only exactly 120 DPI (125 % scaling) gets the larger grid. Every other DPI uses
             // 290x260.
-            SettingPanel.PropertyGrid.Size = CreateGraphics().DpiX == 120F ? new Size(455, 460) : new Size(290, 260);
+            using (Graphics graphics = CreateGraphics())
+                SettingPanel.PropertyGrid.Size = graphics.DpiX == 120F ? new Size(455, 460) : new Size(290, 260);
             settingPanels.Add(SettingPanel);
             FunctinFunctionGeneratorSettings = new FunctionGeneratorSettings();
             menuStrip.ForeColor = Color.Black;

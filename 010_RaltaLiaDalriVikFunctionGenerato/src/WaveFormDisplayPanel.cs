@@ -34,7 +34,8 @@ namespace RaltaLia.DalriVik.FunctionGenerator
 			mAbscis.Spacing = 0.25f;
 			mAbscis.ShowNumbers = false;
 			// Font size scales inversely with DPI: 96 dpi gives 9 and 144 dpi gives 6.
-			mAbscis.TitleFontSize = 864f / this.CreateGraphics().DpiX;
+			using (Graphics graphics = this.CreateGraphics())
+				mAbscis.TitleFontSize = 864f / graphics.DpiX;
 			mAbscis.ShowLastNumber = false;
 			mAbscis.ShowFirstNumber = false;
 			mOrdonneMaxMin.Orientation = RaltaLia.Windows.Forms.Orientation.VERTICAL;
@@ -101,7 +102,9 @@ namespace RaltaLia.DalriVik.FunctionGenerator
 			float abs = Math.Max(Math.Abs(valueMin), Math.Abs(valueMax));
 			// Levels are normalised by the larger of |min| and |max|, so the curve always fits ±1
 			// on mOrdonne. Example: level 2, offset 1 gives min -1, max 3, abs 3, so vmin -1/3,
-			// vmax 1 and offset 1/3.
+			// vmax 1 and offset 1/3. Level 0 with offset 0 draws a flat line on a ±1 V scale.
+			if (abs == 0)
+				abs = 1f;
 			float vmin = (valueMin + abs) / (abs) - 1f;
 			float vmax = (valueMax + abs) / (abs) - 1f;
 			float offset = (DCOffset + abs) / (abs) - 1f;
@@ -117,7 +120,7 @@ namespace RaltaLia.DalriVik.FunctionGenerator
 			}
 			else
 			{
-				mOrdonneMaxMin.Spacing = (float)(value_in_V + Math.Abs(DCOffset));
+				mOrdonneMaxMin.Spacing = abs;
 			}
 			
 			switch(FuncGenSettings.Function)
