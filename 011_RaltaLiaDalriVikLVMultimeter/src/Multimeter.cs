@@ -80,8 +80,7 @@ namespace RaltaLia.DalriVik.LVMultimeter
                 else
                 {
                     // args[3] is the parent window handle. Convert.ToInt32 throws on handle text
-                    // that is not a 32-bit number, and the empty catch then ends the process
-                    // silently.
+                    // that is not a 32-bit number, and the catch then shows why the process ends.
                     form = new LVMultimeterForm((IntPtr)Convert.ToInt32(args[3]));
                     Multimeter instrument = new Multimeter(form, args[0], args[1], args[2], args[3], args[4]);
                 }
@@ -92,8 +91,9 @@ namespace RaltaLia.DalriVik.LVMultimeter
 
                 Application.Run((Form)form);
             }
-            catch
+            catch (Exception exception)
             {
+                MessageBox.Show(exception.Message);
             }
         }
 

@@ -29,6 +29,7 @@ namespace RaltaLia.DalriVik.LVMultimeter
             if (DesignMode)
                 return;
             UpdateValue(0, false, false);
+            base.OnLoad(e);
         }
 
         public LVGraphicPanel GraphicPanel

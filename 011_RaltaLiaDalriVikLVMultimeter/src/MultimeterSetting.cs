@@ -161,7 +161,7 @@ namespace RaltaLia.DalriVik.LVMultimeter
                                 nameof(Resources.Translation.Strings.MeasurementCategory),
                                 nameof(Resources.Translation.Strings.CouplingType), 
                                 nameof(Resources.Translation.Strings.CoupDesc))]
-        [DefaultValue(CouplingType.AC)]
+        [DefaultValue(CouplingType.DC)]
         [Localizable(true),
         Browsable(true),
         ReadOnly(false),

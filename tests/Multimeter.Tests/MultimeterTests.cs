@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Threading;
@@ -116,6 +117,19 @@ namespace Multimeter.Tests
             Setting["Input"].Value = MultimeterInputType.Ohmmeter;
             Assert.Equal(Coupling.Ohm, controller.Ch3Coupling);
             Assert.False(Setting["Coupling"].Visible);
+        }
+
+        [Fact]
+        public void TheCouplingStartsAtItsDefaultAndResetGoesBackToIt()
+        {
+            new RaltaLia.DalriVik.LVMultimeter.Multimeter(form, "", "", "en", "0", "1");
+            PropertyDescriptor coupling = TypeDescriptor.GetProperties(Setting)["Coupling"];
+            Assert.False(coupling.CanResetValue(Setting));
+
+            Setting["Coupling"].Value = CouplingType.AC;
+            coupling.ResetValue(Setting);
+
+            Assert.Equal(CouplingType.DC, Setting.Coupling);
         }
 
         [Fact]
