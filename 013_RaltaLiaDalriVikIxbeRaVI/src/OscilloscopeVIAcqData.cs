@@ -33,8 +33,8 @@ namespace RaltaLia.DalriVik.IxbeRaVI
 
         public override object Clone()
         {
-            // The copy always has NB_BYTES, and CopyTo throws if mData is longer.
-            OscilloscopeVIAcqData d = new OscilloscopeVIAcqData();
+            // The copy has the same data type and buffer size as this instance.
+            OscilloscopeVIAcqData d = new OscilloscopeVIAcqData(DataType, mData.Length);
             this.mData.CopyTo(d.mData, 0);
             return d;
         }
@@ -54,7 +54,7 @@ namespace RaltaLia.DalriVik.IxbeRaVI
         {
             float[] outdata = new float[mData.Length / 12];
             for (int i = 0; i < outdata.Length; i++)
-                outdata[i] = BitConverter.ToSingle(mData, NB_POINTS * 4 /*4000*/ + i * 4);
+                outdata[i] = BitConverter.ToSingle(mData, outdata.Length * 4 + i * 4);
 
             return outdata;
         }

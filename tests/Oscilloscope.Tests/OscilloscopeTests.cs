@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using RaltaLia.Acq;
 using RaltaLia.DalriVik.IxbeRaVI;
 using RaltaLia.Instrument.IxbeRa;
 using RaltaLia.Settings;
@@ -92,6 +93,24 @@ namespace Oscilloscope.Tests
             Assert.Equal(OscilloscopeSettings.Scale._500_mV, settings.Ch1Scale);
             // 0.15 V peak: 50 mV/div (4 x 50 mV = 0.2 V) is the smallest scale the instrument allows.
             Assert.Equal(OscilloscopeSettings.Scale._50_mV, settings.Ch2Scale);
+        }
+    }
+
+    public class OscilloscopeVIAcqDataTests
+    {
+        [Fact]
+        public void A2000PointRecordGivesEachChannelItsOwnBlockAndClonesWhole()
+        {
+            // Channel 1, 2 and 3 blocks of 2000 floats each, holding 1, 2 and 3.
+            var data = new OscilloscopeVIAcqData(LVAcqDataType.LVPreTrig, 2000 * 12);
+            data.Data = Enumerable.Range(0, 6000).SelectMany(i => BitConverter.GetBytes((float)(i / 2000 + 1))).ToArray();
+
+            Assert.All(data.getDataCh1(), v => Assert.Equal(1f, v));
+            Assert.All(data.getDataCh2(), v => Assert.Equal(2f, v));
+
+            var copy = (OscilloscopeVIAcqData)data.Clone();
+            Assert.Equal(LVAcqDataType.LVPreTrig, copy.DataType);
+            Assert.Equal(data.Data, copy.Data);
         }
     }
 }
