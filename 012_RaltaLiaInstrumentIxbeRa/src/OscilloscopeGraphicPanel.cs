@@ -312,16 +312,11 @@ namespace RaltaLia.Instrument.IxbeRa
                 if ( (dataMax < (valueOfEnum / 1000.0f * yAvailableAboveZero * TOLERANCE_SCALE_HIGH)) && 
                     (-dataMin < (valueOfEnum / 1000.0f * yAvailableBelowZero)) )
                 {
-                    // An empty allowed list means every scale is accepted. If the first fitting
-                    // scale is not allowed, the first allowed value is returned instead, without
-                    // checking that it fits the signal.
+                    // An empty allowed list means every scale is accepted. A fitting scale that is
+                    // not allowed is passed over, so the next larger one, which also fits, is tried.
                     if (allowedValues.Length == 0 || allowedValues.Contains((OscilloscopeSettings.Scale)arrayOfValueForEnum.GetValue(i)) )
                     {
                         return (OscilloscopeSettings.Scale)arrayOfValueForEnum.GetValue(i);
-                    }
-                    else
-                    {
-                        return (OscilloscopeSettings.Scale)allowedValues[0];
                     }
                 }
             }

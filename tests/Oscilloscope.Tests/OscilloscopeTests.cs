@@ -93,6 +93,11 @@ namespace Oscilloscope.Tests
             Assert.Equal(OscilloscopeSettings.Scale._500_mV, settings.Ch1Scale);
             // 0.15 V peak: 50 mV/div (4 x 50 mV = 0.2 V) is the smallest scale the instrument allows.
             Assert.Equal(OscilloscopeSettings.Scale._50_mV, settings.Ch2Scale);
+
+            // With only 50 mV and 1 V allowed, the 1 V peak (0.5 V/div would fit) needs 1 V/div.
+            settings["Ch1Scale"].AllowedEnumValues = new object[] { OscilloscopeSettings.Scale._50_mV, OscilloscopeSettings.Scale._1_V };
+            panel.DoAutoScale();
+            Assert.Equal(OscilloscopeSettings.Scale._1_V, settings.Ch1Scale);
         }
     }
 
