@@ -184,19 +184,9 @@ namespace RaltaLia.Instrument.IxbeRa
                     graphicPosTraceM1[1].ItemColor = mem1ch2Color;
                     graphicPosTraceM1[1].TextColor = mem1ch2TextColor;
                     posTraceCursorM1[1].ItemColor = mem1ch2Color;
-                    graphicXM2Cursor.ItemColor = mem1ch2Color;                    
-                    graphicXM2Cursor.TextColor = mem1ch2TextColor;
-                    xM2Cursor.ItemColor = mem1ch2Color;
                     if (settings.CurrentData == OscilloscopeSettings.CurrentDisplayData.Memory1)
                     {
                         ch2TitleLabel.ForeColor = mem1ch2Color;
-                    }
-                    // The Memory 1 channel 2 colour drives every persistence trace of curveM2XY,
-                    // so the second XY curve changes with a Memory 1 setting.
-                    for (int i = 0; i < NBR_TRACE_MAX_PERSISTENCE; ++i)
-                    {
-                        curveM2XY[i].ItemColor = mem1ch2Color;
-                        curveM2XY[i].DotColor = mem1ch2Color;
                     }
                     this.Refresh();
                     break;
@@ -208,10 +198,20 @@ namespace RaltaLia.Instrument.IxbeRa
                     graphicPosTraceM2[0].ItemColor = mem2ch1Color;
                     graphicPosTraceM2[0].TextColor = mem2ch1TextColor;
                     posTraceCursorM2[0].ItemColor = mem2ch1Color;
+                    graphicXM2Cursor.ItemColor = mem2ch1Color;
+                    graphicXM2Cursor.TextColor = mem2ch1TextColor;
+                    xM2Cursor.ItemColor = mem2ch1Color;
                     // The ch1 title follows Memory 2 only while Memory 2 is the displayed data.
                     if (settings.CurrentData == OscilloscopeSettings.CurrentDisplayData.Memory2)
                     {
                         ch1TitleLabel.ForeColor = mem2ch1Color;
+                    }
+                    // The Memory 2 channel 1 colour also drives every persistence trace of
+                    // curveM2XY, as Memory 1 channel 1 does for curveM1XY.
+                    for (int i = 0; i < NBR_TRACE_MAX_PERSISTENCE; ++i)
+                    {
+                        curveM2XY[i].ItemColor = mem2ch1Color;
+                        curveM2XY[i].DotColor = mem2ch1Color;
                     }
                     this.Refresh();
                     break;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using RaltaLia.Acq;
 using RaltaLia.DalriVik.IxbeRaVI;
@@ -22,6 +23,8 @@ namespace Oscilloscope.Tests
         public LVGraphicLinAxis HAxis => curveHAxis[0];
         public LVGraphicLinAxis GridV => graphicVAxis;
         public LVGraphicLinAxis GridH => graphicHAxis;
+        public LVGraphicLinTriangleCursor XMarkerM2 => graphicXM2Cursor;
+        public LVGraphicPointCurve XYCurveM2 => curveM2XY[0];
     }
 
     public class OscilloscopeCalculusTests
@@ -98,6 +101,20 @@ namespace Oscilloscope.Tests
             settings["Ch1Scale"].AllowedEnumValues = new object[] { OscilloscopeSettings.Scale._50_mV, OscilloscopeSettings.Scale._1_V };
             panel.DoAutoScale();
             Assert.Equal(OscilloscopeSettings.Scale._1_V, settings.Ch1Scale);
+        }
+
+        [Fact]
+        public void Memory2XMarkerAndXYCurveFollowTheMemory2Channel1Colour()
+        {
+            StartStandalone();
+            var colors = RaltaLia.Instrument.Instrument.Current.GetSetting<OscilloscopeColorSettings>();
+            var panel = new ScopePanel();
+
+            colors["Mem2Ch1Color"].Value = Color.Red;
+            colors["Mem1Ch2Color"].Value = Color.Lime;
+
+            Assert.Equal(Color.Red, panel.XMarkerM2.ItemColor);
+            Assert.Equal(Color.Red, panel.XYCurveM2.ItemColor);
         }
     }
 
