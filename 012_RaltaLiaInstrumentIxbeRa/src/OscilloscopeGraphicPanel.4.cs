@@ -464,44 +464,44 @@ namespace RaltaLia.Instrument.IxbeRa
             float newPosition;
 
             newPosition = oscilloscopeSettings.Ch1Position;
-            // Converts the stored position onto the marker's movable axis as (value - Min) * (Max
-            // - Min). With an axis of 0..10 and a value of 0.5, the marker lands at 5.
-            newPosition = (newPosition - graphicPosTrace[0].MoveabledAxis.Min) * (graphicPosTrace[0].MoveabledAxis.Max - graphicPosTrace[0].MoveabledAxis.Min);
+            // Converts the stored position onto the marker's movable axis as value * (Max - Min) +
+            // Min. With an axis of 0..10 and a value of 0.5, the marker lands at 5.
+            newPosition = newPosition * (graphicPosTrace[0].MoveabledAxis.Max - graphicPosTrace[0].MoveabledAxis.Min) + graphicPosTrace[0].MoveabledAxis.Min;
             graphicPosTrace[0].MoveabledPos = newPosition;
             posTraceCursor[0].Position = newPosition;
 
             newPosition = oscilloscopeSettings.Ch2Position;
-            newPosition = (newPosition - graphicPosTrace[1].MoveabledAxis.Min) * (graphicPosTrace[1].MoveabledAxis.Max - graphicPosTrace[1].MoveabledAxis.Min);
+            newPosition = newPosition * (graphicPosTrace[1].MoveabledAxis.Max - graphicPosTrace[1].MoveabledAxis.Min) + graphicPosTrace[1].MoveabledAxis.Min;
             graphicPosTrace[1].MoveabledPos = newPosition;
             posTraceCursor[1].Position = newPosition;
 
             newPosition = oscilloscopeSettings.Ch1M1Position;
-            newPosition = (newPosition - graphicPosTraceM1[0].MoveabledAxis.Min) * (graphicPosTraceM1[0].MoveabledAxis.Max - graphicPosTraceM1[0].MoveabledAxis.Min);
+            newPosition = newPosition * (graphicPosTraceM1[0].MoveabledAxis.Max - graphicPosTraceM1[0].MoveabledAxis.Min) + graphicPosTraceM1[0].MoveabledAxis.Min;
             graphicPosTraceM1[0].MoveabledPos = newPosition;
             posTraceCursorM1[0].Position = newPosition;
 
             newPosition = oscilloscopeSettings.Ch2M1Position;
-            newPosition = (newPosition - graphicPosTraceM1[1].MoveabledAxis.Min) * (graphicPosTraceM1[1].MoveabledAxis.Max - graphicPosTraceM1[1].MoveabledAxis.Min);
+            newPosition = newPosition * (graphicPosTraceM1[1].MoveabledAxis.Max - graphicPosTraceM1[1].MoveabledAxis.Min) + graphicPosTraceM1[1].MoveabledAxis.Min;
             graphicPosTraceM1[1].MoveabledPos = newPosition;
             posTraceCursorM1[1].Position = newPosition;
 
             newPosition = oscilloscopeSettings.Ch1M2Position;
-            newPosition = (newPosition - graphicPosTraceM2[0].MoveabledAxis.Min) * (graphicPosTraceM2[0].MoveabledAxis.Max - graphicPosTraceM2[0].MoveabledAxis.Min);
+            newPosition = newPosition * (graphicPosTraceM2[0].MoveabledAxis.Max - graphicPosTraceM2[0].MoveabledAxis.Min) + graphicPosTraceM2[0].MoveabledAxis.Min;
             graphicPosTraceM2[0].MoveabledPos = newPosition;
             posTraceCursorM2[0].Position = newPosition;
 
             newPosition = oscilloscopeSettings.Ch2M2Position;
-            newPosition = (newPosition - graphicPosTraceM2[1].MoveabledAxis.Min) * (graphicPosTraceM2[1].MoveabledAxis.Max - graphicPosTraceM2[1].MoveabledAxis.Min);
+            newPosition = newPosition * (graphicPosTraceM2[1].MoveabledAxis.Max - graphicPosTraceM2[1].MoveabledAxis.Min) + graphicPosTraceM2[1].MoveabledAxis.Min;
             graphicPosTraceM2[1].MoveabledPos = newPosition;
             posTraceCursorM2[1].Position = newPosition;
 
             newPosition = oscilloscopeSettings.ChMathPosition;
-            newPosition = (newPosition - graphicPosTraceMath.MoveabledAxis.Min) * (graphicPosTraceMath.MoveabledAxis.Max - graphicPosTraceMath.MoveabledAxis.Min);
+            newPosition = newPosition * (graphicPosTraceMath.MoveabledAxis.Max - graphicPosTraceMath.MoveabledAxis.Min) + graphicPosTraceMath.MoveabledAxis.Min;
             graphicPosTraceMath.MoveabledPos = newPosition;
             posTraceCursorMath.Position = newPosition;
 
             newPosition = oscilloscopeSettings.ChEPostion;
-            newPosition = (newPosition - graphicPosTraceExt.MoveabledAxis.Min) * (graphicPosTraceExt.MoveabledAxis.Max - graphicPosTraceExt.MoveabledAxis.Min);
+            newPosition = newPosition * (graphicPosTraceExt.MoveabledAxis.Max - graphicPosTraceExt.MoveabledAxis.Min) + graphicPosTraceExt.MoveabledAxis.Min;
             graphicPosTraceExt.MoveabledPos = newPosition;
             posTraceCursorExt.Position = newPosition;
 

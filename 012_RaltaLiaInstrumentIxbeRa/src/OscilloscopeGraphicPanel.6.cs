@@ -424,10 +424,10 @@ namespace RaltaLia.Instrument.IxbeRa
 
                 // The drawn cursor follows the handle position as limited above.
                 curGraTrace.Position = curSelTrace.MoveabledPos;
-                // The stored position is the handle position divided by the axis span, plus the
-                // axis minimum. For example, a position of 4 on an axis from 0 to 8 stores 4 / 8 +
-                // 0 = 0.5.
-                relPos = (float)(curSelTrace.MoveabledPos / (curSelTrace.MoveabledAxis.Max - curSelTrace.MoveabledAxis.Min) * 1 + curSelTrace.MoveabledAxis.Min);
+                // The stored position is the handle's distance from the axis minimum divided by the
+                // axis span. For example, a position of 4 on an axis from 0 to 8 stores (4 - 0) / 8
+                // = 0.5.
+                relPos = (float)((curSelTrace.MoveabledPos - curSelTrace.MoveabledAxis.Min) / (curSelTrace.MoveabledAxis.Max - curSelTrace.MoveabledAxis.Min));
 
                 // The settings have to be written before the curves are rebuilt, because the
                 // redraw reads the trace offsets from them.
