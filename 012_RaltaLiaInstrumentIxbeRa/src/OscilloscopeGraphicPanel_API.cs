@@ -195,9 +195,9 @@ namespace RaltaLia.Instrument.IxbeRa
                     if ((OnOff)args.Setting.Value == OnOff.Off)
                     {
                         UpdateTrigLevelPosition();
-                        // With an external trigger, the level marker stays hidden in this branch
-                        // regardless of ChEInput.
-                        if (settings.TrigSource == OscilloscopeSettings.Source.Ext)
+                        // With an external trigger, the level marker stays hidden while the
+                        // external input is off, as in the TrigSource case.
+                        if (settings.TrigSource == OscilloscopeSettings.Source.Ext && settings.ChEInput != OnOff.On)
                         {
                             graphicTrigLevel.DoDraw = false;
                         }
