@@ -173,6 +173,8 @@ namespace RaltaLia.Instrument.IxbeRa
             }
 
             colors.LoadSettings(SAVEDCOLOR);
+            drawBrush.Dispose();
+            printFont.Dispose();
 
         }
 

@@ -691,6 +691,8 @@ namespace RaltaLia.Instrument.IxbeRa
 
             blackPen.Dispose();
             blackBrush.Dispose();
+            normalFont.Dispose();
+            boldFont.Dispose();
         }
 
 

@@ -55,10 +55,12 @@ namespace RaltaLia.Instrument.IxbeRa
             this.graphicPanel.ScalePanel = 1;
             this.graphicPanel.ScrollablePanel = false;
             this.graphicPanel.SelectableCurve = false;
-            if (this.graphicPanel.CreateGraphics().DpiX == 120f)
+            System.Drawing.Graphics panelGraphics = this.graphicPanel.CreateGraphics();
+            if (panelGraphics.DpiX == 120f)
                 this.graphicPanel.Size = new System.Drawing.Size(1040, 600);
             else
                 this.graphicPanel.Size = new System.Drawing.Size(650, 350);
+            panelGraphics.Dispose();
             this.graphicPanel.SouthPanelcolor = System.Drawing.Color.Black;
             this.graphicPanel.SouthPanelWidth = 20;
             this.graphicPanel.TabIndex = 0;
