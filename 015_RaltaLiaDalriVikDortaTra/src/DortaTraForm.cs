@@ -181,8 +181,8 @@ namespace RaltaLia.DalriVik.DortaTra
         /// <summary>
         /// Reduces the spectrum to buckets of average_factor bins each (mean of keys and of
         /// values), except around the peak, where raw bins are kept at full resolution. The output
-        /// gets 5 * average_factor extra entries to hold that raw window. The spectrum must not be
-        /// empty, since spectrum[0] seeds the peak search.
+        /// gets 6 * average_factor - 6 extra entries to hold that raw window of six buckets. The
+        /// spectrum must not be empty, since spectrum[0] seeds the peak search.
         /// </summary>
         private KeyValuePair<float, float>[] AverageSpectrum(KeyValuePair<float, float>[] spectrum, SpectrumAnalyzerSettings.FrequencySpans freqSpan)
         {
@@ -228,20 +228,20 @@ namespace RaltaLia.DalriVik.DortaTra
             }
 
             // Worked example with average_factor 10 and the peak at raw bin 437: i_b = 40 and i_e
-            // = 45. Entries 0..39 average raw bins 0..399. Entries 40..95 copy raw bins 400..455.
-            // Entry 96 averages raw bins 460..469.
-            i_b = Math.Max(index_Max / average_factor - 3, 0);
+            // = 45. Entries 0..39 average raw bins 0..399. Entries 40..99 copy raw bins 400..459.
+            // Entry 100 averages raw bins 460..469. A peak in the last buckets gets the last six.
+            i_b = Math.Max(Math.Min(index_Max / average_factor - 3, spectrum.Length / average_factor - 6), 0);
             i_e = i_b + 5;
-            // Length is spectrum.Length / average_factor - 5 + 5 * average_factor; a spectrum of
-            // 1000 bins with factor 10 gives 145 entries.
-            KeyValuePair<float, float>[] test = new KeyValuePair<float, float>[spectrum.Length / average_factor - (5) + (5 * average_factor)];
+            // Length is spectrum.Length / average_factor - 6 + 6 * average_factor; a spectrum of
+            // 1000 bins with factor 10 gives 154 entries.
+            KeyValuePair<float, float>[] test = new KeyValuePair<float, float>[spectrum.Length / average_factor - (6) + (6 * average_factor)];
             for (int i = 0; i < test.Length; i++)
             {
-                // Entries past i_e + 5 * average_factor are shifted back by 5 * average_factor
-                // buckets to make room for the raw window.
-                if ((i - 5 * average_factor + 1) * average_factor < spectrum.Length)
+                // Entries past i_e + 6 * average_factor - 6 are shifted back by 6 * average_factor
+                // - 6 buckets to make room for the raw window.
+                if ((i - (6 * average_factor - 6) + 1) * average_factor <= spectrum.Length)
                 {
-                    if (i - (5 * average_factor) <= i_e)
+                    if (i - (6 * average_factor - 6) <= i_e)
                     {   
                         if (i >= i_b)
                         {
@@ -265,8 +265,8 @@ namespace RaltaLia.DalriVik.DortaTra
                         div_m = 0;
                         for (int j = 0; j < average_factor; j++)
                         {
-                            div_f += spectrum[((i - 5 * average_factor) * average_factor) + j].Key;
-                            div_m += spectrum[((i - 5 * average_factor) * average_factor) + j].Value;
+                            div_f += spectrum[((i - (6 * average_factor - 6)) * average_factor) + j].Key;
+                            div_m += spectrum[((i - (6 * average_factor - 6)) * average_factor) + j].Value;
                         }
                         test[i] = new KeyValuePair<float, float>(div_f / average_factor, div_m / average_factor);
                     }

@@ -232,6 +232,24 @@ namespace SpectrumAnalyzer.Tests
             Assert.Equal("-20.0", form.Panel.DataPanel.TxtC1A);
         }
 
+        private KeyValuePair<float, float>[] Average(Spans span, int peak)
+        {
+            var spectrum = Enumerable.Range(0, 1000).Select(k => new KeyValuePair<float, float>(k, k == peak ? -10f : -60f)).ToArray();
+            return (KeyValuePair<float, float>[])typeof(DortaTraForm).GetMethod("AverageSpectrum", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { spectrum, span });
+        }
+
+        [Fact]
+        public void SpanAveragingKeepsEachBinOnceWithTheRawBinsAroundThePeak()
+        {
+            Open();
+            Func<int, int, IEnumerable<float>> raw = (from, to) => Enumerable.Range(from, to - from).Select(k => (float)k);
+            Func<int, int, IEnumerable<float>> buckets = (from, to) => Enumerable.Range(from, to - from).Select(b => b * 10 + 4.5f); // means of 10 bins
+
+            Assert.Equal(raw(0, 1000), Average(Spans._20_kHz, 437).Select(p => p.Key));
+            Assert.Equal(buckets(0, 40).Concat(raw(400, 460)).Concat(buckets(46, 100)), Average(Spans._200_kHz, 437).Select(p => p.Key));
+            Assert.Equal(buckets(0, 94).Concat(raw(940, 1000)), Average(Spans._200_kHz, 995).Select(p => p.Key)); // peak in the last bucket
+        }
+
         [Fact]
         public void PrintDrawsInBlackAndWhiteAndKeepsTheScreenColours()
         {
