@@ -117,7 +117,7 @@ namespace RaltaLia.DalriVik.DortaTra
                                                                           GetMultipleInstanceOf("SpectrumAnalyzerVI", typeof(FD1250_10VirtualController));
         }
 
-        private static bool Is1250_20Connected()
+        internal static bool Is1250_20Connected()
         {
             // Compares the reported device string against the enum member name.
             return GenericUtilities.RetrieveConnectedDevice().Equals(DeviceType.Device1250_20.ToString());
@@ -169,8 +169,8 @@ namespace RaltaLia.DalriVik.DortaTra
                 // CalculFFT.
                 FftComputer = new Spectrum(((SpectrumAnalyzerVIAcqData)aData[0]).NbPoints);
                 FftComputer.Hamming = settings.TimeWindow == SpectrumAnalyzerSettings.TimeWindows.Hamming;
-                // The rate depends only on whether the 1250 is reported connected.
-                double samplingFrequency = _controller.Is1250Connected ? 50e6 : 38.4615385e6;
+                // The rate the settings gave the module: 50 MHz for a 1250-20, 38.46 MHz for a 1250-10.
+                double samplingFrequency = Is1250_20Connected() ? 50e6 : 38.4615385e6;
 
                 KeyValuePair<float, float>[] spectrum = CalculFFT(channel, (float)samplingFrequency);
                 FftComputer.Dispose();

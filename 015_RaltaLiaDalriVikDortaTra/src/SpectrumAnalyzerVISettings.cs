@@ -255,16 +255,16 @@ namespace RaltaLia.DalriVik.DortaTra
                     // Off disables both. Each channel is always given the same coupling and the
                     // fixed MaxAmplitude, whichever one is selected.
                     genericController.Ch1Enable = (Input == InputChannel.Ch1);
-                    genericController.Ch1Coupling = Coupling.DC_Volt;
+                    genericController.Ch1Coupling = Coupling.AC_Volt;
                     genericController.Ch1MaxAmpl = MaxAmplitude;
 
                     genericController.Ch2Enable = (Input == InputChannel.Ch2);
-                    genericController.Ch2Coupling = Coupling.DC_Volt;
+                    genericController.Ch2Coupling = Coupling.AC_Volt;
                     genericController.Ch2MaxAmpl = MaxAmplitude;
                     break;
 
                 case "SampleFrequency":
-                    genericController.SampleFrequency = genericController.Is1250Connected ? SAMPLE_FREQUENCY_1250_20 : SAMPLE_FREQUENCY_1250_10;
+                    genericController.SampleFrequency = DortaTraForm.Is1250_20Connected() ? SAMPLE_FREQUENCY_1250_20 : SAMPLE_FREQUENCY_1250_10;
                     break;
 
                 case "TrigLevel":

@@ -251,6 +251,16 @@ namespace SpectrumAnalyzer.Tests
         }
 
         [Fact]
+        public void A1250_10IsSetAcCoupledAtItsOwnSampleFrequency()
+        {
+            Open("0");
+            var controller = (FD1250_10VirtualController)RaltaLia.Instrument.Instrument.Current.Factory.GetMultipleInstanceOf("SpectrumAnalyzerVI", typeof(FD1250_10VirtualController));
+            Assert.Equal(SpectrumAnalyzerVISettings.SAMPLE_FREQUENCY_1250_10, controller.SampleFrequency);
+            Assert.Equal(Coupling.AC_Volt, controller.Ch1Coupling);
+            Assert.Equal(Coupling.AC_Volt, controller.Ch2Coupling);
+        }
+
+        [Fact]
         public void PrintDrawsInBlackAndWhiteAndKeepsTheScreenColours()
         {
             Open();
