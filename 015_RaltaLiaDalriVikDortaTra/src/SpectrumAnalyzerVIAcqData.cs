@@ -23,7 +23,7 @@ namespace RaltaLia.DalriVik.DortaTra
 		public SpectrumAnalyzerVIAcqData(LVAcqDataType dataType, int size)
 			: base(dataType, size)
 		{
-            mNbPoints = DEFAULT_NB_POINTS;
+            mNbPoints = size / (4 * 3);
 		}
 
 		public SpectrumAnalyzerVIAcqData()
@@ -34,9 +34,8 @@ namespace RaltaLia.DalriVik.DortaTra
 
 		public override object Clone()
 		{
-			SpectrumAnalyzerVIAcqData clone = new SpectrumAnalyzerVIAcqData();
-			// The clone keeps the default buffer size and point count, so this copy only fits when
-			// NbPoints is still the default.
+			SpectrumAnalyzerVIAcqData clone = new SpectrumAnalyzerVIAcqData(DataType, mData.Length);
+			// The clone takes this buffer's size, and with it the point count NbPoints gave it.
 			mData.CopyTo(clone.mData, 0);
 			return clone;
 		}

@@ -251,6 +251,20 @@ namespace SpectrumAnalyzer.Tests
         }
 
         [Fact]
+        public void AcqDataOfAnyPointCountReadsChannel2AndClones()
+        {
+            Open();
+            foreach (var data in new[] { new SpectrumAnalyzerVIAcqData(LVAcqDataType.SpectrumAnalyzerVI, 1000 * 12), new SpectrumAnalyzerVIAcqData { NbPoints = 1000 }, new SpectrumAnalyzerVIAcqData { NbPoints = 70000 } })
+            {
+                int n = data.Data.Length / 12;
+                for (int i = 0; i < n; i++)
+                    BitConverter.GetBytes(2f).CopyTo(data.Data, (n + i) * 4);
+                Assert.Equal(Enumerable.Repeat(2f, n), data.getDataCh2());
+                Assert.Equal(Enumerable.Repeat(2f, n), ((SpectrumAnalyzerVIAcqData)data.Clone()).getDataCh2());
+            }
+        }
+
+        [Fact]
         public void A1250_10IsSetAcCoupledAtItsOwnSampleFrequency()
         {
             Open("0");
