@@ -325,7 +325,7 @@ namespace RaltaLia.Instrument.MidaTia
       if (settings.ScaleType == SpectrumAnalyzerSettings.ScaleTypes.Linear)
       {
         if ((int)settings.MaxLinInput < 1000)
-          factor = 0.0001f;
+          factor = 0.001f;
         else
           factor = 1f;
       }

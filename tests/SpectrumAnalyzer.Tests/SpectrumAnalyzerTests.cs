@@ -232,6 +232,16 @@ namespace SpectrumAnalyzer.Tests
             Assert.Equal("-20.0", form.Panel.DataPanel.TxtC1A);
         }
 
+        [Fact]
+        public void LinearScaleReadsCursorsInMillivolts()
+        {
+            Open();
+            Settings["Cursor"].Value = SpectrumAnalyzerSettings.Cursors.Horizontal;  // C1 at 25 %
+            Settings["ScaleType"].Value = SpectrumAnalyzerSettings.ScaleTypes.Linear;
+            Settings["MaxLinInput"].Value = 500f;                                      // 0-0.5 V, read in mV
+            Assert.Equal("125.0", form.Panel.DataPanel.TxtC1A);
+        }
+
         private KeyValuePair<float, float>[] Average(Spans span, int peak)
         {
             var spectrum = Enumerable.Range(0, 1000).Select(k => new KeyValuePair<float, float>(k, k == peak ? -10f : -60f)).ToArray();
