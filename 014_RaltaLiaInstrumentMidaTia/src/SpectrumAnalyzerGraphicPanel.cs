@@ -180,8 +180,8 @@ namespace RaltaLia.Instrument.MidaTia
 				this.memory1Curve.ClearData();
 				for (int i = 0; i < value.Length; i++)
 				{
-					// Stored traces are indexed by sample number, not by frequency.
-					this.memory1Curve.AddData(i, value[i]);
+					// Stored traces are spread over the frequency axis shown, one sample per bin.
+					this.memory1Curve.AddData(curveHAxis.Min + i * (curveHAxis.Max - curveHAxis.Min) / value.Length, value[i]);
 				}
 
 				this.memory1Curve.MaxDataNumber = value.Length;
@@ -199,7 +199,7 @@ namespace RaltaLia.Instrument.MidaTia
 				this.memory2Curve.ClearData();
 				for (int i = 0; i < value.Length; i++)
 				{
-					this.memory2Curve.AddData(i, value[i]);
+					this.memory2Curve.AddData(curveHAxis.Min + i * (curveHAxis.Max - curveHAxis.Min) / value.Length, value[i]);
 				}
 
 				this.memory2Curve.MaxDataNumber = value.Length;

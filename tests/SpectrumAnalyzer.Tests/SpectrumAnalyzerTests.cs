@@ -242,6 +242,16 @@ namespace SpectrumAnalyzer.Tests
             Assert.Equal("125.0", form.Panel.DataPanel.TxtC1A);
         }
 
+        [Fact]
+        public void ALoadedMemoryTraceLiesOnTheFrequencyAxis()
+        {
+            Open();
+            Settings["Cursor"].Value = SpectrumAnalyzerSettings.Cursors.Vertical;     // C1 at 30 % = 4.96 MHz
+            Settings["CurrentBottomData"].Value = SpectrumAnalyzerSettings.CurrentData.Memory1;
+            form.Panel.Memory1Data = Enumerable.Range(0, 10).Select(k => -10f * k).ToArray(); // one sample per 20 kHz
+            Assert.Equal("-30.0", form.Panel.DataPanel.TxtC1A);
+        }
+
         private KeyValuePair<float, float>[] Average(Spans span, int peak)
         {
             var spectrum = Enumerable.Range(0, 1000).Select(k => new KeyValuePair<float, float>(k, k == peak ? -10f : -60f)).ToArray();
