@@ -201,13 +201,12 @@ namespace RaltaLia.Instrument.MidaTia
 
             // Draw the logo in the header.
             Image logo = Properties.Resources.zalleviaLogo;
-            // Integer division: both sizes are ints, so the ratio is truncated before widening. A
-            // 300x100 logo gives 3, but 250x100 gives 2 and a logo taller than wide gives 0, which
-            // makes logoHeight infinite.
-            float logoRatio = logo.Width / logo.Height;
+            // The ratio is taken in floats, so the logo keeps its shape at 150 wide: a 250x100
+            // logo is drawn 150x60, 20 from the right edge.
+            float logoRatio = (float)logo.Width / logo.Height;
             float logoWidth = 150;
             float logoHeight = logoWidth / logoRatio;
-            e.Graphics.DrawImage(logo, marginBounds.Width - ( logo.Width + 20), 25, logoWidth, logoHeight);
+            e.Graphics.DrawImage(logo, marginBounds.Width - ( logoWidth + 20), 25, logoWidth, logoHeight);
             // Save the settings before putting them in B&W.
             colorSetting.SaveSettings(1);
             // Load the B&W settings.

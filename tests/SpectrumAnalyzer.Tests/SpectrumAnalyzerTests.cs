@@ -294,6 +294,44 @@ namespace SpectrumAnalyzer.Tests
             Assert.Equal(Coupling.AC_Volt, controller.Ch2Coupling);
         }
 
+        // A logo of another shape than the shipped one, as the strongly typed resources read it.
+        private class LogoResources : System.Resources.ResourceManager
+        {
+            public override object GetObject(string name, CultureInfo culture)
+            {
+                var logo = new Bitmap(250, 100);
+                using (Graphics g = Graphics.FromImage(logo))
+                    g.Clear(Color.Red);
+                return logo;
+            }
+        }
+
+        [Fact]
+        public void PrintKeepsTheLogoShapeInsideThePage()
+        {
+            Open();
+            FieldInfo resources = typeof(SpectrumAnalyzerForm).Assembly.GetType("RaltaLia.Instrument.MidaTia.Properties.Resources").GetField("resourceMan", BindingFlags.NonPublic | BindingFlags.Static);
+            resources.SetValue(null, new LogoResources());
+            try
+            {
+                using (var page = new Bitmap(1100, 850))
+                {
+                    for (int n = 0; n < 2; n++) // landscape: the graph, then the readings beside the logo
+                        using (Graphics g = Graphics.FromImage(page))
+                        {
+                            g.Clear(Color.White);
+                            form.Print(new System.Drawing.Printing.PrintPageEventArgs(g, new Rectangle(0, 0, 1100, 850), new Rectangle(0, 0, 1100, 850), null));
+                        }
+                    var red = Enumerable.Range(0, 1100).SelectMany(x => Enumerable.Range(0, 850).Select(y => new Point(x, y))).Where(p => page.GetPixel(p.X, p.Y).ToArgb() == Color.Red.ToArgb()).ToList();
+                    Assert.Equal(new Rectangle(930, 25, 150, 60), Rectangle.FromLTRB(red.Min(p => p.X), red.Min(p => p.Y), red.Max(p => p.X) + 1, red.Max(p => p.Y) + 1)); // 150x60, 20 from the edge
+                }
+            }
+            finally
+            {
+                resources.SetValue(null, null);
+            }
+        }
+
         [Fact]
         public void PrintDrawsInBlackAndWhiteAndKeepsTheScreenColours()
         {
