@@ -273,9 +273,8 @@ namespace RaltaLia.Instrument.MidaTia
         /// <summary>
         /// Centre frequency as an integer. The default of 5000000 equals the 5 MHz span value,
         /// which uses the same unit. Step gives a coarse increment of 10000000 and a fine one of
-        /// 1000000. Validation limits the value to 100000..11259900000. That range is wider than
-        /// int, even though typeof(int) is passed, so the grid converter sees a range beyond
-        /// Int32.MaxValue.
+        /// 1000000. Validation limits the value to 100000..11259900000, a range that needs long,
+        /// because it goes past Int32.MaxValue.
         /// </summary>
         private long centralFreq = 5000000;
 
@@ -286,7 +285,7 @@ namespace RaltaLia.Instrument.MidaTia
         [ReadOnly(false)]
         [TypeConverter(typeof(LongTypeConverter))]
         [Step(10000000L, 1000000L)]
-        [Validation(typeof(int), 100000L, 11259900000L, "### ### ### ###", LoopStep = false)]
+        [Validation(typeof(long), 100000L, 11259900000L, "### ### ### ###", LoopStep = false)]
         [Reloadable(true)]
         public long CentralFreq
         {
@@ -606,7 +605,7 @@ namespace RaltaLia.Instrument.MidaTia
         [Localizable(true)]
         [Browsable(false)]
         [ReadOnly(false)]
-        [TypeConverter(typeof(EnumerationConverter))]
+        [TypeConverter(typeof(FloatTypeConverter))]
         public float MaxLinInput
         {
             get
