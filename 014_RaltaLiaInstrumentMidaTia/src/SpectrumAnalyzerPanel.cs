@@ -82,16 +82,20 @@ namespace RaltaLia.Instrument.MidaTia
                 array[2] = new PointF((float)label.Bounds.X + num * 3f, (float)label.Bounds.Y + num);
             }
             // Only the first three points are filled, so the bar points never change the triangle.
-            e.Graphics.FillPolygon(new SolidBrush(color), new PointF[]
+            SolidBrush brush = new SolidBrush(color);
+            e.Graphics.FillPolygon(brush, new PointF[]
             {
                 array[0],
                 array[1],
                 array[2]
             });
+            brush.Dispose();
             if (arrowHasLine)
             {
                 // The bar is drawn after the fill, so it lies over the tip.
-                e.Graphics.DrawLine(new Pen(color, penSize), array[3], array[4]);
+                Pen pen = new Pen(color, penSize);
+                e.Graphics.DrawLine(pen, array[3], array[4]);
+                pen.Dispose();
             }
         }
         protected override void Dispose(bool disposing)
