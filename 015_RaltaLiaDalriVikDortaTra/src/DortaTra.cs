@@ -36,7 +36,7 @@ namespace RaltaLia.DalriVik.DortaTra
         [STAThread]
         static void Main(string[] args)
         {
-            // Any startup exception ends the process silently.
+            // Any startup exception ends the process with exit code 1, the exception on stderr.
             try
             {
                 DortaTraForm form;
@@ -59,8 +59,10 @@ namespace RaltaLia.DalriVik.DortaTra
                 System.Windows.Forms.Application.DoEvents();
                 System.Windows.Forms.Application.Run(form);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Console.Error.WriteLine(ex);
+                Environment.ExitCode = 1;
             }
         }
     }
