@@ -421,8 +421,9 @@ namespace RaltaLia.DalriVik.IxbeRaVI
                 System.Windows.Forms.Application.DoEvents();
                 System.Windows.Forms.Application.Run(form);
             }
-            catch
+            catch (Exception exception)
             { 
+                MessageBox.Show(exception.Message);
             }
 		}
 	}

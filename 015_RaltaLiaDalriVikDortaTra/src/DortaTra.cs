@@ -36,7 +36,7 @@ namespace RaltaLia.DalriVik.DortaTra
         [STAThread]
         static void Main(string[] args)
         {
-            // Any startup exception ends the process with exit code 1, the exception on stderr.
+            // Any startup exception ends the process after a message that says why.
             try
             {
                 DortaTraForm form;
@@ -59,10 +59,9 @@ namespace RaltaLia.DalriVik.DortaTra
                 System.Windows.Forms.Application.DoEvents();
                 System.Windows.Forms.Application.Run(form);
             }
-            catch (Exception ex)
+            catch (Exception exception)
             {
-                Console.Error.WriteLine(ex);
-                Environment.ExitCode = 1;
+                System.Windows.Forms.MessageBox.Show(exception.Message);
             }
         }
     }
