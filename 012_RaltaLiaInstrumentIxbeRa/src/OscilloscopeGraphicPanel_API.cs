@@ -107,8 +107,9 @@ namespace RaltaLia.Instrument.IxbeRa
                     break;
                 case "Ch1Position":
                 case "Ch2Position":
-                    // A position change only moves the cursor readouts and the trigger marker, so
-                    // the curves themselves are not rebuilt.
+                    // The curve axes are rebuilt from the new position first (in XY format the
+                    // channel 2 position sets the Y axis), then the readouts and the trigger marker.
+                    UpdateCurves();
                     UpdateCursorsData();
                     UpdateTrigLevelPosition();
                     Refresh();
