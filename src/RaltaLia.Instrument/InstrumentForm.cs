@@ -535,8 +535,7 @@ namespace RaltaLia.Instrument
     {
       if( e.ClickedItem.Tag is string )
       {
-        string tagStr = (string)e.ClickedItem.Tag;
-        UseItemByTag( tagStr );
+        UseItemByTag( (string)e.ClickedItem.Tag );
       }
     }
 
