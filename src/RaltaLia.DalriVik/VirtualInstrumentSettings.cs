@@ -33,7 +33,6 @@ namespace RaltaLia.DalriVik
             }
             set
             {
-                var vi = (VirtualInstrument)App.App.Current;
                 // The same language keeps the live culture and its region.
                 if (value == App.App.CurrentCulture.TwoLetterISOLanguageName) return;
                 // A value that is not a valid culture name makes CreateSpecificCulture throw; "iv" is

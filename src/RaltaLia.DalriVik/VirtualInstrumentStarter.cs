@@ -50,7 +50,6 @@ namespace RaltaLia.DalriVik
             }
 
             ShowSplashScreen();
-            var fvi = FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location);
             var info = new List <AppInfo >
                        {
                            VirtualInstrument.ApplicationInfo
