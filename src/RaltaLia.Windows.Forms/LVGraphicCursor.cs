@@ -37,7 +37,7 @@ namespace RaltaLia.Windows.Forms
             {
                 return;
             }
-            float p = Math.Max(-30000f, Math.Min(30000f, Pixel));
+            float p = Math.Max(-LVGraphicCurve.PixelLimit, Math.Min(LVGraphicCurve.PixelLimit, Pixel));
             bool vertical = Orientation == CursorOrientation.vertical;
             float end = vertical ? WindowSize.Height : WindowSize.Width;
             using (Pen pen = new Pen(ItemColor, LineWidth))
@@ -113,7 +113,7 @@ namespace RaltaLia.Windows.Forms
         private PointF[] Corners()
         {
             float p = MoveabledAxis == null ? 0f : MoveabledAxis.ToPixel(MoveabledPos);
-            p = Math.Max(-30000f, Math.Min(30000f, p));
+            p = Math.Max(-LVGraphicCurve.PixelLimit, Math.Min(LVGraphicCurve.PixelLimit, p));
             float w = WindowSize.Width;
             float h = WindowSize.Height;
             switch (Region)

@@ -11,7 +11,7 @@ namespace RaltaLia.Windows.Forms
     public class LVGraphicCurve : LVGraphicDrawable
     {
         // GDI+ overflows on coordinates far outside the surface.
-        private const float PixelLimit = 30000f;
+        internal const float PixelLimit = 30000f;
         private readonly object dataLock = new object();
         private List<PointF> data = new List<PointF>();
 
