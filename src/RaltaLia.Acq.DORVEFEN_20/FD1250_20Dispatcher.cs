@@ -705,7 +705,7 @@ namespace RaltaLia.Acq.DORVEFEN_20
                     // The read range is snapped to the first enum value within ±3 mV, exclusive.
                     // For example, 1.998 V reads as 1998 and maps to an enum value of 2000. With
                     // no match, the truncated millivolt number is cast straight to the enum.
-                    double VRange = FD1250_20Module.Oscilloscope.Channels[0].Range * 1000;
+                    double VRange = FD1250_20Module.Oscilloscope.Channels[ChannelOneIndex].Range * 1000;
                     maxAmpl = (MaxAmplitude)(int)VRange;
 
                     for (int i = 0; i < values.Length; i++)
@@ -734,7 +734,7 @@ namespace RaltaLia.Acq.DORVEFEN_20
                 try
                 {
 
-                    FD1250_20Module.Oscilloscope.Channels[0].Range = ((int)value) / 1000.0;
+                    FD1250_20Module.Oscilloscope.Channels[ChannelOneIndex].Range = ((int)value) / 1000.0;
 
                 }
                 catch (LV1250Exception ex)
@@ -758,7 +758,7 @@ namespace RaltaLia.Acq.DORVEFEN_20
 
                 try
                 {
-                    double VRange = FD1250_20Module.Oscilloscope.Channels[1].Range * 1000;
+                    double VRange = FD1250_20Module.Oscilloscope.Channels[ChannelTwoIndex].Range * 1000;
                     maxAmpl = (MaxAmplitude)(int)VRange;
 
                     for (int i = 0; i < values.Length; i++)
@@ -788,7 +788,7 @@ namespace RaltaLia.Acq.DORVEFEN_20
                 try
                 {
 
-                    FD1250_20Module.Oscilloscope.Channels[1].Range = ((int)value) / 1000.0;
+                    FD1250_20Module.Oscilloscope.Channels[ChannelTwoIndex].Range = ((int)value) / 1000.0;
 
                 }
                 catch (LV1250Exception ex)
@@ -814,7 +814,7 @@ namespace RaltaLia.Acq.DORVEFEN_20
                 {
                     // Unlike channels 1 and 2, the millivolts are truncated to int before the ±3
                     // comparison, e.g. 1.9979 V becomes 1997.
-                    int intMaxAmpl =(int)(FD1250_20Module.Oscilloscope.Channels[2].Range * 1000);
+                    int intMaxAmpl =(int)(FD1250_20Module.Oscilloscope.Channels[ChannelThreeIndex].Range * 1000);
                     maxAmpl = (MaxAmplitude)intMaxAmpl;
 
                     for (int i = 0; i < values.Length; i++)
@@ -843,7 +843,7 @@ namespace RaltaLia.Acq.DORVEFEN_20
                 try
                 {
 
-                    FD1250_20Module.Oscilloscope.Channels[2].Range = ((int)value) / 1000.0;
+                    FD1250_20Module.Oscilloscope.Channels[ChannelThreeIndex].Range = ((int)value) / 1000.0;
 
                 }
                 catch (LV1250Exception ex)
@@ -865,7 +865,7 @@ namespace RaltaLia.Acq.DORVEFEN_20
 
                 try
                 {
-                    coupling = EnumConverter.GetGenericFromSpecificCoupling(FD1250_20Module.Oscilloscope.Channels[0].Coupling);
+                    coupling = EnumConverter.GetGenericFromSpecificCoupling(FD1250_20Module.Oscilloscope.Channels[ChannelOneIndex].Coupling);
                 }
                 catch (LV1250Exception ex)
                 {
@@ -883,7 +883,7 @@ namespace RaltaLia.Acq.DORVEFEN_20
                 try
                 {
 
-                    FD1250_20Module.Oscilloscope.Channels[0].Coupling = EnumConverter.GetSpecificFromGenericCoupling(value);
+                    FD1250_20Module.Oscilloscope.Channels[ChannelOneIndex].Coupling = EnumConverter.GetSpecificFromGenericCoupling(value);
 
                 }
                 catch (LV1250Exception ex)
@@ -906,7 +906,7 @@ namespace RaltaLia.Acq.DORVEFEN_20
 
                 try
                 {
-                    coupling = EnumConverter.GetGenericFromSpecificCoupling(FD1250_20Module.Oscilloscope.Channels[1].Coupling);
+                    coupling = EnumConverter.GetGenericFromSpecificCoupling(FD1250_20Module.Oscilloscope.Channels[ChannelTwoIndex].Coupling);
                 }
                 catch (LV1250Exception ex)
                 {
@@ -924,7 +924,7 @@ namespace RaltaLia.Acq.DORVEFEN_20
                 try
                 {
 
-                    FD1250_20Module.Oscilloscope.Channels[1].Coupling = EnumConverter.GetSpecificFromGenericCoupling(value);
+                    FD1250_20Module.Oscilloscope.Channels[ChannelTwoIndex].Coupling = EnumConverter.GetSpecificFromGenericCoupling(value);
 
                 }
                 catch (LV1250Exception ex)
@@ -948,7 +948,7 @@ namespace RaltaLia.Acq.DORVEFEN_20
 
                 try
                 {
-                    coupling = EnumConverter.GetGenericFromSpecificCoupling(FD1250_20Module.Oscilloscope.Channels[2].Coupling);
+                    coupling = EnumConverter.GetGenericFromSpecificCoupling(FD1250_20Module.Oscilloscope.Channels[ChannelThreeIndex].Coupling);
                 }
                 catch (LV1250Exception ex)
                 {
@@ -966,7 +966,7 @@ namespace RaltaLia.Acq.DORVEFEN_20
                 try
                 {
 
-                    FD1250_20Module.Oscilloscope.Channels[2].Coupling = EnumConverter.GetSpecificFromGenericCoupling(value);
+                    FD1250_20Module.Oscilloscope.Channels[ChannelThreeIndex].Coupling = EnumConverter.GetSpecificFromGenericCoupling(value);
 
                 }
                 catch (LV1250Exception ex)
@@ -989,7 +989,7 @@ namespace RaltaLia.Acq.DORVEFEN_20
 
                 try
                 {
-                    isEnable = FD1250_20Module.Oscilloscope.Channels[0].Enabled;
+                    isEnable = FD1250_20Module.Oscilloscope.Channels[ChannelOneIndex].Enabled;
                 }
                 catch (LV1250Exception ex)
                 {
@@ -1008,7 +1008,7 @@ namespace RaltaLia.Acq.DORVEFEN_20
                 try
                 {
 
-                    FD1250_20Module.Oscilloscope.Channels[0].Enabled = value;
+                    FD1250_20Module.Oscilloscope.Channels[ChannelOneIndex].Enabled = value;
 
                 }
                 catch (LV1250Exception ex)
@@ -1031,7 +1031,7 @@ namespace RaltaLia.Acq.DORVEFEN_20
 
                 try
                 {
-                    isEnable = FD1250_20Module.Oscilloscope.Channels[1].Enabled;
+                    isEnable = FD1250_20Module.Oscilloscope.Channels[ChannelTwoIndex].Enabled;
                 }
                 catch (LV1250Exception ex)
                 {
@@ -1050,7 +1050,7 @@ namespace RaltaLia.Acq.DORVEFEN_20
                 try
                 {
 
-                    FD1250_20Module.Oscilloscope.Channels[1].Enabled = value;
+                    FD1250_20Module.Oscilloscope.Channels[ChannelTwoIndex].Enabled = value;
 
                 }
                 catch (LV1250Exception ex)
@@ -1073,7 +1073,7 @@ namespace RaltaLia.Acq.DORVEFEN_20
 
                 try
                 {
-                    isEnable = FD1250_20Module.Oscilloscope.Channels[2].Enabled;
+                    isEnable = FD1250_20Module.Oscilloscope.Channels[ChannelThreeIndex].Enabled;
                 }
                 catch (LV1250Exception ex)
                 {
@@ -1091,7 +1091,7 @@ namespace RaltaLia.Acq.DORVEFEN_20
 
                 try
                 {
-                    FD1250_20Module.Oscilloscope.Channels[2].Enabled = value;
+                    FD1250_20Module.Oscilloscope.Channels[ChannelThreeIndex].Enabled = value;
                 }
                 catch (LV1250Exception ex)
                 {
@@ -1138,8 +1138,8 @@ namespace RaltaLia.Acq.DORVEFEN_20
 
                     // Exactly one of the two channel triggers ends up enabled. Any source other
                     // than Channel1 or Channel2 leaves both disabled.
-                    FD1250_20Module.Oscilloscope.Channels[0].Trigger.Enabled = value == Source.CH1;
-                    FD1250_20Module.Oscilloscope.Channels[1].Trigger.Enabled = value == Source.CH2;
+                    FD1250_20Module.Oscilloscope.Channels[ChannelOneIndex].Trigger.Enabled = value == Source.CH1;
+                    FD1250_20Module.Oscilloscope.Channels[ChannelTwoIndex].Trigger.Enabled = value == Source.CH2;
 
                 }
                 catch (LV1250Exception ex)
