@@ -159,7 +159,7 @@ namespace RaltaLia.DORVEFEN_20
                         // If the opened oscilloscope lacks this mode bit, it is closed and
                         // construction stops with NotSupported. The loop does not go on to try a
                         // later item.
-                        if ((this.scope.MeasureModes & 2u) != 0)
+                        if ((this.scope.MeasureModes & (uint)MeasureMode.Block) != 0)
                         {
                             this.generator = Item.OpenGenerator();
                             break;
