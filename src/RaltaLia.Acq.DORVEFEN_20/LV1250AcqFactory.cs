@@ -110,10 +110,10 @@ namespace RaltaLia.Acq.DORVEFEN_20
                 {
                     handle = AppDomain.CurrentDomain.CreateInstance(this.GetType().Assembly.GetName().Name, typeName);
                     // Register RaltaLia.Acq Remote Objects
-                    Type[] types2 = System.Type.GetType(typeName).GetInterfaces(); // on fait le tour de toutes les interfaces
-                    for (int i = 0; i < types2.Length; i++) // on les prends toutes
+                    Type[] interfaceTypes = System.Type.GetType(typeName).GetInterfaces(); // on fait le tour de toutes les interfaces
+                    for (int i = 0; i < interfaceTypes.Length; i++) // on les prends toutes
                     {
-                        mRemoteObjects.Add(types2[i], handle); //on les registre toutes comme Type 
+                        mRemoteObjects.Add(interfaceTypes[i], handle); //on les registre toutes comme Type 
                     }
                     mRemoteObjects[System.Type.GetType(typeName)] = handle; // et aussi sous sa classe
                 }
