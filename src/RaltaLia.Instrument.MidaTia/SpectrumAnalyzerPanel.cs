@@ -16,85 +16,86 @@ namespace RaltaLia.Instrument.MidaTia
         /// </summary>
         protected void DrawArrow(Label label, PaintEventArgs e, Color color, float penSize, ArrowPoint arrowPoint, bool arrowHasLine)
         {
-            PointF[] array;
+            PointF[] points;
             // The label's width is divided by 4 as an integer before the cast, so the remainder is
-            // dropped; for a width of 30, num is 7. The arrow sits in the 2num by 2num square from
-            // (num, num) to (3num, 3num) of Bounds. The height is never used, so the arrow is
-            // vertically centred only when the label is about square.
-            float num = (float)(label.Bounds.Width / 4);
+            // dropped; for a width of 30, quarterWidth is 7. The arrow sits in the square from
+            // (quarterWidth, quarterWidth) to (3 * quarterWidth, 3 * quarterWidth) of Bounds. The
+            // height is never used, so the arrow is vertically centred only when the label is about
+            // square.
+            float quarterWidth = (float)(label.Bounds.Width / 4);
             // Slots 0 to 2 make the triangle, and slots 3 and 4 are the ends of the bar.
             if (arrowHasLine)
             {
-                array = new PointF[5];
+                points = new PointF[5];
             }
             else
             {
-                array = new PointF[3];
+                points = new PointF[3];
             }
             if (arrowPoint == ArrowPoint.Left)
             {
                 if (arrowHasLine)
                 {
-                    // The triangle is moved 1 pixel right so its tip at num + 1 sits just inside
-                    // the bar drawn at x = num.
-                    array[0] = new PointF((float)label.Bounds.X + num * 3f + 1f, (float)label.Bounds.Y + num);
-                    array[1] = new PointF((float)label.Bounds.X + num * 3f + 1f, (float)label.Bounds.Y + num * 3f);
-                    array[2] = new PointF((float)label.Bounds.X + num + 1f, (float)label.Bounds.Y + num * 2f);
-                    array[3] = new PointF((float)label.Bounds.X + num, (float)label.Bounds.Y + num);
-                    array[4] = new PointF((float)label.Bounds.X + num, (float)label.Bounds.Y + num * 3f);
+                    // The triangle is moved 1 pixel right so its tip at quarterWidth + 1 sits just
+                    // inside the bar drawn at x = quarterWidth.
+                    points[0] = new PointF((float)label.Bounds.X + quarterWidth * 3f + 1f, (float)label.Bounds.Y + quarterWidth);
+                    points[1] = new PointF((float)label.Bounds.X + quarterWidth * 3f + 1f, (float)label.Bounds.Y + quarterWidth * 3f);
+                    points[2] = new PointF((float)label.Bounds.X + quarterWidth + 1f, (float)label.Bounds.Y + quarterWidth * 2f);
+                    points[3] = new PointF((float)label.Bounds.X + quarterWidth, (float)label.Bounds.Y + quarterWidth);
+                    points[4] = new PointF((float)label.Bounds.X + quarterWidth, (float)label.Bounds.Y + quarterWidth * 3f);
                 }
                 else
                 {
-                    array[0] = new PointF((float)label.Bounds.X + num * 3f, (float)label.Bounds.Y + num);
-                    array[1] = new PointF((float)label.Bounds.X + num * 3f, (float)label.Bounds.Y + num * 3f);
-                    array[2] = new PointF((float)label.Bounds.X + num, (float)label.Bounds.Y + num * 2f);
+                    points[0] = new PointF((float)label.Bounds.X + quarterWidth * 3f, (float)label.Bounds.Y + quarterWidth);
+                    points[1] = new PointF((float)label.Bounds.X + quarterWidth * 3f, (float)label.Bounds.Y + quarterWidth * 3f);
+                    points[2] = new PointF((float)label.Bounds.X + quarterWidth, (float)label.Bounds.Y + quarterWidth * 2f);
                 }
             }
             else if (arrowPoint == ArrowPoint.Right)
             {
                 if (arrowHasLine)
                 {
-                    // The bar is drawn at x = 3num, the same x as the triangle's tip.
-                    array[0] = new PointF((float)label.Bounds.X + num, (float)label.Bounds.Y + num);
-                    array[1] = new PointF((float)label.Bounds.X + num, (float)label.Bounds.Y + num * 3f);
-                    array[2] = new PointF((float)label.Bounds.X + num * 3f, (float)label.Bounds.Y + num * 2f);
-                    array[3] = new PointF((float)label.Bounds.X + num * 3f, (float)label.Bounds.Y + num);
-                    array[4] = new PointF((float)label.Bounds.X + num * 3f, (float)label.Bounds.Y + num * 3f);
+                    // The bar is drawn at x = 3 * quarterWidth, the same x as the triangle's tip.
+                    points[0] = new PointF((float)label.Bounds.X + quarterWidth, (float)label.Bounds.Y + quarterWidth);
+                    points[1] = new PointF((float)label.Bounds.X + quarterWidth, (float)label.Bounds.Y + quarterWidth * 3f);
+                    points[2] = new PointF((float)label.Bounds.X + quarterWidth * 3f, (float)label.Bounds.Y + quarterWidth * 2f);
+                    points[3] = new PointF((float)label.Bounds.X + quarterWidth * 3f, (float)label.Bounds.Y + quarterWidth);
+                    points[4] = new PointF((float)label.Bounds.X + quarterWidth * 3f, (float)label.Bounds.Y + quarterWidth * 3f);
                 }
                 else
                 {
-                    array[0] = new PointF((float)label.Bounds.X + num, (float)label.Bounds.Y + num);
-                    array[1] = new PointF((float)label.Bounds.X + num, (float)label.Bounds.Y + num * 3f);
-                    array[2] = new PointF((float)label.Bounds.X + num * 3f, (float)label.Bounds.Y + num * 2f);
+                    points[0] = new PointF((float)label.Bounds.X + quarterWidth, (float)label.Bounds.Y + quarterWidth);
+                    points[1] = new PointF((float)label.Bounds.X + quarterWidth, (float)label.Bounds.Y + quarterWidth * 3f);
+                    points[2] = new PointF((float)label.Bounds.X + quarterWidth * 3f, (float)label.Bounds.Y + quarterWidth * 2f);
                 }
             }
             else if (arrowPoint == ArrowPoint.Up)
             {
                 // This branch sets only the triangle, whatever arrowHasLine is.
-                array[0] = new PointF((float)label.Bounds.X + num * 2f, (float)label.Bounds.Y + num);
-                array[1] = new PointF((float)label.Bounds.X + num, (float)label.Bounds.Y + num * 3f);
-                array[2] = new PointF((float)label.Bounds.X + num * 3f, (float)label.Bounds.Y + num * 3f);
+                points[0] = new PointF((float)label.Bounds.X + quarterWidth * 2f, (float)label.Bounds.Y + quarterWidth);
+                points[1] = new PointF((float)label.Bounds.X + quarterWidth, (float)label.Bounds.Y + quarterWidth * 3f);
+                points[2] = new PointF((float)label.Bounds.X + quarterWidth * 3f, (float)label.Bounds.Y + quarterWidth * 3f);
             }
             else if (arrowPoint == ArrowPoint.Down)
             {
-                array[0] = new PointF((float)label.Bounds.X + num * 2f, (float)label.Bounds.Y + num * 3f);
-                array[1] = new PointF((float)label.Bounds.X + num, (float)label.Bounds.Y + num);
-                array[2] = new PointF((float)label.Bounds.X + num * 3f, (float)label.Bounds.Y + num);
+                points[0] = new PointF((float)label.Bounds.X + quarterWidth * 2f, (float)label.Bounds.Y + quarterWidth * 3f);
+                points[1] = new PointF((float)label.Bounds.X + quarterWidth, (float)label.Bounds.Y + quarterWidth);
+                points[2] = new PointF((float)label.Bounds.X + quarterWidth * 3f, (float)label.Bounds.Y + quarterWidth);
             }
             // Only the first three points are filled, so the bar points never change the triangle.
             SolidBrush brush = new SolidBrush(color);
             e.Graphics.FillPolygon(brush, new PointF[]
             {
-                array[0],
-                array[1],
-                array[2]
+                points[0],
+                points[1],
+                points[2]
             });
             brush.Dispose();
             if (arrowHasLine)
             {
                 // The bar is drawn after the fill, so it lies over the tip.
                 Pen pen = new Pen(color, penSize);
-                e.Graphics.DrawLine(pen, array[3], array[4]);
+                e.Graphics.DrawLine(pen, points[3], points[4]);
                 pen.Dispose();
             }
         }
