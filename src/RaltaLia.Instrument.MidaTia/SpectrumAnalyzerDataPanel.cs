@@ -252,8 +252,8 @@ namespace RaltaLia.Instrument.MidaTia
     {
       get
       {
-        string strTemp = "";
-        string str = "";
+        string centerFreqText = "";
+        string unit = "";
         SpectrumAnalyzerSettings settings;
 
         if (Instrument.Current != null)
@@ -264,29 +264,29 @@ namespace RaltaLia.Instrument.MidaTia
           // keep one-hertz resolution in every tier, for example 2,400,000 shown as 2.400000 MHz.
           if (settings.Frequency < 1000)
           {
-            str = Strings.Hz;
-            strTemp = Strings.CF + " " + settings.CentralFreq.ToString("0.") + " " + str;
+            unit = Strings.Hz;
+            centerFreqText = Strings.CF + " " + settings.CentralFreq.ToString("0.") + " " + unit;
           }
           else
             if (settings.Frequency < 1000000)
           {
-            str = Strings.kHz;
-            strTemp = Strings.CF + " " + ((double)settings.CentralFreq / 1000).ToString("0.000") + " " + str;
+            unit = Strings.kHz;
+            centerFreqText = Strings.CF + " " + ((double)settings.CentralFreq / 1000).ToString("0.000") + " " + unit;
           }
           else
               if (settings.Frequency < 1000000000)
           {
-            str = Strings.MHz;
-            strTemp = Strings.CF + " " + ((double)settings.CentralFreq / 1000000).ToString("0.000000") + " " + str;
+            unit = Strings.MHz;
+            centerFreqText = Strings.CF + " " + ((double)settings.CentralFreq / 1000000).ToString("0.000000") + " " + unit;
           }
           else
           {
-            str = Strings.GHz;
-            strTemp = Strings.CF + " " + ((double)settings.CentralFreq / 1000000000).ToString("0.000000000") + " " + str;
+            unit = Strings.GHz;
+            centerFreqText = Strings.CF + " " + ((double)settings.CentralFreq / 1000000000).ToString("0.000000000") + " " + unit;
           }
         }
 
-        return strTemp;
+        return centerFreqText;
       }
     }
     public string TxtFreqSpan
@@ -786,30 +786,30 @@ namespace RaltaLia.Instrument.MidaTia
       if (Instrument.Current != null)
       {
         SpectrumAnalyzerSettings settings = Instrument.Current.GetSetting<SpectrumAnalyzerSettings>();
-        String str = "";
+        String unit = "";
 
         if (settings.Frequency < 1000)
         {
-          str = Strings.Hz;
-          refFreqValueLabel.Text = settings.Frequency.ToString("0.") + " " + str;
+          unit = Strings.Hz;
+          refFreqValueLabel.Text = settings.Frequency.ToString("0.") + " " + unit;
         }
         else
           if (settings.Frequency < 1000000)
         {
-          str = Strings.kHz;
-          refFreqValueLabel.Text = ((double)settings.Frequency / 1000).ToString("0.000") + " " + str;
+          unit = Strings.kHz;
+          refFreqValueLabel.Text = ((double)settings.Frequency / 1000).ToString("0.000") + " " + unit;
         }
         else
             if (settings.Frequency < 1000000000)
         {
-          str = Strings.MHz;
+          unit = Strings.MHz;
           // The MHz and GHz tiers show fewer decimals than TxtCF, down to 100 Hz and 1 kHz steps.
-          refFreqValueLabel.Text = ((double)settings.Frequency / 1000000).ToString("0.0000") + " " + str;
+          refFreqValueLabel.Text = ((double)settings.Frequency / 1000000).ToString("0.0000") + " " + unit;
         }
         else
         {
-          str = Strings.GHz;
-          refFreqValueLabel.Text = ((double)settings.Frequency / 1000000000).ToString("0.000000") + " " + str;
+          unit = Strings.GHz;
+          refFreqValueLabel.Text = ((double)settings.Frequency / 1000000000).ToString("0.000000") + " " + unit;
         }
       }
     }
@@ -820,29 +820,29 @@ namespace RaltaLia.Instrument.MidaTia
       if (Instrument.Current != null)
       {
         SpectrumAnalyzerSettings settings = Instrument.Current.GetSetting<SpectrumAnalyzerSettings>();
-        string str = "";
+        string unit = "";
 
         if (settings.CentralFreq < 1000)
         {
-          str = Strings.Hz;
-          cfValueLabel.Text = settings.CentralFreq.ToString("0.") + " " + str;
+          unit = Strings.Hz;
+          cfValueLabel.Text = settings.CentralFreq.ToString("0.") + " " + unit;
         }
         else
           if (settings.CentralFreq < 1000000)
         {
-          str = Strings.kHz;
-          cfValueLabel.Text = ((double)settings.CentralFreq / 1000).ToString("0.000") + " " + str;
+          unit = Strings.kHz;
+          cfValueLabel.Text = ((double)settings.CentralFreq / 1000).ToString("0.000") + " " + unit;
         }
         else
             if (settings.CentralFreq < 1000000000)
         {
-          str = Strings.MHz;
-          cfValueLabel.Text = ((double)settings.CentralFreq / 1000000).ToString("0.0000") + " " + str;
+          unit = Strings.MHz;
+          cfValueLabel.Text = ((double)settings.CentralFreq / 1000000).ToString("0.0000") + " " + unit;
         }
         else
         {
-          str = Strings.GHz;
-          cfValueLabel.Text = ((double)settings.CentralFreq / 1000000000).ToString("0.000000") + " " + str;
+          unit = Strings.GHz;
+          cfValueLabel.Text = ((double)settings.CentralFreq / 1000000000).ToString("0.000000") + " " + unit;
         }
       }
     }
@@ -876,45 +876,45 @@ namespace RaltaLia.Instrument.MidaTia
         refFreqLabel.Text = Strings.RefFreq;
         fLabel.Text = Strings.f;
 
-        string str = "";
-        string str1 = "";
+        string amplitudeUnit = "";
+        string frequencyUnit = "";
         //Updates Unit labels
         if (settings.ScaleType == SpectrumAnalyzerSettings.ScaleTypes.Linear)
         {
           if ((int)settings.MaxLinInput < 1000)
           {
-            str = Strings.mV;
+            amplitudeUnit = Strings.mV;
           }
           else
-            str = Strings.V;
+            amplitudeUnit = Strings.V;
         }
         else
         {
-          str = Strings.dBm;
+          amplitudeUnit = Strings.dBm;
         }
 
-        aLabel.SetText(Strings.A + " (" + str + ")");
+        aLabel.SetText(Strings.A + " (" + amplitudeUnit + ")");
 
         if (settings.CentralFreq < 1000)
         {
-          str1 = Strings.Hz;
+          frequencyUnit = Strings.Hz;
         }
         else
           if (settings.CentralFreq < 1000000)
         {
-          str1 = Strings.kHz;
+          frequencyUnit = Strings.kHz;
         }
         else
             if (settings.CentralFreq < 1000000000)
         {
-          str1 = Strings.MHz;
+          frequencyUnit = Strings.MHz;
         }
         else
         {
-          str1 = Strings.GHz;
+          frequencyUnit = Strings.GHz;
         }
 
-        fLabel.SetText(Strings.f + " (" + str1 + ")");
+        fLabel.SetText(Strings.f + " (" + frequencyUnit + ")");
 
       }
 
@@ -960,27 +960,27 @@ namespace RaltaLia.Instrument.MidaTia
           resolutionValueLabel.Text = EnumLocalization.GetTranslatedText(settings.ResolutionBandwidth);
           break;
         case "CentralFreq":
-          string str1 = "";
+          string frequencyUnit = "";
           if (settings.CentralFreq < 1000)
           {
-            str1 = Strings.Hz;
+            frequencyUnit = Strings.Hz;
           }
           else
             if (settings.CentralFreq < 1000000)
           {
-            str1 = Strings.kHz;
+            frequencyUnit = Strings.kHz;
           }
           else
               if (settings.CentralFreq < 1000000000)
           {
-            str1 = Strings.MHz;
+            frequencyUnit = Strings.MHz;
           }
           else
           {
-            str1 = Strings.GHz;
+            frequencyUnit = Strings.GHz;
           }
 
-          fLabel.SetText(Strings.f + " (" + str1 + ")");
+          fLabel.SetText(Strings.f + " (" + frequencyUnit + ")");
           // The unit label is set before UpdateCursorsData, so the new readings and their unit
           // change together.
           UpdateCursorsData();
@@ -989,22 +989,22 @@ namespace RaltaLia.Instrument.MidaTia
         case "MaxLinInput":
         // Both settings change the amplitude unit and factor, so they share one branch.
         case "ScaleType":
-          string str = "";
+          string amplitudeUnit = "";
           if (settings.ScaleType == SpectrumAnalyzerSettings.ScaleTypes.Linear)
           {
             if ((int)settings.MaxLinInput < 1000)
             {
-              str = Strings.mV;
+              amplitudeUnit = Strings.mV;
             }
             else
-              str = Strings.V;
+              amplitudeUnit = Strings.V;
           }
           else
           {
-            str = Strings.dBm;
+            amplitudeUnit = Strings.dBm;
 
           }
-          aLabel.SetText(Strings.A + " (" + str + ")");
+          aLabel.SetText(Strings.A + " (" + amplitudeUnit + ")");
           UpdateCursorsData();
           break;
       }

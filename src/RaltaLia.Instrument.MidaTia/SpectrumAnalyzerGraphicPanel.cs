@@ -873,24 +873,24 @@ namespace RaltaLia.Instrument.MidaTia
 			}
 			else if (e.Setting.Name == "AxisColor")
 			{
-				Color color = (Color)e.Setting.Value;
+				Color axisColor = (Color)e.Setting.Value;
 				// The channel sum runs from 0 to 765, so 381 splits it in half. Light axis colours
 				// get black cursor text and dark ones get white text.
-				Color color2 = (color.R + color.G + color.B) > 381 ? Color.Black : Color.White;
+				Color cursorTextColor = (axisColor.R + axisColor.G + axisColor.B) > 381 ? Color.Black : Color.White;
 				
-				this.curveHAxisGui.ItemColor = color;
-				this.curveHAxisGui.TextColor = color;
+				this.curveHAxisGui.ItemColor = axisColor;
+				this.curveHAxisGui.TextColor = axisColor;
 
-				this.curveVAxis.ItemColor = color;
-				this.curveVAxis.TextColor = color;
+				this.curveVAxis.ItemColor = axisColor;
+				this.curveVAxis.TextColor = axisColor;
 
-				this.graphicGrid.BorderColor = color;
+				this.graphicGrid.BorderColor = axisColor;
 
-				this.amplitudeTriangleCursor.ItemColor = color;
-				this.amplitudeTriangleCursor.TextColor = color2;
-				this.frequencyCursor.ItemColor = color;
-				this.frequencyCursor.TextColor = color2;
-				this.centerFreqLabel.TextColor = color;
+				this.amplitudeTriangleCursor.ItemColor = axisColor;
+				this.amplitudeTriangleCursor.TextColor = cursorTextColor;
+				this.frequencyCursor.ItemColor = axisColor;
+				this.frequencyCursor.TextColor = cursorTextColor;
+				this.centerFreqLabel.TextColor = axisColor;
 
 				this.Refresh();
 			}
@@ -942,8 +942,8 @@ namespace RaltaLia.Instrument.MidaTia
 			Color cursor2Color = colorSettings.Cursor2Color;
 			// The pair of cursors not currently in use is drawn at half brightness. For example,
 			// 200,100,50 becomes 100,50,25.
-			Color cursor3Color = Color.FromArgb(cursor1Color.R / 2, cursor1Color.G / 2, cursor1Color.B / 2);
-			Color cursor4Color = Color.FromArgb(cursor2Color.R / 2, cursor2Color.G / 2, cursor2Color.B / 2);
+			Color dimCursor1Color = Color.FromArgb(cursor1Color.R / 2, cursor1Color.G / 2, cursor1Color.B / 2);
+			Color dimCursor2Color = Color.FromArgb(cursor2Color.R / 2, cursor2Color.G / 2, cursor2Color.B / 2);
 
 			// dr starts as OK, so when validation messages are turned off the automatic correction
 			// is applied without asking.
@@ -983,16 +983,16 @@ namespace RaltaLia.Instrument.MidaTia
 					{
 						this.horizontalCursor1.ItemColor = cursor1Color;
 						this.horizontalCursor2.ItemColor = cursor2Color;
-						this.verticalCursor1.ItemColor = cursor3Color;
-						this.verticalCursor2.ItemColor = cursor4Color;
+						this.verticalCursor1.ItemColor = dimCursor1Color;
+						this.verticalCursor2.ItemColor = dimCursor2Color;
 
 						dataPanel.UpdateCursors(horizontalCursor1, horizontalCursor2);
 					}
 					else if ((settings.Cursor == SpectrumAnalyzerSettings.Cursors.Vertical) ||
 							(settings.Cursor == SpectrumAnalyzerSettings.Cursors.BothV))
 					{
-						this.horizontalCursor1.ItemColor = cursor3Color;
-						this.horizontalCursor2.ItemColor = cursor4Color;
+						this.horizontalCursor1.ItemColor = dimCursor1Color;
+						this.horizontalCursor2.ItemColor = dimCursor2Color;
 						this.verticalCursor1.ItemColor = cursor1Color;
 						this.verticalCursor2.ItemColor = cursor2Color;
 
