@@ -684,8 +684,8 @@ namespace RaltaLia.Instrument.MidaTia
       int currentDataIndex, highestDataIndex;
       float current;
       float highest = 0;
-      bool above = false;
-      bool below = false;
+      bool seenBelow = false;
+      bool seenAbove = false;
       bool detected = false;
 
       threshold = settings.AmplCursorPos;
@@ -706,7 +706,7 @@ namespace RaltaLia.Instrument.MidaTia
         // peak is only measured from the last dip under the threshold.
         if (current < threshold)
         {
-          if (below)
+          if (seenAbove)
           {
             detected = true;
             // Data X is in Hz and cursor positions are in ToHzFactor units, so the X value is
@@ -716,14 +716,14 @@ namespace RaltaLia.Instrument.MidaTia
           }
           else
           {
-            above = true;
+            seenBelow = true;
             highest = current;
           }
         }
         else
-          if ((current > threshold) && above)
+          if ((current > threshold) && seenBelow)
         {
-          below = true;
+          seenAbove = true;
           if (current > highest)
           {
             highestDataIndex = currentDataIndex;

@@ -1128,12 +1128,12 @@ namespace RaltaLia.Instrument.MidaTia
 			SpectrumAnalyzerSettings settings = Instrument.Current.GetSetting<SpectrumAnalyzerSettings>();
 			// The allowed range for the reference cursor is centre ±5 divisions, matching the
 			// 10-division axis. A cursor outside it is moved back to the centre.
-			long maxFreq = settings.CentralFreq - ((int)settings.FreqSpan *5);
-			long minFreq = settings.CentralFreq + ((int)settings.FreqSpan * 5);
+			long minFreq = settings.CentralFreq - ((int)settings.FreqSpan *5);
+			long maxFreq = settings.CentralFreq + ((int)settings.FreqSpan * 5);
 
-			if (frequencyCursor.MoveabledPos < maxFreq || frequencyCursor.MoveabledPos > minFreq)
+			if (frequencyCursor.MoveabledPos < minFreq || frequencyCursor.MoveabledPos > maxFreq)
 			{
-				frequencyCursor.MoveabledPos = (((minFreq - maxFreq) / 2) + maxFreq);
+				frequencyCursor.MoveabledPos = (((maxFreq - minFreq) / 2) + minFreq);
 			}
 			      
 			// The cursor is re-pinned to the top of the amplitude axis, because the axis top may
@@ -1224,7 +1224,7 @@ namespace RaltaLia.Instrument.MidaTia
 		{
 			SpectrumAnalyzerSettings settings = Instrument.Current.GetSetting<SpectrumAnalyzerSettings>();
 			SpectrumAnalyzerColorSettings colorSettings = Instrument.Current.GetSetting<SpectrumAnalyzerColorSettings>();
-			float range;
+			float axisMax;
 			int div;
 
 			div = (int)settings.LogScale;
@@ -1232,9 +1232,9 @@ namespace RaltaLia.Instrument.MidaTia
 			{
 				// In log mode the top of the axis is the maximum input in dB and the axis spans 6
 				// divisions downward. For example, -20 dB at 10 dB/div gives -80 to -20.
-				range = settings.MaxLogInput;
+				axisMax = settings.MaxLogInput;
 
-				this.curveVAxis.Max = range;
+				this.curveVAxis.Max = axisMax;
 				this.curveVAxis.Min = this.curveVAxis.Max - (6 * div);
 				this.curveVAxis.Spacing = div;
 			}
@@ -1242,9 +1242,9 @@ namespace RaltaLia.Instrument.MidaTia
 			{
 				// In linear mode the axis runs from 0 to MaxLinInput/1000, split into 6 equal
 				// divisions. For example, 2000 gives 0 to 2 in steps of 0.333.
-				range = (int)settings.MaxLinInput / 1000.0f;
+				axisMax = (int)settings.MaxLinInput / 1000.0f;
 
-				this.curveVAxis.Max = range;
+				this.curveVAxis.Max = axisMax;
 				this.curveVAxis.Min = 0;
 				this.curveVAxis.Spacing = (this.curveVAxis.Max - this.curveVAxis.Min) / NB_HORIZONTAL_DIV;
 			}
