@@ -929,7 +929,7 @@ namespace RaltaLia.Instrument.MidaTia
     private void OnSettingsChanged(Object sender, SettingEventArgs e)
     {
       SpectrumAnalyzerSettings settings = Instrument.Current.GetSetting<SpectrumAnalyzerSettings>();
-      float startFreq = (float)settings.StartFreq;
+      float startFreq = settings.StartFreq;
       float freqSpan = (int)settings.FreqSpan;
 
       switch (e.Setting.Name)

@@ -1148,7 +1148,7 @@ namespace RaltaLia.Instrument.MidaTia
 			// The log scale is valid only while the bottom of the 6 vertical divisions stays at or
 			// above -120 dB. For example, a top of -20 dB at 20 dB/div gives a bottom of -140,
 			// which is invalid; at 10 dB/div the bottom is -80, which is valid.
-			if (settings.MaxLogInput - ((int)settings.LogScale * (int)NB_HORIZONTAL_DIV) < -120.0f)
+			if (settings.MaxLogInput - ((int)settings.LogScale * NB_HORIZONTAL_DIV) < -120.0f)
 			{
 				return false;
 			}

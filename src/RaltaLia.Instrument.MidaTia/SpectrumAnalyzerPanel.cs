@@ -17,12 +17,12 @@ namespace RaltaLia.Instrument.MidaTia
         protected void DrawArrow(Label label, PaintEventArgs e, Color color, float penSize, ArrowPoint arrowPoint, bool arrowHasLine)
         {
             PointF[] points;
-            // The label's width is divided by 4 as an integer before the cast, so the remainder is
+            // The label's width is divided by 4 as an integer, so the remainder is
             // dropped; for a width of 30, quarterWidth is 7. The arrow sits in the square from
             // (quarterWidth, quarterWidth) to (3 * quarterWidth, 3 * quarterWidth) of Bounds. The
             // height is never used, so the arrow is vertically centred only when the label is about
             // square.
-            float quarterWidth = (float)(label.Bounds.Width / 4);
+            float quarterWidth = label.Bounds.Width / 4;
             // Slots 0 to 2 make the triangle, and slots 3 and 4 are the ends of the bar.
             if (arrowHasLine)
             {
@@ -38,17 +38,17 @@ namespace RaltaLia.Instrument.MidaTia
                 {
                     // The triangle is moved 1 pixel right so its tip at quarterWidth + 1 sits just
                     // inside the bar drawn at x = quarterWidth.
-                    points[0] = new PointF((float)label.Bounds.X + quarterWidth * 3f + 1f, (float)label.Bounds.Y + quarterWidth);
-                    points[1] = new PointF((float)label.Bounds.X + quarterWidth * 3f + 1f, (float)label.Bounds.Y + quarterWidth * 3f);
-                    points[2] = new PointF((float)label.Bounds.X + quarterWidth + 1f, (float)label.Bounds.Y + quarterWidth * 2f);
-                    points[3] = new PointF((float)label.Bounds.X + quarterWidth, (float)label.Bounds.Y + quarterWidth);
-                    points[4] = new PointF((float)label.Bounds.X + quarterWidth, (float)label.Bounds.Y + quarterWidth * 3f);
+                    points[0] = new PointF(label.Bounds.X + quarterWidth * 3f + 1f, label.Bounds.Y + quarterWidth);
+                    points[1] = new PointF(label.Bounds.X + quarterWidth * 3f + 1f, label.Bounds.Y + quarterWidth * 3f);
+                    points[2] = new PointF(label.Bounds.X + quarterWidth + 1f, label.Bounds.Y + quarterWidth * 2f);
+                    points[3] = new PointF(label.Bounds.X + quarterWidth, label.Bounds.Y + quarterWidth);
+                    points[4] = new PointF(label.Bounds.X + quarterWidth, label.Bounds.Y + quarterWidth * 3f);
                 }
                 else
                 {
-                    points[0] = new PointF((float)label.Bounds.X + quarterWidth * 3f, (float)label.Bounds.Y + quarterWidth);
-                    points[1] = new PointF((float)label.Bounds.X + quarterWidth * 3f, (float)label.Bounds.Y + quarterWidth * 3f);
-                    points[2] = new PointF((float)label.Bounds.X + quarterWidth, (float)label.Bounds.Y + quarterWidth * 2f);
+                    points[0] = new PointF(label.Bounds.X + quarterWidth * 3f, label.Bounds.Y + quarterWidth);
+                    points[1] = new PointF(label.Bounds.X + quarterWidth * 3f, label.Bounds.Y + quarterWidth * 3f);
+                    points[2] = new PointF(label.Bounds.X + quarterWidth, label.Bounds.Y + quarterWidth * 2f);
                 }
             }
             else if (arrowPoint == ArrowPoint.Right)
@@ -56,31 +56,31 @@ namespace RaltaLia.Instrument.MidaTia
                 if (arrowHasLine)
                 {
                     // The bar is drawn at x = 3 * quarterWidth, the same x as the triangle's tip.
-                    points[0] = new PointF((float)label.Bounds.X + quarterWidth, (float)label.Bounds.Y + quarterWidth);
-                    points[1] = new PointF((float)label.Bounds.X + quarterWidth, (float)label.Bounds.Y + quarterWidth * 3f);
-                    points[2] = new PointF((float)label.Bounds.X + quarterWidth * 3f, (float)label.Bounds.Y + quarterWidth * 2f);
-                    points[3] = new PointF((float)label.Bounds.X + quarterWidth * 3f, (float)label.Bounds.Y + quarterWidth);
-                    points[4] = new PointF((float)label.Bounds.X + quarterWidth * 3f, (float)label.Bounds.Y + quarterWidth * 3f);
+                    points[0] = new PointF(label.Bounds.X + quarterWidth, label.Bounds.Y + quarterWidth);
+                    points[1] = new PointF(label.Bounds.X + quarterWidth, label.Bounds.Y + quarterWidth * 3f);
+                    points[2] = new PointF(label.Bounds.X + quarterWidth * 3f, label.Bounds.Y + quarterWidth * 2f);
+                    points[3] = new PointF(label.Bounds.X + quarterWidth * 3f, label.Bounds.Y + quarterWidth);
+                    points[4] = new PointF(label.Bounds.X + quarterWidth * 3f, label.Bounds.Y + quarterWidth * 3f);
                 }
                 else
                 {
-                    points[0] = new PointF((float)label.Bounds.X + quarterWidth, (float)label.Bounds.Y + quarterWidth);
-                    points[1] = new PointF((float)label.Bounds.X + quarterWidth, (float)label.Bounds.Y + quarterWidth * 3f);
-                    points[2] = new PointF((float)label.Bounds.X + quarterWidth * 3f, (float)label.Bounds.Y + quarterWidth * 2f);
+                    points[0] = new PointF(label.Bounds.X + quarterWidth, label.Bounds.Y + quarterWidth);
+                    points[1] = new PointF(label.Bounds.X + quarterWidth, label.Bounds.Y + quarterWidth * 3f);
+                    points[2] = new PointF(label.Bounds.X + quarterWidth * 3f, label.Bounds.Y + quarterWidth * 2f);
                 }
             }
             else if (arrowPoint == ArrowPoint.Up)
             {
                 // This branch sets only the triangle, whatever arrowHasLine is.
-                points[0] = new PointF((float)label.Bounds.X + quarterWidth * 2f, (float)label.Bounds.Y + quarterWidth);
-                points[1] = new PointF((float)label.Bounds.X + quarterWidth, (float)label.Bounds.Y + quarterWidth * 3f);
-                points[2] = new PointF((float)label.Bounds.X + quarterWidth * 3f, (float)label.Bounds.Y + quarterWidth * 3f);
+                points[0] = new PointF(label.Bounds.X + quarterWidth * 2f, label.Bounds.Y + quarterWidth);
+                points[1] = new PointF(label.Bounds.X + quarterWidth, label.Bounds.Y + quarterWidth * 3f);
+                points[2] = new PointF(label.Bounds.X + quarterWidth * 3f, label.Bounds.Y + quarterWidth * 3f);
             }
             else if (arrowPoint == ArrowPoint.Down)
             {
-                points[0] = new PointF((float)label.Bounds.X + quarterWidth * 2f, (float)label.Bounds.Y + quarterWidth * 3f);
-                points[1] = new PointF((float)label.Bounds.X + quarterWidth, (float)label.Bounds.Y + quarterWidth);
-                points[2] = new PointF((float)label.Bounds.X + quarterWidth * 3f, (float)label.Bounds.Y + quarterWidth);
+                points[0] = new PointF(label.Bounds.X + quarterWidth * 2f, label.Bounds.Y + quarterWidth * 3f);
+                points[1] = new PointF(label.Bounds.X + quarterWidth, label.Bounds.Y + quarterWidth);
+                points[2] = new PointF(label.Bounds.X + quarterWidth * 3f, label.Bounds.Y + quarterWidth);
             }
             // Only the first three points are filled, so the bar points never change the triangle.
             SolidBrush brush = new SolidBrush(color);
