@@ -22,8 +22,7 @@ namespace RaltaLia.Instrument.MidaTia
         protected SettingPanel settingPanel;
         protected SettingPanel colorSettingPanel;
         /// <summary>
-        /// Slot numbers passed to SaveSettings and LoadSettings. OnPrintPage uses the same slots as
-        /// the literals 1 and 2.
+        /// Slot numbers passed to SaveSettings and LoadSettings. OnPrintPage uses the same slots.
         /// </summary>
         protected const int SAVEDCOLOR = 1;
         protected const int SAVEDBLACKANDWHITE = 2;
@@ -208,9 +207,9 @@ namespace RaltaLia.Instrument.MidaTia
             float logoHeight = logoWidth / logoRatio;
             e.Graphics.DrawImage(logo, marginBounds.Width - ( logoWidth + 20), 25, logoWidth, logoHeight);
             // Save the settings before putting them in B&W.
-            colorSetting.SaveSettings(1);
+            colorSetting.SaveSettings(SAVEDCOLOR);
             // Load the B&W settings.
-            colorSetting.LoadSettings(2);
+            colorSetting.LoadSettings(SAVEDBLACKANDWHITE);
             
             int indent = 15;
             if (marginBounds.Width > marginBounds.Height)
@@ -253,7 +252,7 @@ namespace RaltaLia.Instrument.MidaTia
             }
             // Restores the screen colours saved at the start of this page. Every page loads slot 2
             // and restores slot 1 this way.
-            colorSetting.LoadSettings(1);
+            colorSetting.LoadSettings(SAVEDCOLOR);
         }
 
         // ******************************************************************

@@ -225,7 +225,7 @@ namespace RaltaLia.Instrument.MidaTia
 			const int width = 90;
 			int y, yNum;
 			const int height = 33;
-			int gridWidth = 90, gridHeight = 33;
+			int gridWidth = width, gridHeight = height;
 			SolidBrush brush;
 			Pen pen;
 			Font fontNormalSize, fontBigSize;
@@ -1037,7 +1037,7 @@ namespace RaltaLia.Instrument.MidaTia
 								// After choosing a scale, if it still does not fit, the top is
 								// raised so the bottom lands exactly on -120 dB. At 10 dB/div this
 								// gives -120 + 60 = -60.
-								settings.MaxLogInput = -120 + ((int)settings.LogScale * 6);
+								settings.MaxLogInput = -120 + ((int)settings.LogScale * NB_HORIZONTAL_DIV);
 							}
 						}
 						else
@@ -1067,7 +1067,7 @@ namespace RaltaLia.Instrument.MidaTia
 							{
 								// Accepting the dialog keeps the new dB/div and moves the top up
 								// so that the bottom sits exactly at -120 dB.
-								settings.MaxLogInput = -120 + ((int)settings.LogScale * 6);
+								settings.MaxLogInput = -120 + ((int)settings.LogScale * NB_HORIZONTAL_DIV);
 								this.oldMaxInputLog = settings.MaxLogInput;
 							}
 							else
@@ -1235,7 +1235,7 @@ namespace RaltaLia.Instrument.MidaTia
 				axisMax = settings.MaxLogInput;
 
 				this.curveVAxis.Max = axisMax;
-				this.curveVAxis.Min = this.curveVAxis.Max - (6 * div);
+				this.curveVAxis.Min = this.curveVAxis.Max - (NB_HORIZONTAL_DIV * div);
 				this.curveVAxis.Spacing = div;
 			}
 			else
