@@ -185,7 +185,6 @@ namespace RaltaLia.Instrument.MidaTia
         {
             SpectrumAnalyzerColorSettings colorSetting = Instrument.Current.GetSetting<SpectrumAnalyzerColorSettings>();
             
-            System.Drawing.SolidBrush solidBrush = new System.Drawing.SolidBrush(System.Drawing.Color.Black);
             RectangleF marginBounds;
             // When the visible clip is larger than the page, the margin rectangle is used as it
             // is. Otherwise the printable area runs from the margin corner to the edge of the

@@ -158,8 +158,7 @@ namespace RaltaLia.Instrument.MidaTia
 				// the UI thread.
 				if(this.InvokeRequired)
 				{
-					RefreshCallback d = new RefreshCallback(RefreshThreadSafe);
-					this.Invoke(d);
+					this.Invoke(new RefreshCallback(RefreshThreadSafe));
 				}
 				else
 				{
