@@ -135,7 +135,7 @@ namespace RaltaLia.Acq.DORVEFEN_10
                 if (module == null) throw new LV1250Exception(ErrorCode1250.NotConnected);
                 try
                 {
-                    return (double)module.Generation.Frequency;
+                    return module.Generation.Frequency;
                 }
                 catch (RaltaLia.DORVEFEN_10.DORVEFEN_10Exception e)
                 {
@@ -360,7 +360,7 @@ namespace RaltaLia.Acq.DORVEFEN_10
                 if (module == null) throw new LV1250Exception(ErrorCode1250.NotConnected);
                 try
                 {
-                    res = (int)module.Acquisition.ContRefreshSleep;
+                    res = module.Acquisition.ContRefreshSleep;
                 }
                 catch (RaltaLia.DORVEFEN_10.DORVEFEN_10Exception e)
                 {

@@ -1282,7 +1282,7 @@ namespace RaltaLia.Acq.DORVEFEN_10
                 KeyValuePair<string, FD1250VirtualSettings> pair;
                 // Find the current setting
                 pair = virtualSettingsDict.ElementAt(virtualCtrlIndex);
-                FD1250VirtualSettings outputSettings = (FD1250VirtualSettings)pair.Value;
+                FD1250VirtualSettings outputSettings = pair.Value;
                 virtualCtrlIndex++;
                 return outputSettings;
             }
