@@ -453,7 +453,7 @@ namespace RaltaLia.Acq.DORVEFEN_10
             get
             {
                 // Fallback used when the read fails before the sensitivity is taken.
-                Zallevia.Generic._1250.MaxAmplitude res = (Zallevia.Generic._1250.MaxAmplitude)200;
+                Zallevia.Generic._1250.MaxAmplitude res = Zallevia.Generic._1250.MaxAmplitude._200mV;
                 int arg;
                 // Some sensitivity readings do not exactly match a MaxAmplitude member, so the
                 // reading is snapped to the nearest member.
@@ -504,7 +504,7 @@ namespace RaltaLia.Acq.DORVEFEN_10
             get
             {
                 // Fallback used when the read fails before the sensitivity is taken.
-                Zallevia.Generic._1250.MaxAmplitude res = (Zallevia.Generic._1250.MaxAmplitude)200;
+                Zallevia.Generic._1250.MaxAmplitude res = Zallevia.Generic._1250.MaxAmplitude._200mV;
                 int arg;
                 Array values = System.Enum.GetValues(typeof(Zallevia.Generic._1250.MaxAmplitude));
                 if (module == null) throw new LV1250Exception(ErrorCode1250.NotConnected);
@@ -679,7 +679,7 @@ namespace RaltaLia.Acq.DORVEFEN_10
             get
             {
                 // Fallback used when the read fails before the sensitivity is taken.
-                Zallevia.Generic._1250.MaxAmplitude res = (Zallevia.Generic._1250.MaxAmplitude)200;
+                Zallevia.Generic._1250.MaxAmplitude res = Zallevia.Generic._1250.MaxAmplitude._200mV;
                 int arg;
                 Array values = System.Enum.GetValues(typeof(Zallevia.Generic._1250.MaxAmplitude));
                 if (module == null) throw new LV1250Exception(ErrorCode1250.NotConnected);

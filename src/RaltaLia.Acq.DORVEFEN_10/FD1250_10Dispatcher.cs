@@ -541,9 +541,9 @@ namespace RaltaLia.Acq.DORVEFEN_10
         {
             get
             {
-                // The cast to 200 is only a placeholder. It is overwritten by the raw sensitivity
+                // The _200mV value is only a placeholder. It is overwritten by the raw sensitivity
                 // before the matching loop runs.
-                MaxAmplitude Ch1MaxAmpl_local = (MaxAmplitude)200;
+                MaxAmplitude Ch1MaxAmpl_local = MaxAmplitude._200mV;
                 int tmp;
                 Array array_MaxAmplitude = Enum.GetValues(typeof(MaxAmplitude));
 
@@ -692,7 +692,7 @@ namespace RaltaLia.Acq.DORVEFEN_10
         {
             get
             {
-                MaxAmplitude Ch2MaxAmpl_local = (MaxAmplitude)200;
+                MaxAmplitude Ch2MaxAmpl_local = MaxAmplitude._200mV;
                 int tmp;
                 Array array_MaxAmplitude = Enum.GetValues(typeof(MaxAmplitude));
 
@@ -834,7 +834,7 @@ namespace RaltaLia.Acq.DORVEFEN_10
         {
             get
             {
-                MaxAmplitude Ch3MaxAmpl_local = (MaxAmplitude)200;
+                MaxAmplitude Ch3MaxAmpl_local = MaxAmplitude._200mV;
                 int tmp;
                 Array array_MaxAmplitude = Enum.GetValues(typeof(MaxAmplitude));
 
