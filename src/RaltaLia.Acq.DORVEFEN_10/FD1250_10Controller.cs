@@ -454,23 +454,23 @@ namespace RaltaLia.Acq.DORVEFEN_10
             {
                 // Fallback used when the read fails before the sensitivity is taken.
                 Zallevia.Generic._1250.MaxAmplitude res = Zallevia.Generic._1250.MaxAmplitude._200mV;
-                int arg;
+                int sensitivity;
                 // Some sensitivity readings do not exactly match a MaxAmplitude member, so the
                 // reading is snapped to the nearest member.
                 Array values = System.Enum.GetValues(typeof(Zallevia.Generic._1250.MaxAmplitude));
                 if (module == null) throw new LV1250Exception(ErrorCode1250.NotConnected);
                 try
                 {
-                    arg = (int)module.Acquisition.Channel1.Sensitivity;
-                    res = (Zallevia.Generic._1250.MaxAmplitude)arg;
+                    sensitivity = (int)module.Acquisition.Channel1.Sensitivity;
+                    res = (Zallevia.Generic._1250.MaxAmplitude)sensitivity;
                     // A member matches when the reading lies within 2 of it, since both bounds are
                     // strict. For example, a member of 200 accepts readings 198 to 202. The first
                     // match in GetValues order wins. If nothing matches, the raw reading cast on
                     // the line above is returned unchanged.
                     for (int i = 0; i < values.Length; ++i)
                     {
-                        int cVal = (int)values.GetValue(i);
-                        if (arg > cVal - 3 && arg < cVal + 3)
+                        int memberValue = (int)values.GetValue(i);
+                        if (sensitivity > memberValue - 3 && sensitivity < memberValue + 3)
                         {
                             res = (Zallevia.Generic._1250.MaxAmplitude)values.GetValue(i);
                             break;
@@ -505,19 +505,19 @@ namespace RaltaLia.Acq.DORVEFEN_10
             {
                 // Fallback used when the read fails before the sensitivity is taken.
                 Zallevia.Generic._1250.MaxAmplitude res = Zallevia.Generic._1250.MaxAmplitude._200mV;
-                int arg;
+                int sensitivity;
                 Array values = System.Enum.GetValues(typeof(Zallevia.Generic._1250.MaxAmplitude));
                 if (module == null) throw new LV1250Exception(ErrorCode1250.NotConnected);
                 try
                 {
-                    arg = (int)module.Acquisition.Channel2.Sensitivity;
-                    res = (Zallevia.Generic._1250.MaxAmplitude)arg;
+                    sensitivity = (int)module.Acquisition.Channel2.Sensitivity;
+                    res = (Zallevia.Generic._1250.MaxAmplitude)sensitivity;
                     // Same snapping as Ch1MaxAmpl: the window is plus or minus 2 around each
                     // member, the first match wins, and otherwise the raw cast is kept.
                     for (int i = 0; i < values.Length; ++i)
                     {
-                        int cVal = (int)values.GetValue(i);
-                        if (arg > cVal - 3 && arg < cVal + 3)
+                        int memberValue = (int)values.GetValue(i);
+                        if (sensitivity > memberValue - 3 && sensitivity < memberValue + 3)
                         {
                             res = (Zallevia.Generic._1250.MaxAmplitude)values.GetValue(i);
                             break;
@@ -680,19 +680,19 @@ namespace RaltaLia.Acq.DORVEFEN_10
             {
                 // Fallback used when the read fails before the sensitivity is taken.
                 Zallevia.Generic._1250.MaxAmplitude res = Zallevia.Generic._1250.MaxAmplitude._200mV;
-                int arg;
+                int sensitivity;
                 Array values = System.Enum.GetValues(typeof(Zallevia.Generic._1250.MaxAmplitude));
                 if (module == null) throw new LV1250Exception(ErrorCode1250.NotConnected);
                 try
                 {
-                    arg = (int)module.Acquisition.Channel3.Sensitivity;
-                    res = (Zallevia.Generic._1250.MaxAmplitude)arg;
+                    sensitivity = (int)module.Acquisition.Channel3.Sensitivity;
+                    res = (Zallevia.Generic._1250.MaxAmplitude)sensitivity;
                     // Same snapping as Ch1MaxAmpl: the window is plus or minus 2 around each
                     // member, the first match wins, and otherwise the raw cast is kept.
                     for (int i = 0; i < values.Length; ++i)
                     {
-                        int cVal = (int)values.GetValue(i);
-                        if (arg > cVal - 3 && arg < cVal + 3)
+                        int memberValue = (int)values.GetValue(i);
+                        if (sensitivity > memberValue - 3 && sensitivity < memberValue + 3)
                         {
                             res = (Zallevia.Generic._1250.MaxAmplitude)values.GetValue(i);
                             break;

@@ -343,30 +343,30 @@ namespace RaltaLia.Acq.DORVEFEN_10
                 int iPosTable = 0;
                 for (int i = 0; i < e.Data1.Length; i++)
                 {
-                    byte[] tmp = BitConverter.GetBytes((float)e.Data1[i]);
-                    for (int j = 0; j < tmp.Length; j++)
+                    byte[] sampleBytes = BitConverter.GetBytes((float)e.Data1[i]);
+                    for (int j = 0; j < sampleBytes.Length; j++)
                     {
-                        byteTable[iPosTable + j] = tmp[j];
+                        byteTable[iPosTable + j] = sampleBytes[j];
                     }
-                    iPosTable += tmp.Length;
+                    iPosTable += sampleBytes.Length;
                 }
                 for (int i = 0; i < e.Data2.Length; i++)
                 {
-                    byte[] tmp = BitConverter.GetBytes((float)e.Data2[i]);
-                    for (int j = 0; j < tmp.Length; j++)
+                    byte[] sampleBytes = BitConverter.GetBytes((float)e.Data2[i]);
+                    for (int j = 0; j < sampleBytes.Length; j++)
                     {
-                        byteTable[iPosTable + j] = tmp[j];
+                        byteTable[iPosTable + j] = sampleBytes[j];
                     }
-                    iPosTable += tmp.Length;
+                    iPosTable += sampleBytes.Length;
                 }
                 for (int i = 0; i < e.Data3.Length; i++)
                 {
-                    byte[] tmp = BitConverter.GetBytes((float)e.Data3[i]);
-                    for (int j = 0; j < tmp.Length; j++)
+                    byte[] sampleBytes = BitConverter.GetBytes((float)e.Data3[i]);
+                    for (int j = 0; j < sampleBytes.Length; j++)
                     {
-                        byteTable[iPosTable + j] = tmp[j];
+                        byteTable[iPosTable + j] = sampleBytes[j];
                     }
-                    iPosTable += tmp.Length;
+                    iPosTable += sampleBytes.Length;
                 }
 
                 // Every buffer registered for this data type receives the same full byte block. An
@@ -544,8 +544,8 @@ namespace RaltaLia.Acq.DORVEFEN_10
                 // The _200mV value is only a placeholder. It is overwritten by the raw sensitivity
                 // before the matching loop runs.
                 MaxAmplitude Ch1MaxAmpl_local = MaxAmplitude._200mV;
-                int tmp;
-                Array array_MaxAmplitude = Enum.GetValues(typeof(MaxAmplitude));
+                int sensitivity;
+                Array maxAmplitudeValues = Enum.GetValues(typeof(MaxAmplitude));
 
                 if (module == null)
                 {
@@ -557,16 +557,16 @@ namespace RaltaLia.Acq.DORVEFEN_10
                     // Sensitivity is truncated to int, then matched to the first enum value within
                     // ±2 of it. With no match, the raw integer is returned as an unnamed
                     // MaxAmplitude.
-                    tmp = (int)module.Acquisition.Channel1.Sensitivity;
-                    Ch1MaxAmpl_local = (MaxAmplitude)tmp;
+                    sensitivity = (int)module.Acquisition.Channel1.Sensitivity;
+                    Ch1MaxAmpl_local = (MaxAmplitude)sensitivity;
 
                     // Find what Enum's array value matches
-                    for (int i = 0; i < array_MaxAmplitude.Length; i++)
+                    for (int i = 0; i < maxAmplitudeValues.Length; i++)
                     {
-                        MaxAmplitude current = (MaxAmplitude)array_MaxAmplitude.GetValue(i);
+                        MaxAmplitude current = (MaxAmplitude)maxAmplitudeValues.GetValue(i);
                         // The range is open, so a reading exactly 3 away from an enum value does
                         // not match it.
-                        if (tmp > (int)current - 3 && tmp < (int)current + 3)
+                        if (sensitivity > (int)current - 3 && sensitivity < (int)current + 3)
                         {
                             Ch1MaxAmpl_local = current;
                             break;
@@ -693,8 +693,8 @@ namespace RaltaLia.Acq.DORVEFEN_10
             get
             {
                 MaxAmplitude Ch2MaxAmpl_local = MaxAmplitude._200mV;
-                int tmp;
-                Array array_MaxAmplitude = Enum.GetValues(typeof(MaxAmplitude));
+                int sensitivity;
+                Array maxAmplitudeValues = Enum.GetValues(typeof(MaxAmplitude));
 
                 if (module == null)
                 {
@@ -703,14 +703,14 @@ namespace RaltaLia.Acq.DORVEFEN_10
 
                 try
                 {
-                    tmp = (int)module.Acquisition.Channel2.Sensitivity;
-                    Ch2MaxAmpl_local = (MaxAmplitude)tmp;
+                    sensitivity = (int)module.Acquisition.Channel2.Sensitivity;
+                    Ch2MaxAmpl_local = (MaxAmplitude)sensitivity;
 
                     // Find what Enum's array value matches
-                    for (int i = 0; i < array_MaxAmplitude.Length; i++)
+                    for (int i = 0; i < maxAmplitudeValues.Length; i++)
                     {
-                        MaxAmplitude current = (MaxAmplitude)array_MaxAmplitude.GetValue(i);
-                        if (tmp > (int)current - 3 && tmp < (int)current + 3)
+                        MaxAmplitude current = (MaxAmplitude)maxAmplitudeValues.GetValue(i);
+                        if (sensitivity > (int)current - 3 && sensitivity < (int)current + 3)
                         {
                             Ch2MaxAmpl_local = current;
                             break;
@@ -835,8 +835,8 @@ namespace RaltaLia.Acq.DORVEFEN_10
             get
             {
                 MaxAmplitude Ch3MaxAmpl_local = MaxAmplitude._200mV;
-                int tmp;
-                Array array_MaxAmplitude = Enum.GetValues(typeof(MaxAmplitude));
+                int sensitivity;
+                Array maxAmplitudeValues = Enum.GetValues(typeof(MaxAmplitude));
 
                 if (module == null)
                 {
@@ -845,14 +845,14 @@ namespace RaltaLia.Acq.DORVEFEN_10
 
                 try
                 {
-                    tmp = (int)module.Acquisition.Channel3.Sensitivity;
-                    Ch3MaxAmpl_local = (MaxAmplitude)tmp;
+                    sensitivity = (int)module.Acquisition.Channel3.Sensitivity;
+                    Ch3MaxAmpl_local = (MaxAmplitude)sensitivity;
 
                     // Find what Enum's array value matches
-                    for (int i = 0; i < array_MaxAmplitude.Length; i++)
+                    for (int i = 0; i < maxAmplitudeValues.Length; i++)
                     {
-                        MaxAmplitude current = (MaxAmplitude)array_MaxAmplitude.GetValue(i);
-                        if (tmp > (int)current - 3 && tmp < (int)current + 3)
+                        MaxAmplitude current = (MaxAmplitude)maxAmplitudeValues.GetValue(i);
+                        if (sensitivity > (int)current - 3 && sensitivity < (int)current + 3)
                         {
                             Ch3MaxAmpl_local = current;
                             break;
