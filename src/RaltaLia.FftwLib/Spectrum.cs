@@ -136,11 +136,11 @@ namespace RaltaLia.FftwLib
 
                     // This equals pos / (nbPoints * acqPointsSpacing) for even nbPoints; with 1024
                     // points at 0.001 spacing, bins step by about 0.977 and the last is about 499.
-                    result[pos] = new KeyValuePair<float, float>(pos / (result.Length * (float)acqPointsSpacing * 2), real);
+                    result[pos] = new KeyValuePair<float, float>(pos / (result.Length * acqPointsSpacing * 2), real);
                 }
                 else
                 {
-                    result[pos] = new KeyValuePair<float, float>(pos / (result.Length * (float)acqPointsSpacing * 2), magnitude);
+                    result[pos] = new KeyValuePair<float, float>(pos / (result.Length * acqPointsSpacing * 2), magnitude);
                 }
             }
 
