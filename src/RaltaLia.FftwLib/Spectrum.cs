@@ -72,7 +72,7 @@ namespace RaltaLia.FftwLib
             float[] dataTemp = new float[nbPoints * 2];
             float[] dataToCalcul = new float[nbPoints * 2];
 
-            float magnitude, imaginary, real;
+            float magnitude, imaginary, decibels;
 
             if (hamming)
             {
@@ -113,7 +113,7 @@ namespace RaltaLia.FftwLib
 
             magnitude = 0;
             imaginary = 0;
-            real = 0;
+            decibels = 0;
 
             for (int pos = 0; pos < result.Length; pos++)
             {
@@ -127,16 +127,16 @@ namespace RaltaLia.FftwLib
                 {
                     // A zero magnitude gives negative infinity here, which the floor below turns
                     // into MIN_ALLOWED_VALUE.
-                    real = 20 * Convert.ToSingle(Math.Log10(magnitude));
+                    decibels = 20 * Convert.ToSingle(Math.Log10(magnitude));
 
-                    if (real < MIN_ALLOWED_VALUE)
+                    if (decibels < MIN_ALLOWED_VALUE)
                     {
-                        real = MIN_ALLOWED_VALUE;
+                        decibels = MIN_ALLOWED_VALUE;
                     }
 
                     // This equals pos / (nbPoints * acqPointsSpacing) for even nbPoints; with 1024
                     // points at 0.001 spacing, bins step by about 0.977 and the last is about 499.
-                    result[pos] = new KeyValuePair<float, float>(pos / (result.Length * acqPointsSpacing * 2), real);
+                    result[pos] = new KeyValuePair<float, float>(pos / (result.Length * acqPointsSpacing * 2), decibels);
                 }
                 else
                 {
