@@ -39,11 +39,11 @@ namespace Zallevia.Generic._1250
         {
             // A settings file just created empty by GetUserSettingsFilePath names no device. The
             // text is read by path, as Load(string) would take the path for a URL.
-            string text = File.ReadAllText(GetUserSettingsFilePath());
-            if (text.Length == 0)
+            string settingsText = File.ReadAllText(GetUserSettingsFilePath());
+            if (settingsText.Length == 0)
                 return "";
             XmlDocument xmlDocument = new XmlDocument();
-            xmlDocument.LoadXml(text);
+            xmlDocument.LoadXml(settingsText);
             // Null when the root is not VirtualInstrumentSettings or it holds no Device child.
             return xmlDocument.SelectSingleNode("VirtualInstrumentSettings")?.SelectSingleNode("Device")?.InnerText;
         }
