@@ -46,7 +46,7 @@ namespace RaltaLia.DORVEFEN_10
         /// <summary>
         /// End the instance and reset it at null value.
         /// </summary>
-        private void ep()
+        private void EndInstance()
         {
             lock (lockObj)
             {
@@ -127,7 +127,7 @@ namespace RaltaLia.DORVEFEN_10
             // The instrument is shut down only when true is passed; false does nothing.
             if (A_0)
             {
-                this.ep();
+                this.EndInstance();
             }
         }
         #endregion
