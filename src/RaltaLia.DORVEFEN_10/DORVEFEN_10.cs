@@ -122,10 +122,10 @@ namespace RaltaLia.DORVEFEN_10
         /// <summary>
         /// Shut down the open instrument.
         /// </summary>
-        protected virtual void Dispose([MarshalAsAttribute(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAsAttribute(UnmanagedType.U1)] bool disposing)
         {
             // The instrument is shut down only when true is passed; false does nothing.
-            if (A_0)
+            if (disposing)
             {
                 this.EndInstance();
             }
