@@ -6,26 +6,26 @@ internal static class NativeCallbacks
     /// </summary>
     internal static void AcquisitionCompleted()
     {
-        global::RaltaLia.DORVEFEN_10.DORVEFEN_10 _contextObj;
-        _contextObj = global::RaltaLia.DORVEFEN_10.DORVEFEN_10.GetInstance();
+        global::RaltaLia.DORVEFEN_10.DORVEFEN_10 instrument;
+        instrument = global::RaltaLia.DORVEFEN_10.DORVEFEN_10.GetInstance();
         // When all capture is aborted, no data is read and capture is not restarted; only the
         // running flag is cleared.
         if (global::RaltaLia.DORVEFEN_10.Fct.AbortAllAcq)
-            _contextObj.Acquisition.AcqRunning = false;
+            instrument.Acquisition.AcqRunning = false;
         else
         {
-            _contextObj.Acquisition.AcquireData();
+            instrument.Acquisition.AcquireData();
             if (global::RaltaLia.DORVEFEN_10.Fct.Continuous)
             {
                 // The pause runs before the lock is taken, so setters on other threads can still
                 // reach the hardware while capture is waiting to restart.
-                global::System.Threading.Thread.Sleep(_contextObj.Acquisition.contRefreshSleep);
+                global::System.Threading.Thread.Sleep(instrument.Acquisition.contRefreshSleep);
                 global::System.Threading.Monitor.Enter((object)global::RaltaLia.DORVEFEN_10.DORVEFEN_10.lockObj);
                 try
                 {
                     // The running flag is set before ADC_Start and under the same lock as the
                     // channel setters, so a setter never runs between the two.
-                    _contextObj.Acquisition.AcqRunning = true;
+                    instrument.Acquisition.AcqRunning = true;
                     global::RaltaLia.DORVEFEN_10.Fct.ADC_Start();
                 }
                 finally
