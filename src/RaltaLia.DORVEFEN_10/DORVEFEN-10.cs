@@ -20,7 +20,7 @@ internal static class NativeCallbacks
                 // The pause runs before the lock is taken, so setters on other threads can still
                 // reach the hardware while capture is waiting to restart.
                 global::System.Threading.Thread.Sleep(instrument.Acquisition.contRefreshSleep);
-                global::System.Threading.Monitor.Enter((object)global::RaltaLia.DORVEFEN_10.DORVEFEN_10.lockObj);
+                global::System.Threading.Monitor.Enter(global::RaltaLia.DORVEFEN_10.DORVEFEN_10.lockObj);
                 try
                 {
                     // The running flag is set before ADC_Start and under the same lock as the
@@ -30,7 +30,7 @@ internal static class NativeCallbacks
                 }
                 finally
                 {
-                    global::System.Threading.Monitor.Exit((object)global::RaltaLia.DORVEFEN_10.DORVEFEN_10.lockObj);
+                    global::System.Threading.Monitor.Exit(global::RaltaLia.DORVEFEN_10.DORVEFEN_10.lockObj);
                 }
             }
         }
