@@ -6,8 +6,7 @@ internal static class NativeCallbacks
     /// </summary>
     internal static void AcquisitionCompleted()
     {
-        global::RaltaLia.DORVEFEN_10.DORVEFEN_10 instrument;
-        instrument = global::RaltaLia.DORVEFEN_10.DORVEFEN_10.GetInstance();
+        global::RaltaLia.DORVEFEN_10.DORVEFEN_10 instrument = global::RaltaLia.DORVEFEN_10.DORVEFEN_10.GetInstance();
         // When all capture is aborted, no data is read and capture is not restarted; only the
         // running flag is cleared.
         if (global::RaltaLia.DORVEFEN_10.Fct.AbortAllAcq)
