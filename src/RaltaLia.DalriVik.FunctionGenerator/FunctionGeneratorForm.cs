@@ -18,7 +18,7 @@ namespace RaltaLia.DalriVik.FunctionGenerator
 {
     public class FunctionGeneratorForm : InstrumentForm
     {
-        protected FunctionGeneratorSettings FunctinFunctionGeneratorSettings;
+        protected FunctionGeneratorSettings FunctionGeneratorSettings;
         protected WaveFormDisplayPanel Panel;
         protected SettingPanel SettingPanel;
         private readonly System.Windows.Forms.Timer _activateButtonDisableTimer;
@@ -46,7 +46,7 @@ namespace RaltaLia.DalriVik.FunctionGenerator
             using (Graphics graphics = CreateGraphics())
                 SettingPanel.PropertyGrid.Size = graphics.DpiX == 120F ? new Size(455, 460) : new Size(290, 260);
             settingPanels.Add(SettingPanel);
-            FunctinFunctionGeneratorSettings = new FunctionGeneratorSettings();
+            FunctionGeneratorSettings = new FunctionGeneratorSettings();
             menuStrip.ForeColor = Color.Black;
             _activateButtonDisableTimer = new System.Windows.Forms.Timer
             {
