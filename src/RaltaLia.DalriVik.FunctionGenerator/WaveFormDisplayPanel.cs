@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using RaltaLia.Instrument;
 using RaltaLia.Windows.Forms;
 using WeifenLuo.WinFormsUI.Docking;
-using Uru = RaltaLia.DalriVik.FunctionGenerator.Resources.Translation.Strings;
+using Strings = RaltaLia.DalriVik.FunctionGenerator.Resources.Translation.Strings;
 
 namespace RaltaLia.DalriVik.FunctionGenerator
 {
@@ -196,7 +196,7 @@ namespace RaltaLia.DalriVik.FunctionGenerator
 
 		public string getStringFrequency()
 		{
-			string str = Uru.Frequency + " : ";
+			string str = Strings.Frequency + " : ";
 			float freq = Instrument.Instrument.Current.GetSetting<FunctionGeneratorSettings>().Frequency;
 			// Example: 1500 shows as "1.5 kHz" and 2500000 as "2.5 MHz".
 			if (freq < 1000)
