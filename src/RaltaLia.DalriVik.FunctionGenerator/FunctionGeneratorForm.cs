@@ -106,7 +106,7 @@ namespace RaltaLia.DalriVik.FunctionGenerator
             // Only menus whose Tag is the string "View" sync the settings check mark.
             if (toolStripItem?.Tag is string)
             {
-                if ((string)((ToolStripItem)sender).Tag == "View")
+                if ((string)toolStripItem.Tag == "View")
                 {
                     setting1MenuItem.Checked = !SettingPanel.IsHidden;
                 }

@@ -115,7 +115,7 @@ namespace RaltaLia.DalriVik.LVMultimeter
             // The left dock width is scaled against DPI. At 96 DPI, 300 * 64 / 96 = 200; at 120
             // DPI it is 160. The value is a double, so the panel treats it as a portion or a pixel
             // width depending on its size.
-            this.dockPanel.DockLeftPortion = (double)(300 * 64 / this.CreateGraphics().DpiX);
+            this.dockPanel.DockLeftPortion = 300 * 64 / this.CreateGraphics().DpiX;
 
 
             this.setting1MenuItem.Text = Resources.Translation.Strings.Setting;
@@ -254,13 +254,13 @@ namespace RaltaLia.DalriVik.LVMultimeter
             // zero, for example -1.98 for a range of 2000.
             if (settings.Input == MultimeterSetting.MultimeterInputType.Amperemeter || settings.Input == MultimeterSetting.MultimeterInputType.Ohmmeter)
             {
-                overSamplingValue = ((float)range / 1000.0f) * 0.99f;
-                underSamplingValue = (-(float)range / 1000.0f) * 0.99f;
+                overSamplingValue = (range / 1000.0f) * 0.99f;
+                underSamplingValue = (-range / 1000.0f) * 0.99f;
             }
             else
             {
-                overSamplingValue = ((float)range / 1000.0f) * 0.99f;
-                underSamplingValue = (-(float)range / 1000.0f) * 0.99f;
+                overSamplingValue = (range / 1000.0f) * 0.99f;
+                underSamplingValue = (-range / 1000.0f) * 0.99f;
             }
 
         }

@@ -89,7 +89,7 @@ namespace RaltaLia.DalriVik.LVMultimeter
                 Application.EnableVisualStyles();
                 Application.DoEvents();
 
-                Application.Run((Form)form);
+                Application.Run(form);
             }
             catch (Exception exception)
             {
