@@ -75,14 +75,14 @@ namespace RaltaLia.DalriVik.LVMultimeter
                 if (args.Length < 5 )
                 {
                     form = new LVMultimeterForm(IntPtr.Zero);
-                    Multimeter instrument = new Multimeter(form, "", "", "en", "0", "1");
+                    new Multimeter(form, "", "", "en", "0", "1");
                 }
                 else
                 {
                     // args[3] is the parent window handle. Convert.ToInt32 throws on handle text
                     // that is not a 32-bit number, and the catch then shows why the process ends.
                     form = new LVMultimeterForm((IntPtr)Convert.ToInt32(args[3]));
-                    Multimeter instrument = new Multimeter(form, args[0], args[1], args[2], args[3], args[4]);
+                    new Multimeter(form, args[0], args[1], args[2], args[3], args[4]);
                 }
 
 
