@@ -136,7 +136,7 @@ namespace RaltaLia.DalriVik.LVMultimeter
 
             // Get Ch3 acquisition data
             MultimeterAcqData data = (MultimeterAcqData)acqData[0];
-            float[] _data = data.GetDataCh3();
+            float[] ch3Data = data.GetDataCh3();
 
             float multimeterValue = 0f;
             float range = 0;
@@ -144,11 +144,11 @@ namespace RaltaLia.DalriVik.LVMultimeter
             // The range must be computed before the thresholds, because CalculeOverSamplingValues
             // stores into the fields that the two sampling checks read next.
             range = OptainRange(settings);
-            multimeterValue = CalculateAverageValue(settings, _data);
+            multimeterValue = CalculateAverageValue(settings, ch3Data);
             CalculeOverSamplingValues(settings, range);
 
-            bool isoverSampled = IsValueOverSampled(overSamplingValue, _data);
-            bool isUnderSampled = IsvalueUnderSampled(underSamplingValue, _data);
+            bool isoverSampled = IsValueOverSampled(overSamplingValue, ch3Data);
+            bool isUnderSampled = IsvalueUnderSampled(underSamplingValue, ch3Data);
 
             panel.UpdateValue(multimeterValue, isoverSampled, isUnderSampled);
             // Blocks the acquisition thread for half a second after each update, which limits the
