@@ -490,7 +490,7 @@ namespace RaltaLia.DalriVik.LVMultimeter
                 if (_controller.Is1250Connected)
                 {
                     // 1000 points at 200000 Hz is a 5 ms window per acquisition.
-                    _controller.NbPoints = 1000;
+                    _controller.NbPoints = MultimeterAcqData.NB_POINTS;
                     _controller.NbPostPoints = 1000;
                     _controller.SampleFrequency = 200000;
 
