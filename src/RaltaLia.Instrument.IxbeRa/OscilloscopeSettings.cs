@@ -12,8 +12,8 @@ namespace RaltaLia.Instrument.IxbeRa
   public class OscilloscopeSettings : Setting
   {
     /// <summary>
-    /// These category orders are also written as literal numbers in each Translation attribute
-    /// below. Changing a constant alone does not move any property.
+    /// These category orders are passed to each Translation attribute below, so changing a
+    /// constant moves every property of its category.
     /// </summary>
     protected const int CATEGORY_TRIGGER_ORDER = 5;
     protected const int CATEGORY_TIMEBASE_ORDER = 10;
@@ -78,7 +78,7 @@ namespace RaltaLia.Instrument.IxbeRa
     /// Turning channel 1 on or off decides whether Format and ChMath can be edited. This setter and
     /// the Ch2Input setter must keep the same rule.
     /// </summary>
-    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", 45, "CategoryChannel1", "Ch1InputName", "Ch1InputDesc")]
+    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_CHANNEL_1_ORDER, "CategoryChannel1", "Ch1InputName", "Ch1InputDesc")]
     [DefaultValue(RaltaLia.Settings.OnOff.Off)]
     [Localizable(true)]
     [Browsable(true)]
@@ -114,7 +114,7 @@ namespace RaltaLia.Instrument.IxbeRa
       }
     }
 
-    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", 45, "CategoryChannel1", "Ch1InvertName", "Ch1InvertDesc")]
+    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_CHANNEL_1_ORDER, "CategoryChannel1", "Ch1InvertName", "Ch1InvertDesc")]
     [DefaultValue(RaltaLia.Settings.OnOff.Off)]
     [Localizable(true)]
     [Browsable(true)]
@@ -132,7 +132,7 @@ namespace RaltaLia.Instrument.IxbeRa
       }
     }
 
-    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", 45, "CategoryChannel1", "Ch1ScaleName", "Ch1ScaleDesc")]
+    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_CHANNEL_1_ORDER, "CategoryChannel1", "Ch1ScaleName", "Ch1ScaleDesc")]
     [DefaultValue(RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.Scale._50_mV)]
     [Localizable(true)]
     [Browsable(true)]
@@ -166,7 +166,7 @@ namespace RaltaLia.Instrument.IxbeRa
       }
     }
 
-    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", 45, "CategoryChannel1", "Ch1CouplingName", "Ch1CouplingDesc")]
+    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_CHANNEL_1_ORDER, "CategoryChannel1", "Ch1CouplingName", "Ch1CouplingDesc")]
     [DefaultValue(RaltaLia.Settings.AcDc.Dc)]
     [Localizable(true)]
     [Browsable(true)]
@@ -222,7 +222,7 @@ namespace RaltaLia.Instrument.IxbeRa
       }
     }
 
-    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", 40, "CategoryChannel2", "Ch2InputName", "Ch2InputDesc")]
+    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_CHANNEL_2_ORDER, "CategoryChannel2", "Ch2InputName", "Ch2InputDesc")]
     [DefaultValue(RaltaLia.Settings.OnOff.Off)]
     [Localizable(true)]
     [Browsable(true)]
@@ -257,7 +257,7 @@ namespace RaltaLia.Instrument.IxbeRa
       }
     }
 
-    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", 40, "CategoryChannel2", "Ch2InvertName", "Ch2InvertDesc")]
+    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_CHANNEL_2_ORDER, "CategoryChannel2", "Ch2InvertName", "Ch2InvertDesc")]
     [DefaultValue(RaltaLia.Settings.OnOff.Off)]
     [Localizable(true)]
     [Browsable(true)]
@@ -275,7 +275,7 @@ namespace RaltaLia.Instrument.IxbeRa
       }
     }
 
-    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", 40, "CategoryChannel2", "Ch2ScaleName", "Ch2ScaleDesc")]
+    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_CHANNEL_2_ORDER, "CategoryChannel2", "Ch2ScaleName", "Ch2ScaleDesc")]
     [DefaultValue(RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.Scale._50_mV)]
     [Localizable(true)]
     [Browsable(true)]
@@ -306,7 +306,7 @@ namespace RaltaLia.Instrument.IxbeRa
       }
     }
 
-    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", 40, "CategoryChannel2", "Ch2CouplingName", "Ch2CouplingDesc")]
+    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_CHANNEL_2_ORDER, "CategoryChannel2", "Ch2CouplingName", "Ch2CouplingDesc")]
     [DefaultValue(RaltaLia.Settings.AcDc.Dc)]
     [Localizable(true)]
     [Browsable(true)]
@@ -341,7 +341,7 @@ namespace RaltaLia.Instrument.IxbeRa
       }
     }
 
-    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", 30, "CategoryChannelE", "ChEInputName", "ChEInputDesc")]
+    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_CHANNEL_EXT_ORDER, "CategoryChannelE", "ChEInputName", "ChEInputDesc")]
     [DefaultValue(RaltaLia.Settings.OnOff.Off)]
     [Localizable(true)]
     [Browsable(true)]
@@ -359,7 +359,7 @@ namespace RaltaLia.Instrument.IxbeRa
       }
     }
 
-    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", 30, "CategoryChannelE", "ChEScaleName", "ChEScaleDesc")]
+    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_CHANNEL_EXT_ORDER, "CategoryChannelE", "ChEScaleName", "ChEScaleDesc")]
     [DefaultValue(RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.Scale._5_mV)]
     [Localizable(true)]
     [Browsable(true)]
@@ -388,7 +388,7 @@ namespace RaltaLia.Instrument.IxbeRa
       }
     }
 
-    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", 30, "CategoryChannelE", "ChECouplingName", "ChECouplingDesc")]
+    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_CHANNEL_EXT_ORDER, "CategoryChannelE", "ChECouplingName", "ChECouplingDesc")]
     [DefaultValue(RaltaLia.Settings.AcDc.Dc)]
     [Localizable(true)]
     [Browsable(true)]
@@ -426,7 +426,7 @@ namespace RaltaLia.Instrument.IxbeRa
     /// This starts read-only because both inputs default to Off. Only the Ch1Input and Ch2Input
     /// setters unlock it.
     /// </summary>
-    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", 35, "CategoryChannelM", "ChMInputName", "ChMInputDesc")]
+    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_CHANNEL_MATH_ORDER, "CategoryChannelM", "ChMInputName", "ChMInputDesc")]
     [DefaultValue(RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.ChannelMath.None)]
     [Localizable(true)]
     [Browsable(true)]
@@ -464,7 +464,7 @@ namespace RaltaLia.Instrument.IxbeRa
     /// This starts read-only for the same reason as ChMath. It is unlocked only when both channels
     /// are On.
     /// </summary>
-    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", 25, "CategoryDisplay", "FormatName", "FormatDesc")]
+    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_DISPLAY_ORDER, "CategoryDisplay", "FormatName", "FormatDesc")]
     [DefaultValue(RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.FormatTypes.Normal)]
     [Localizable(true)]
     [Browsable(true)]
@@ -498,7 +498,7 @@ namespace RaltaLia.Instrument.IxbeRa
       }
     }
 
-    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", 25, "CategoryDisplay", "ModeName", "ModeDesc")]
+    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_DISPLAY_ORDER, "CategoryDisplay", "ModeName", "ModeDesc")]
     [DefaultValue(RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.Modes.Normal)]
     [Localizable(true)]
     [Browsable(true)]
@@ -516,7 +516,7 @@ namespace RaltaLia.Instrument.IxbeRa
       }
     }
 
-    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", 25, "CategoryDisplay", "PersistenceName", "PersistenceDesc")]
+    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_DISPLAY_ORDER, "CategoryDisplay", "PersistenceName", "PersistenceDesc")]
     [DefaultValue(RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.Persistences.Off)]
     [Localizable(true)]
     [Browsable(true)]
@@ -534,7 +534,7 @@ namespace RaltaLia.Instrument.IxbeRa
       }
     }
 
-    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", 20, "CategoryShow", "MemoriesName", "MemoriesDesc")]
+    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_SHOW_ORDER, "CategoryShow", "MemoriesName", "MemoriesDesc")]
     [DefaultValue(RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.MemoriesDisplay.Off)]
     [Localizable(true)]
     [Browsable(true)]
@@ -654,7 +654,7 @@ namespace RaltaLia.Instrument.IxbeRa
       }
     }
 
-    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", 20, "CategoryShow", "ShowLastAcqName", "ShowLastAcqDesc")]
+    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_SHOW_ORDER, "CategoryShow", "ShowLastAcqName", "ShowLastAcqDesc")]
     [DefaultValue(RaltaLia.Settings.OnOff.On)]
     [Localizable(true)]
     [Browsable(true)]
@@ -672,7 +672,7 @@ namespace RaltaLia.Instrument.IxbeRa
       }
     }
 
-    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", 20, "CategoryShow", "CursorsName", "CursorsDesc")]
+    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_SHOW_ORDER, "CategoryShow", "CursorsName", "CursorsDesc")]
     [DefaultValue(RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.CursorsDisplay.Off)]
     [Localizable(true)]
     [Browsable(true)]
@@ -690,7 +690,7 @@ namespace RaltaLia.Instrument.IxbeRa
       }
     }
 
-    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", 20, "CategoryShow", "CurrentDataName", "CurrentDataDesc")]
+    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_SHOW_ORDER, "CategoryShow", "CurrentDataName", "CurrentDataDesc")]
     [DefaultValue(RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.CurrentDisplayData.LastAcquisition)]
     [Localizable(true)]
     [Browsable(true)]
@@ -708,7 +708,7 @@ namespace RaltaLia.Instrument.IxbeRa
       }
     }
 
-    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", 10, "CategoryTimeBase", "TimeBaseName", "TimeBaseDesc")]
+    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_TIMEBASE_ORDER, "CategoryTimeBase", "TimeBaseName", "TimeBaseDesc")]
     [DefaultValue(RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.TimeBaseValues._100_us)]
     [Localizable(true)]
     [Browsable(true)]
@@ -745,7 +745,7 @@ namespace RaltaLia.Instrument.IxbeRa
     /// <summary>
     /// This is hidden by default and shown only by the Format setter when XY is chosen.
     /// </summary>
-    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", 15, "CategoryXySampling", "XYSamplingName", "XYSamplingDesc")]
+    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_XY_SAMPLING_ORDER, "CategoryXySampling", "XYSamplingName", "XYSamplingDesc")]
     [DefaultValue(RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.XYSamplingValues._10_us)]
     [Localizable(true)]
     [Browsable(false)]
@@ -780,7 +780,7 @@ namespace RaltaLia.Instrument.IxbeRa
     /// <summary>
     /// The trigger source can be either input channel or the external input.
     /// </summary>
-    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", 5, "CategoryTrigger", "TrigSourceName", "TrigSourceDesc")]
+    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_TRIGGER_ORDER, "CategoryTrigger", "TrigSourceName", "TrigSourceDesc")]
     [DefaultValue(RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.Source.Ch1)]
     [Localizable(true)]
     [Browsable(true)]
@@ -802,7 +802,7 @@ namespace RaltaLia.Instrument.IxbeRa
     /// Validation keeps the level between -100 and 100 and formats it with up to two decimals. The
     /// grid steps it by 0.1 or 0.01.
     /// </summary>
-    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", 5, "CategoryTrigger", "TrigLevelName", "TrigLevelDesc")]
+    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_TRIGGER_ORDER, "CategoryTrigger", "TrigLevelName", "TrigLevelDesc")]
     [DefaultValue(0.0f)]
     [Localizable(true)]
     [Browsable(true)]
@@ -823,7 +823,7 @@ namespace RaltaLia.Instrument.IxbeRa
       }
     }
 
-    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", 5, "CategoryTrigger", "TrigSlopeName", "TrigSlopeDesc")]
+    [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_TRIGGER_ORDER, "CategoryTrigger", "TrigSlopeName", "TrigSlopeDesc")]
     [DefaultValue(RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.Slope.Rising)]
     [Localizable(true)]
     [Browsable(true)]
