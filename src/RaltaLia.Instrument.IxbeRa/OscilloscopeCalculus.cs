@@ -104,10 +104,10 @@ namespace RaltaLia.Instrument.IxbeRa
                             startIndex = i;
                             // Linear interpolation of the sub-sample crossing: samples -0.5 and
                             // 1.5 at i = 10 give 10 + 0.5 / 2 = 10.25.
-                            xMin = ((double)i + (median - points[i]) / (points[i + 1] - points[i]));
+                            xMin = (i + (median - points[i]) / (points[i + 1] - points[i]));
                         }
                         lastIndex = i;
-                        xMax = ((double)i + (median - points[i]) / (points[i + 1] - points[i]));
+                        xMax = (i + (median - points[i]) / (points[i + 1] - points[i]));
                         nbPeriods++;
                         first = false;
                     }
@@ -124,10 +124,10 @@ namespace RaltaLia.Instrument.IxbeRa
                         if (startIndex == -1)
                         {
                             startIndex = i;
-                            xMin = ((double)i + (points[i] - median) / (points[i] - points[i + 1]));
+                            xMin = (i + (points[i] - median) / (points[i] - points[i + 1]));
                         }
                         lastIndex = i;
-                        xMax = ((double)i + (points[i] - median) / (points[i] - points[i + 1]));
+                        xMax = (i + (points[i] - median) / (points[i] - points[i + 1]));
                         nbPeriods++;
                         first = false;
                     }
@@ -155,7 +155,7 @@ namespace RaltaLia.Instrument.IxbeRa
             // The average period is expressed in samples, from the interpolated first to last
             // crossing.
             if (nbPeriods == 0) return 0.0;
-            return ((xMax - xMin) / (double)nbPeriods);  
+            return ((xMax - xMin) / nbPeriods);  
         }
 
         /// <summary>
@@ -197,7 +197,7 @@ namespace RaltaLia.Instrument.IxbeRa
                 {
                     dc = dc + points[i];
                 }
-                dc = dc / (double)(lastIndex - startIndex);
+                dc = dc / (lastIndex - startIndex);
             }
             //S'il ne comporte pas de periode, on calcul la moyenne directement
             else
@@ -206,7 +206,7 @@ namespace RaltaLia.Instrument.IxbeRa
                 {
                     dc = dc + points[i];
                 }
-                dc = dc / (double)nbrPts;
+                dc = dc / nbrPts;
             }
             return dc;
         }
@@ -229,7 +229,7 @@ namespace RaltaLia.Instrument.IxbeRa
                     rms = rms + (points[i] * points[i]);
                 }
 
-                rms = Math.Sqrt(rms / (double)(lastIndex - startIndex));
+                rms = Math.Sqrt(rms / (lastIndex - startIndex));
             }
             //S'il ne comporte pas de periode, on calcul la moyenne directement
             else
@@ -238,7 +238,7 @@ namespace RaltaLia.Instrument.IxbeRa
                 {
                     rms = rms + (points[i] * points[i]);
                 }
-                rms = Math.Sqrt(rms / (double)nbrPts);
+                rms = Math.Sqrt(rms / nbrPts);
             }
 
             return rms;
@@ -259,7 +259,7 @@ namespace RaltaLia.Instrument.IxbeRa
 
             // acqPeriod acts as the time per sample here: 4 periods over 200 samples at 1e-4 s
             // give 4 / 0.02 = 200 Hz.
-            if (xMax - xMin != 0) frequency = (double)nbPeriods / (acqPeriod * (xMax - xMin));
+            if (xMax - xMin != 0) frequency = nbPeriods / (acqPeriod * (xMax - xMin));
 
             else frequency = 0.0;
 

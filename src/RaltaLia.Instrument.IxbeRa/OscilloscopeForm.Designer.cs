@@ -47,7 +47,7 @@ namespace RaltaLia.Instrument.IxbeRa
         //Create the Black and White color scheme in 2 memory setting (1 : color scheme in memory, 2 : blak and white settings in memory)
         protected void CreateBlackAndWhiteSettings()
         {
-            OscilloscopeColorSettings settings = Instrument.Current.GetSetting<OscilloscopeColorSettings>() as OscilloscopeColorSettings;
+            OscilloscopeColorSettings settings = Instrument.Current.GetSetting<OscilloscopeColorSettings>();
             if (settings is OscilloscopeColorSettings)
             {
                 settings.SaveSettings(SAVEDCOLOR);
@@ -92,7 +92,7 @@ namespace RaltaLia.Instrument.IxbeRa
                                                     | WeifenLuo.WinFormsUI.Docking.DockAreas.DockRight
                                                     | WeifenLuo.WinFormsUI.Docking.DockAreas.DockTop
                                                     | WeifenLuo.WinFormsUI.Docking.DockAreas.DockBottom;
-            this.settingPanel.InitGrid(Instrument.Current.GetSetting<OscilloscopeSettings>() as Setting);
+            this.settingPanel.InitGrid(Instrument.Current.GetSetting<OscilloscopeSettings>());
             this.settingPanel.Show(this.dockPanel, WeifenLuo.WinFormsUI.Docking.DockState.DockLeft);
 
             this.colorSettingPanel.PropertyGrid.HelpVisible = false;
@@ -102,7 +102,7 @@ namespace RaltaLia.Instrument.IxbeRa
                                                     | WeifenLuo.WinFormsUI.Docking.DockAreas.DockRight
                                                     | WeifenLuo.WinFormsUI.Docking.DockAreas.DockTop
                                                     | WeifenLuo.WinFormsUI.Docking.DockAreas.DockBottom;
-            this.colorSettingPanel.InitGrid(Instrument.Current.GetSetting<OscilloscopeColorSettings>() as Setting);
+            this.colorSettingPanel.InitGrid(Instrument.Current.GetSetting<OscilloscopeColorSettings>());
             this.colorSettingPanel.Show(this.dockPanel, WeifenLuo.WinFormsUI.Docking.DockState.Float);
             this.colorSettingPanel.Hide();
             this.CreateBlackAndWhiteSettings();
@@ -118,7 +118,7 @@ namespace RaltaLia.Instrument.IxbeRa
         protected override void OnPrintPage(object sender, System.Drawing.Printing.PrintPageEventArgs e)
         {
 
-            OscilloscopeColorSettings colors = Instrument.Current.GetSetting<OscilloscopeColorSettings>() as OscilloscopeColorSettings;
+            OscilloscopeColorSettings colors = Instrument.Current.GetSetting<OscilloscopeColorSettings>();
             System.Drawing.SolidBrush drawBrush = new System.Drawing.SolidBrush(System.Drawing.Color.Black);
             System.Drawing.RectangleF marginBounds;
             if (((e.Graphics.VisibleClipBounds.Width > e.PageBounds.Width)
@@ -152,7 +152,7 @@ namespace RaltaLia.Instrument.IxbeRa
                 //if the dosplay haven't currently already printed
                 if(this.printedPanel)
                 {
-                    this.panel.PrintData(e.Graphics, new System.Drawing.Point((int)(100), (25 + (int)e.Graphics.MeasureString(line, printFont).Height + 25)));
+                    this.panel.PrintData(e.Graphics, new System.Drawing.Point(100, (25 + (int)e.Graphics.MeasureString(line, printFont).Height + 25)));
                     e.HasMorePages = false;
                     this.printedPanel = false;
                 } 
@@ -160,7 +160,7 @@ namespace RaltaLia.Instrument.IxbeRa
                 {
                     int display_height = (int)marginBounds.Height - ((int)(25 + e.Graphics.MeasureString(line, printFont).Height + 25 + (2 * MarginBetweenElement)));
 
-                    this.panel.PrintScopeGraphicPanel(e, new System.Drawing.Point(MarginBetweenElement, (int)(25 + e.Graphics.MeasureString(line, printFont).Height + 25)), new System.Drawing.Size((int)((display_height) * (4.0f / 3.0f)), (int)(display_height)));
+                    this.panel.PrintScopeGraphicPanel(e, new System.Drawing.Point(MarginBetweenElement, (int)(25 + e.Graphics.MeasureString(line, printFont).Height + 25)), new System.Drawing.Size((int)((display_height) * (4.0f / 3.0f)), display_height));
                     e.HasMorePages = true;
                     this.printedPanel = true;
                 }

@@ -96,8 +96,8 @@ namespace RaltaLia.Instrument.IxbeRa
                 // more points than either source.
                 if ((i >= curveCh[0][0].Data.Count) || (i >= curveCh[1][0].Data.Count))
                     break;
-                ch1Data = ((PointF)curveCh[0][0].Data[i]).Y;
-                ch2Data = ((PointF)curveCh[1][0].Data[i]).Y;
+                ch1Data = curveCh[0][0].Data[i].Y;
+                ch2Data = curveCh[1][0].Data[i].Y;
 
                 if (oscilloscopeSettings.ChMath == OscilloscopeSettings.ChannelMath.Ch1PlusCh2)
                     mathData = ch1Data + ch2Data;
@@ -169,7 +169,7 @@ namespace RaltaLia.Instrument.IxbeRa
             {
                 // Each channel's span is scale times the grid span. The live trace and both
                 // memories share that span, so only their offsets differ.
-                graphicMinMax = (float)(graphicVAxis.Max - graphicVAxis.Min);
+                graphicMinMax = graphicVAxis.Max - graphicVAxis.Min;
                 curveVAxis[iCh].Min = -chScaleVal[iCh] * graphicMinMax / 2;
                 curveVAxis[iCh].Max = chScaleVal[iCh] * graphicMinMax / 2;
                 curveHAxis[iCh].Min = trigPos;
@@ -420,11 +420,11 @@ namespace RaltaLia.Instrument.IxbeRa
             float c1Ch1, c1Ch2, c2Ch1, c2Ch2;
             OscilloscopeSettings oscilloscopeSettings = Instrument.Current.GetSetting<OscilloscopeSettings>();
 
-            int c1Char = (int)graphicVAxis.GetImgDataFromAxisData(horizontalCursor1.Position);
+            int c1Char = graphicVAxis.GetImgDataFromAxisData(horizontalCursor1.Position);
             c1Ch1 = curveVAxis[0].GetAxisDataFromImgData(c1Char);
             c1Ch2 = curveVAxis[1].GetAxisDataFromImgData(c1Char);
 
-            int c2Char = (int)graphicVAxis.GetImgDataFromAxisData(horizontalCursor2.Position);
+            int c2Char = graphicVAxis.GetImgDataFromAxisData(horizontalCursor2.Position);
             c2Ch1 = curveVAxis[0].GetAxisDataFromImgData(c2Char);
             c2Ch2 = curveVAxis[1].GetAxisDataFromImgData(c2Char);
 

@@ -427,7 +427,7 @@ namespace RaltaLia.Instrument.IxbeRa
                 // The stored position is the handle's distance from the axis minimum divided by the
                 // axis span. For example, a position of 4 on an axis from 0 to 8 stores (4 - 0) / 8
                 // = 0.5.
-                relPos = (float)((curSelTrace.MoveabledPos - curSelTrace.MoveabledAxis.Min) / (curSelTrace.MoveabledAxis.Max - curSelTrace.MoveabledAxis.Min));
+                relPos = (curSelTrace.MoveabledPos - curSelTrace.MoveabledAxis.Min) / (curSelTrace.MoveabledAxis.Max - curSelTrace.MoveabledAxis.Min);
 
                 // The settings have to be written before the curves are rebuilt, because the
                 // redraw reads the trace offsets from them.

@@ -132,21 +132,21 @@ namespace RaltaLia.Instrument.IxbeRa
             switch (oscilloscopeSettings.CurrentData)
             {
                 case OscilloscopeSettings.CurrentDisplayData.Memory1:
-                    ch1Nb = ((LVGraphicCurve)curveM1Ch[0]).Data.Count;
+                    ch1Nb = curveM1Ch[0].Data.Count;
                     for (i = 0; i < nbAcqPoints; i++)
-                        yCh1[i] = ((LVGraphicCurve)curveM1Ch[0]).GetYAtXPosition(i);
+                        yCh1[i] = curveM1Ch[0].GetYAtXPosition(i);
                     break;
 
                 case OscilloscopeSettings.CurrentDisplayData.Memory2:
-                    ch1Nb = ((LVGraphicCurve)curveM2Ch[0]).Data.Count;
+                    ch1Nb = curveM2Ch[0].Data.Count;
                     for (i = 0; i < nbAcqPoints; i++)
-                        yCh1[i] = ((LVGraphicCurve)curveM2Ch[0]).GetYAtXPosition(i);
+                        yCh1[i] = curveM2Ch[0].GetYAtXPosition(i);
                     break;
 
                 default:
-                    ch1Nb = ((LVGraphicCurve)curveCh[0][0]).Data.Count;
+                    ch1Nb = curveCh[0][0].Data.Count;
                     for (i = 0; i < nbAcqPoints; i++)
-                        yCh1[i] = ((LVGraphicCurve)curveCh[0][0]).GetYAtXPosition(i);
+                        yCh1[i] = curveCh[0][0].GetYAtXPosition(i);
                     break;
             }
             ch1Res = calc.CalculACDCF(ch1Nb, yCh1, deltaX, out ch1Avg, out ch1Rms, out ch1Freq);
@@ -154,21 +154,21 @@ namespace RaltaLia.Instrument.IxbeRa
             switch (oscilloscopeSettings.CurrentData)
             {
                 case OscilloscopeSettings.CurrentDisplayData.Memory1:
-                    ch2Nb = ((LVGraphicCurve)curveM1Ch[1]).Data.Count;
+                    ch2Nb = curveM1Ch[1].Data.Count;
                     for (i = 0; i < nbAcqPoints; i++)
-                        yCh2[i] = ((LVGraphicCurve)curveM1Ch[1]).GetYAtXPosition(i);
+                        yCh2[i] = curveM1Ch[1].GetYAtXPosition(i);
                     break;
 
                 case OscilloscopeSettings.CurrentDisplayData.Memory2:
-                    ch2Nb = ((LVGraphicCurve)curveM2Ch[1]).Data.Count;
+                    ch2Nb = curveM2Ch[1].Data.Count;
                     for (i = 0; i < nbAcqPoints; i++)
-                        yCh2[i] = ((LVGraphicCurve)curveM2Ch[1]).GetYAtXPosition(i);
+                        yCh2[i] = curveM2Ch[1].GetYAtXPosition(i);
                     break;
 
                 default:
-                    ch2Nb = ((LVGraphicCurve)curveCh[1][0]).Data.Count;
+                    ch2Nb = curveCh[1][0].Data.Count;
                     for (i = 0; i < nbAcqPoints; i++)
-                        yCh2[i] = ((LVGraphicCurve)curveCh[1][0]).GetYAtXPosition(i);
+                        yCh2[i] = curveCh[1][0].GetYAtXPosition(i);
                     break;
             }
             ch2Res = calc.CalculACDCF(ch2Nb, yCh2, deltaX, out ch2Avg, out ch2Rms, out ch2Freq);
@@ -335,7 +335,7 @@ namespace RaltaLia.Instrument.IxbeRa
         protected virtual void OnResizePanel(object sender, EventArgs e)
         {
             // Updates cursors labels positions
-            int zeroPos = (((Control)this).Width - ((LVGraphicDrawable)graphicGrid).WindowSize.Width) / 2;
+            int zeroPos = (this.Width - graphicGrid.WindowSize.Width) / 2;
             // 480 is the width the cursor table is laid out for, and it is centred within the
             // panel. On a narrower panel offset goes negative and is clamped to 0 below, so the
             // table stays left-aligned.
@@ -400,13 +400,13 @@ namespace RaltaLia.Instrument.IxbeRa
 
             chEDescLabel.Location = new Point(16, 32 + bottomBorder);
 
-            timeBaseDescLabel.Location = new Point((((Control)this).Width / 2) - (timeBaseDescLabel.Width / 2), bottomBorder);
+            timeBaseDescLabel.Location = new Point((this.Width / 2) - (timeBaseDescLabel.Width / 2), bottomBorder);
             // The state label uses the source label's width, so both end up right-aligned to the
             // same left edge.
-            trigStateLabel.Location = new Point(((Control)this).Width - trigSourceLabel.Width, bottomBorder);
-            trigSourceLabel.Location = new Point(((Control)this).Width - trigSourceLabel.Width, 16 + bottomBorder);
+            trigStateLabel.Location = new Point(this.Width - trigSourceLabel.Width, bottomBorder);
+            trigSourceLabel.Location = new Point(this.Width - trigSourceLabel.Width, 16 + bottomBorder);
 
-            ((Control)this).Refresh();
+            Refresh();
         }
 
         /// <summary>
@@ -420,7 +420,7 @@ namespace RaltaLia.Instrument.IxbeRa
                 if (label.InvokeRequired)
                 {
                     SetTextCallback d = new SetTextCallback(SetLabelTextThreadSafe);
-                    ((Control)this).BeginInvoke(d, new object[] { label, text });
+                    this.BeginInvoke(d, new object[] { label, text });
                     // Use Invoke for synchronous invokation
                 }
                 else
@@ -673,7 +673,7 @@ namespace RaltaLia.Instrument.IxbeRa
                 xCursorSelected = true;
                 xCursor.DoDraw = true;
             }
-            ((Control)this).Refresh();
+            Refresh();
         }
 
         /// <summary>
@@ -690,10 +690,10 @@ namespace RaltaLia.Instrument.IxbeRa
                 // Update Graphic Cursor (the red arrow at top of the curve display)
                 newPos = graphicTrigDelay.MoveabledAxis.GetAxisDataFromImgData(x);
                 if (newPos > graphicTrigDelay.MoveabledAxis.Max)
-                    newPos = (float)graphicTrigDelay.MoveabledAxis.Max;
+                    newPos = graphicTrigDelay.MoveabledAxis.Max;
                 else if (newPos < graphicTrigDelay.MoveabledAxis.Min)
-                    newPos = (float)graphicTrigDelay.MoveabledAxis.Min;
-                graphicTrigDelay.MoveabledPos = (float)newPos;
+                    newPos = graphicTrigDelay.MoveabledAxis.Min;
+                graphicTrigDelay.MoveabledPos = newPos;
                 // Update Oscilloscope Cursor
                 trigDelayCursor.Position = graphicTrigDelay.MoveabledPos;
 
@@ -710,14 +710,14 @@ namespace RaltaLia.Instrument.IxbeRa
             {
                 newPos = graphicXCursor.MoveabledAxis.GetAxisDataFromImgData(x);
                 if (newPos > graphicXCursor.MoveabledAxis.Max)
-                    newPos = (float)graphicXCursor.MoveabledAxis.Max;
+                    newPos = graphicXCursor.MoveabledAxis.Max;
                 else if (newPos < graphicXCursor.MoveabledAxis.Min)
-                    newPos = (float)graphicXCursor.MoveabledAxis.Min;
-                graphicXCursor.MoveabledPos = (float)newPos;
+                    newPos = graphicXCursor.MoveabledAxis.Min;
+                graphicXCursor.MoveabledPos = newPos;
                 // Update oscilloscope cursor
                 xCursor.Position = graphicXCursor.MoveabledPos;
                 // Update settings
-                float newXValue = (float)(graphicXCursor.MoveabledPos / (graphicXCursor.MoveabledAxis.Max - graphicXCursor.MoveabledAxis.Min) + graphicXCursor.MoveabledAxis.Min);
+                float newXValue = graphicXCursor.MoveabledPos / (graphicXCursor.MoveabledAxis.Max - graphicXCursor.MoveabledAxis.Min) + graphicXCursor.MoveabledAxis.Min;
                 oscilloscopeSettings.Ch1PositionX = newXValue;
 
                 UpdateCurves();
@@ -727,14 +727,14 @@ namespace RaltaLia.Instrument.IxbeRa
             {
                 newPos = graphicXM1Cursor.MoveabledAxis.GetAxisDataFromImgData(x);
                 if (newPos > graphicXM1Cursor.MoveabledAxis.Max)
-                    newPos = (float)graphicXM1Cursor.MoveabledAxis.Max;
+                    newPos = graphicXM1Cursor.MoveabledAxis.Max;
                 else if (newPos < graphicXM1Cursor.MoveabledAxis.Min)
-                    newPos = (float)graphicXM1Cursor.MoveabledAxis.Min;
-                graphicXM1Cursor.MoveabledPos = (float)newPos;
+                    newPos = graphicXM1Cursor.MoveabledAxis.Min;
+                graphicXM1Cursor.MoveabledPos = newPos;
                 // Update oscilloscope cursor
                 xM1Cursor.Position = graphicXM1Cursor.MoveabledPos;
                 // Update settings
-                float newXValue = (float)(graphicXM1Cursor.MoveabledPos / (graphicXM1Cursor.MoveabledAxis.Max - graphicXM1Cursor.MoveabledAxis.Min) + graphicXM1Cursor.MoveabledAxis.Min);
+                float newXValue = graphicXM1Cursor.MoveabledPos / (graphicXM1Cursor.MoveabledAxis.Max - graphicXM1Cursor.MoveabledAxis.Min) + graphicXM1Cursor.MoveabledAxis.Min;
                 oscilloscopeSettings.Ch1M1PositionX = newXValue;
 
                 UpdateCurves();
@@ -744,20 +744,20 @@ namespace RaltaLia.Instrument.IxbeRa
             {
                 newPos = graphicXM2Cursor.MoveabledAxis.GetAxisDataFromImgData(x);
                 if (newPos > graphicXM2Cursor.MoveabledAxis.Max)
-                    newPos = (float)graphicXM2Cursor.MoveabledAxis.Max;
+                    newPos = graphicXM2Cursor.MoveabledAxis.Max;
                 else if (newPos < graphicXM2Cursor.MoveabledAxis.Min)
-                    newPos = (float)graphicXM2Cursor.MoveabledAxis.Min;
-                graphicXM2Cursor.MoveabledPos = (float)newPos;
+                    newPos = graphicXM2Cursor.MoveabledAxis.Min;
+                graphicXM2Cursor.MoveabledPos = newPos;
                 // Update oscilloscope cursor
                 xM2Cursor.Position = graphicXM2Cursor.MoveabledPos;
                 // Update settings
-                float newXValue = (float)(graphicXM2Cursor.MoveabledPos / (graphicXM2Cursor.MoveabledAxis.Max - graphicXM2Cursor.MoveabledAxis.Min) + graphicXM2Cursor.MoveabledAxis.Min);
+                float newXValue = graphicXM2Cursor.MoveabledPos / (graphicXM2Cursor.MoveabledAxis.Max - graphicXM2Cursor.MoveabledAxis.Min) + graphicXM2Cursor.MoveabledAxis.Min;
                 oscilloscopeSettings.Ch1M2PositionX = newXValue;
 
                 UpdateCurves();
                 UpdateCursorsData();
             }
-            ((Control)this).Refresh();
+            Refresh();
         }
 
         #endregion Cursors Event Managment

@@ -103,9 +103,9 @@ namespace RaltaLia.Instrument.IxbeRa
         {
           // When either input is Off, both entries are reset and locked. This way no two-channel
           // format or math choice remains active with a single input.
-          this["Format"].Value = (object) RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.FormatTypes.Normal;
+          this["Format"].Value = RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.FormatTypes.Normal;
           this["Format"].ReadOnly = true;
-          this["ChMath"].Value = (object) RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.ChannelMath.None;
+          this["ChMath"].Value = RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.ChannelMath.None;
           this["ChMath"].ReadOnly = true;
         }
         // The field is stored last, so the check above uses the new value for this channel and the
@@ -246,9 +246,9 @@ namespace RaltaLia.Instrument.IxbeRa
         else
         {
           // Both Format and ChMath are forced off and made read-only here.
-          this["Format"].Value = (object) RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.FormatTypes.Normal;
+          this["Format"].Value = RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.FormatTypes.Normal;
           this["Format"].ReadOnly = true;
-          this["ChMath"].Value = (object) RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.ChannelMath.None;
+          this["ChMath"].Value = RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.ChannelMath.None;
           this["ChMath"].ReadOnly = true;
         }
         // The field is written after the shared entries are updated, the same order used in
@@ -809,7 +809,7 @@ namespace RaltaLia.Instrument.IxbeRa
     [ReadOnly(false)]
     [TypeConverter(typeof (FloatTypeConverter))]
     [Step(100f / 1000f, 10f / 1000f)]
-    [Validation(typeof (float), (object) -100f, (object) 100f, "0.##")]
+    [Validation(typeof (float), -100f, 100f, "0.##")]
     [Reloadable(true)]
     public float TrigLevel
     {
@@ -849,7 +849,7 @@ namespace RaltaLia.Instrument.IxbeRa
     [Browsable(false)]
     [TypeConverter(typeof (FloatTypeConverter))]
     [Step(100f / 1000f, 10f / 1000f)]
-    [Validation(typeof (float), (object) 0.0f, (object) 100f, "0.")]
+    [Validation(typeof (float), 0.0f, 100f, "0.")]
     [Reloadable(true)]
     public float TrigPosition
     {
