@@ -33,9 +33,9 @@ namespace RaltaLia.Instrument.IxbeRa
         /// <param name="nbrPts">Nombre de points</param>
         /// <param name="points">points</param>
         public void CalculParameter(int nbrPts, float[] points) {
-            bool first = false;
-            int firstStep = -1;
-            int forwardStep = 0;
+            bool armed = false;
+            int lowerCrossIndex = -1;
+            int upperCrossIndex = 0;
             max = -9999;
             min = 9999;
             startIndex = -1;
@@ -68,7 +68,7 @@ namespace RaltaLia.Instrument.IxbeRa
             {
                 if ((points[i] < seuilInf && points[i + 1] >= seuilInf) || (points[i] > seuilInf && points[i + 1] <= seuilInf))
                 {
-                    firstStep = i;
+                    lowerCrossIndex = i;
                     break;
                 }
             }
@@ -77,14 +77,14 @@ namespace RaltaLia.Instrument.IxbeRa
             {
                 if ((points[i] < seuilSup && points[i + 1] >= seuilSup) || (points[i] > seuilSup && points[i + 1] <= seuilSup))
                 {
-                    forwardStep = i;
+                    upperCrossIndex = i;
                     break;
                 }
             }
 
             // True when the trace crosses the lower threshold before the upper one; rising median
             // crossings are then counted, otherwise falling ones.
-            direction = firstStep < forwardStep;
+            direction = lowerCrossIndex < upperCrossIndex;
 
             for (int i = 0; i < nbrPts - 1; i++)
             {
@@ -94,10 +94,10 @@ namespace RaltaLia.Instrument.IxbeRa
                     // the median alone is never counted twice.
                     if (points[i] < seuilInf && points[i + 1] >= seuilInf)
                     {
-                        first = true;
+                        armed = true;
                     }
 
-                    if ((points[i] < median && points[i + 1] >= median) & first)
+                    if ((points[i] < median && points[i + 1] >= median) & armed)
                     {
                         if (startIndex == -1)
                         {
@@ -109,17 +109,17 @@ namespace RaltaLia.Instrument.IxbeRa
                         lastIndex = i;
                         xMax = (i + (median - points[i]) / (points[i + 1] - points[i]));
                         nbPeriods++;
-                        first = false;
+                        armed = false;
                     }
                 }
                 else
                 {
                     if (points[i] > seuilSup && points[i + 1] <= seuilSup)
                     {
-                        first = true;
+                        armed = true;
                     }
 
-                    if ((points[i] > median && points[i + 1] <= median) & first)
+                    if ((points[i] > median && points[i + 1] <= median) & armed)
                     {
                         if (startIndex == -1)
                         {
@@ -129,7 +129,7 @@ namespace RaltaLia.Instrument.IxbeRa
                         lastIndex = i;
                         xMax = (i + (points[i] - median) / (points[i] - points[i + 1]));
                         nbPeriods++;
-                        first = false;
+                        armed = false;
                     }
                 }
             }
