@@ -300,8 +300,8 @@ namespace RaltaLia.Instrument.IxbeRa
             OscilloscopeSettings oscilloscopeSettings = Instrument.Current.GetSetting<OscilloscopeSettings>();
 
             float cursor1, cursor2, c1Pos, c2Pos;
-            int c1Char = graphicHAxis.GetImgDataFromAxisData(verticalCursor1.Position);
-            int c2Char = graphicHAxis.GetImgDataFromAxisData(verticalCursor2.Position);
+            int c1Pixel = graphicHAxis.GetImgDataFromAxisData(verticalCursor1.Position);
+            int c2Pixel = graphicHAxis.GetImgDataFromAxisData(verticalCursor2.Position);
 
             if (oscilloscopeSettings.Format == OscilloscopeSettings.FormatTypes.Normal)
             {
@@ -309,22 +309,22 @@ namespace RaltaLia.Instrument.IxbeRa
                 {
                     // The memory windows are offset by their stored trigger positions, so they
                     // need their own horizontal axes rather than curveHAxis[0].
-                    c1Pos = curveHM1Axis.GetAxisDataFromImgData(c1Char);
-                    c2Pos = curveHM1Axis.GetAxisDataFromImgData(c2Char);
+                    c1Pos = curveHM1Axis.GetAxisDataFromImgData(c1Pixel);
+                    c2Pos = curveHM1Axis.GetAxisDataFromImgData(c2Pixel);
                     cursor1 = curveM1Ch[0].GetYAtXPosition(c1Pos);
                     cursor2 = curveM1Ch[0].GetYAtXPosition(c2Pos);
                 }
                 else if (oscilloscopeSettings.CurrentData == OscilloscopeSettings.CurrentDisplayData.Memory2)
                 {
-                    c1Pos = curveHM2Axis.GetAxisDataFromImgData(c1Char);
-                    c2Pos = curveHM2Axis.GetAxisDataFromImgData(c2Char);
+                    c1Pos = curveHM2Axis.GetAxisDataFromImgData(c1Pixel);
+                    c2Pos = curveHM2Axis.GetAxisDataFromImgData(c2Pixel);
                     cursor1 = curveM2Ch[0].GetYAtXPosition(c1Pos);
                     cursor2 = curveM2Ch[0].GetYAtXPosition(c2Pos);
                 }
                 else
                 {
-                    c1Pos = curveHAxis[0].GetAxisDataFromImgData(c1Char);
-                    c2Pos = curveHAxis[0].GetAxisDataFromImgData(c2Char);
+                    c1Pos = curveHAxis[0].GetAxisDataFromImgData(c1Pixel);
+                    c2Pos = curveHAxis[0].GetAxisDataFromImgData(c2Pixel);
                     cursor1 = curveCh[0][0].GetYAtXPosition(c1Pos);
                     cursor2 = curveCh[0][0].GetYAtXPosition(c2Pos);
                 }
@@ -335,22 +335,22 @@ namespace RaltaLia.Instrument.IxbeRa
 
                 if (oscilloscopeSettings.CurrentData == OscilloscopeSettings.CurrentDisplayData.Memory1)
                 {
-                    c1Pos = curveHM1Axis.GetAxisDataFromImgData(c1Char);
-                    c2Pos = curveHM1Axis.GetAxisDataFromImgData(c2Char);
+                    c1Pos = curveHM1Axis.GetAxisDataFromImgData(c1Pixel);
+                    c2Pos = curveHM1Axis.GetAxisDataFromImgData(c2Pixel);
                     cursor1 = curveM1Ch[1].GetYAtXPosition(c1Pos);
                     cursor2 = curveM1Ch[1].GetYAtXPosition(c2Pos);
                 }
                 else if (oscilloscopeSettings.CurrentData == OscilloscopeSettings.CurrentDisplayData.Memory2)
                 {
-                    c1Pos = curveHM2Axis.GetAxisDataFromImgData(c1Char);
-                    c2Pos = curveHM2Axis.GetAxisDataFromImgData(c2Char);
+                    c1Pos = curveHM2Axis.GetAxisDataFromImgData(c1Pixel);
+                    c2Pos = curveHM2Axis.GetAxisDataFromImgData(c2Pixel);
                     cursor1 = curveM2Ch[1].GetYAtXPosition(c1Pos);
                     cursor2 = curveM2Ch[1].GetYAtXPosition(c2Pos);
                 }
                 else
                 {
-                    c1Pos = curveHAxis[0].GetAxisDataFromImgData(c1Char);
-                    c2Pos = curveHAxis[0].GetAxisDataFromImgData(c2Char);
+                    c1Pos = curveHAxis[0].GetAxisDataFromImgData(c1Pixel);
+                    c2Pos = curveHAxis[0].GetAxisDataFromImgData(c2Pixel);
                     cursor1 = curveCh[1][0].GetYAtXPosition(c1Pos);
                     cursor2 = curveCh[1][0].GetYAtXPosition(c2Pos);
                 }
@@ -393,8 +393,8 @@ namespace RaltaLia.Instrument.IxbeRa
             {
                 // In XY format the horizontal axis carries channel 1's value, so the axis values
                 // themselves are the readout. The channel 2 and time labels are left empty.
-                c1Pos = curveHAxis[0].GetAxisDataFromImgData(c1Char);
-                c2Pos = curveHAxis[0].GetAxisDataFromImgData(c2Char);
+                c1Pos = curveHAxis[0].GetAxisDataFromImgData(c1Pixel);
+                c2Pos = curveHAxis[0].GetAxisDataFromImgData(c2Pixel);
                 cursor1 = c1Pos;
                 cursor2 = c2Pos;
                 SetLabelTextThreadSafe(ch1C1Label, cursor1.ToString("0.00"));
@@ -420,13 +420,13 @@ namespace RaltaLia.Instrument.IxbeRa
             float c1Ch1, c1Ch2, c2Ch1, c2Ch2;
             OscilloscopeSettings oscilloscopeSettings = Instrument.Current.GetSetting<OscilloscopeSettings>();
 
-            int c1Char = graphicVAxis.GetImgDataFromAxisData(horizontalCursor1.Position);
-            c1Ch1 = curveVAxis[0].GetAxisDataFromImgData(c1Char);
-            c1Ch2 = curveVAxis[1].GetAxisDataFromImgData(c1Char);
+            int c1Pixel = graphicVAxis.GetImgDataFromAxisData(horizontalCursor1.Position);
+            c1Ch1 = curveVAxis[0].GetAxisDataFromImgData(c1Pixel);
+            c1Ch2 = curveVAxis[1].GetAxisDataFromImgData(c1Pixel);
 
-            int c2Char = graphicVAxis.GetImgDataFromAxisData(horizontalCursor2.Position);
-            c2Ch1 = curveVAxis[0].GetAxisDataFromImgData(c2Char);
-            c2Ch2 = curveVAxis[1].GetAxisDataFromImgData(c2Char);
+            int c2Pixel = graphicVAxis.GetImgDataFromAxisData(horizontalCursor2.Position);
+            c2Ch1 = curveVAxis[0].GetAxisDataFromImgData(c2Pixel);
+            c2Ch2 = curveVAxis[1].GetAxisDataFromImgData(c2Pixel);
 
             // Channel 2 is shown in every format. Channel 1 is shown only in XT, because in XY the
             // horizontal cursors read the vertical (Y) input.
