@@ -452,16 +452,16 @@ namespace RaltaLia.Instrument.IxbeRa
 
             // Only the first two entries are filled from the settings; any further channels keep
             // the enum default.
-            OnOff[] nChannel = new OnOff[nbChannel];
-            nChannel[0] = settings.Ch1Input;
-            nChannel[1] = settings.Ch2Input;
+            OnOff[] chInput = new OnOff[nbChannel];
+            chInput[0] = settings.Ch1Input;
+            chInput[1] = settings.Ch2Input;
             for (int i = 0; i < curveCh.Count; i++)
             {
                 for (int j = 0; j < curveCh[i].Length; j++)
                 {
                     // Every persistence slot of a channel is shown or hidden together. They are
                     // drawn only in Normal format, with the channel on and ShowLastAcq on.
-                    curveCh[i][j].DoDraw = settings.Format == OscilloscopeSettings.FormatTypes.Normal && nChannel[i] == OnOff.On && settings.ShowLastAcq == OnOff.On;
+                    curveCh[i][j].DoDraw = settings.Format == OscilloscopeSettings.FormatTypes.Normal && chInput[i] == OnOff.On && settings.ShowLastAcq == OnOff.On;
                 }
 
                 curveM1Ch[i].DoDraw = settings.Format == OscilloscopeSettings.FormatTypes.Normal && memory1Visible && m1ChOn[i];
@@ -494,7 +494,7 @@ namespace RaltaLia.Instrument.IxbeRa
             if (settings.Format == OscilloscopeSettings.FormatTypes.Normal)
                 return;
 
-            float tmpValue, tmpScale;
+            float graphicMinMax, minMax;
 
             curveXY[0].DotRadius = 1.0f;
             curveXY[0].ClearData();
@@ -527,64 +527,64 @@ namespace RaltaLia.Instrument.IxbeRa
                 curveM2XY[0].AddData(curveM2XValues[0][i], curveM2XValues[1][i]);
             }
 
-            tmpValue = graphicHAxis.Max - graphicHAxis.Min;
+            graphicMinMax = graphicHAxis.Max - graphicHAxis.Min;
             // The live XY horizontal axis spans the scale value times the number of screen units
             // on the graphic axis, centred on zero. For example, a span of 10 and a scale of 0.5
             // give -2.5 to 2.5.
-            curveHAxis[0].Min = -(settings.Ch1ScaleValue * tmpValue / 2);
-            curveHAxis[0].Max = settings.Ch1ScaleValue * tmpValue / 2;
+            curveHAxis[0].Min = -(settings.Ch1ScaleValue * graphicMinMax / 2);
+            curveHAxis[0].Max = settings.Ch1ScaleValue * graphicMinMax / 2;
 
-            tmpValue = graphicVAxis.Max - graphicVAxis.Min;
-            curveVAxis[1].Min = -(settings.Ch2ScaleValue * tmpValue / 2);
-            curveVAxis[1].Max = settings.Ch2ScaleValue * tmpValue / 2;
+            graphicMinMax = graphicVAxis.Max - graphicVAxis.Min;
+            curveVAxis[1].Min = -(settings.Ch2ScaleValue * graphicMinMax / 2);
+            curveVAxis[1].Max = settings.Ch2ScaleValue * graphicMinMax / 2;
             
 
             // The position value shifts that span so that the position fraction of it lies below
             // zero. For example, a span of 5 with position 0.25 gives -1.25 to 3.75, and a
             // position of 0.5 keeps the axis centred.
-            tmpScale = curveHAxis[0].Max - curveHAxis[0].Min;
+            minMax = curveHAxis[0].Max - curveHAxis[0].Min;
             // This uses Ch1PositionX rather than Ch1Position, so the horizontal offset in XY mode
             // is its own setting.
-            curveHAxis[0].Min = -(settings.Ch1PositionX * tmpScale);
-            curveHAxis[0].Max = (1 - settings.Ch1PositionX) * tmpScale;
-            tmpScale = curveVAxis[1].Max - curveVAxis[1].Min;
-            curveVAxis[1].Min = -(settings.Ch2Position * tmpScale);
-            curveVAxis[1].Max = (1 - settings.Ch2Position) * tmpScale;
+            curveHAxis[0].Min = -(settings.Ch1PositionX * minMax);
+            curveHAxis[0].Max = (1 - settings.Ch1PositionX) * minMax;
+            minMax = curveVAxis[1].Max - curveVAxis[1].Min;
+            curveVAxis[1].Min = -(settings.Ch2Position * minMax);
+            curveVAxis[1].Max = (1 - settings.Ch2Position) * minMax;
 
             ///Memory Axis
 
-            tmpValue = graphicHAxis.Max - graphicHAxis.Min;
+            graphicMinMax = graphicHAxis.Max - graphicHAxis.Min;
             // The memory axes reuse the current channel scales but take their own stored
             // positions. A memory trace therefore follows scale changes made after it was stored.
-            curveHM1Axis.Min = -(settings.Ch1ScaleValue * tmpValue / 2);
-            curveHM1Axis.Max = settings.Ch1ScaleValue * tmpValue / 2;
+            curveHM1Axis.Min = -(settings.Ch1ScaleValue * graphicMinMax / 2);
+            curveHM1Axis.Max = settings.Ch1ScaleValue * graphicMinMax / 2;
 
-            tmpValue = graphicVAxis.Max - graphicVAxis.Min;
-            curveVM1Axis[1].Min = -(settings.Ch2ScaleValue * tmpValue / 2);
-            curveVM1Axis[1].Max = settings.Ch2ScaleValue * tmpValue / 2;
+            graphicMinMax = graphicVAxis.Max - graphicVAxis.Min;
+            curveVM1Axis[1].Min = -(settings.Ch2ScaleValue * graphicMinMax / 2);
+            curveVM1Axis[1].Max = settings.Ch2ScaleValue * graphicMinMax / 2;
 
-            tmpScale = curveHM1Axis.Max - curveHM1Axis.Min;
-            curveHM1Axis.Min = -(settings.Ch1M1PositionX * tmpScale);
-            curveHM1Axis.Max = (1 - settings.Ch1M1PositionX) * tmpScale;
-            tmpScale = curveVM1Axis[1].Max - curveVM1Axis[1].Min;
-            curveVM1Axis[1].Min = -(settings.Ch2M1Position * tmpScale);
-            curveVM1Axis[1].Max = (1 - settings.Ch2M1Position) * tmpScale;
+            minMax = curveHM1Axis.Max - curveHM1Axis.Min;
+            curveHM1Axis.Min = -(settings.Ch1M1PositionX * minMax);
+            curveHM1Axis.Max = (1 - settings.Ch1M1PositionX) * minMax;
+            minMax = curveVM1Axis[1].Max - curveVM1Axis[1].Min;
+            curveVM1Axis[1].Min = -(settings.Ch2M1Position * minMax);
+            curveVM1Axis[1].Max = (1 - settings.Ch2M1Position) * minMax;
 
 
-            tmpValue = graphicHAxis.Max - graphicHAxis.Min;
-            curveHM2Axis.Min = -(settings.Ch1ScaleValue * tmpValue / 2);
-            curveHM2Axis.Max = settings.Ch1ScaleValue * tmpValue / 2;
+            graphicMinMax = graphicHAxis.Max - graphicHAxis.Min;
+            curveHM2Axis.Min = -(settings.Ch1ScaleValue * graphicMinMax / 2);
+            curveHM2Axis.Max = settings.Ch1ScaleValue * graphicMinMax / 2;
 
-            tmpValue = graphicVAxis.Max - graphicVAxis.Min;
-            curveVM2Axis[1].Min = -(settings.Ch2ScaleValue * tmpValue / 2);
-            curveVM2Axis[1].Max = settings.Ch2ScaleValue * tmpValue / 2;
+            graphicMinMax = graphicVAxis.Max - graphicVAxis.Min;
+            curveVM2Axis[1].Min = -(settings.Ch2ScaleValue * graphicMinMax / 2);
+            curveVM2Axis[1].Max = settings.Ch2ScaleValue * graphicMinMax / 2;
 
-            tmpScale = curveHM2Axis.Max - curveHM2Axis.Min;
-            curveHM2Axis.Min = -(settings.Ch1M2PositionX * tmpScale);
-            curveHM2Axis.Max = (1 - settings.Ch1M2PositionX) * tmpScale;
-            tmpScale = curveVM2Axis[1].Max - curveVM2Axis[1].Min;
-            curveVM2Axis[1].Min = -(settings.Ch2M2Position * tmpScale);
-            curveVM2Axis[1].Max = (1 - settings.Ch2M2Position) * tmpScale;
+            minMax = curveHM2Axis.Max - curveHM2Axis.Min;
+            curveHM2Axis.Min = -(settings.Ch1M2PositionX * minMax);
+            curveHM2Axis.Max = (1 - settings.Ch1M2PositionX) * minMax;
+            minMax = curveVM2Axis[1].Max - curveVM2Axis[1].Min;
+            curveVM2Axis[1].Min = -(settings.Ch2M2Position * minMax);
+            curveVM2Axis[1].Max = (1 - settings.Ch2M2Position) * minMax;
             
             // Inversion negates both limits after positioning, which mirrors the axis. For
             // example, -1.25 to 3.75 becomes 1.25 to -3.75. Only the live axes are inverted; the
