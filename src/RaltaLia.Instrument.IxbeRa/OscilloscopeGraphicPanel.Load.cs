@@ -216,7 +216,7 @@ namespace RaltaLia.Instrument.IxbeRa
                 this.graphicPosTrace[index].MoveabledAxis = this.graphicVAxis;
                 // The middle of the vertical axis: 0.5 * (8 - 0) + 0 = 4, the centre division
                 // line.
-                this.graphicPosTrace[index].MoveabledPos = 0.5f * (this.graphicPosTrace[index].MoveabledAxis.Max - this.graphicPosTrace[index].MoveabledAxis.Min) + this.graphicPosTrace[index].MoveabledAxis.Min;
+                this.graphicPosTrace[index].MoveabledPos = POS_TRACE_INIT * (this.graphicPosTrace[index].MoveabledAxis.Max - this.graphicPosTrace[index].MoveabledAxis.Min) + this.graphicPosTrace[index].MoveabledAxis.Min;
                 this.graphicPosTrace[index].LockedAxis = this.graphicHAxis;
                 // The marker's own Length is used as its place on the locked axis.
                 this.graphicPosTrace[index].LockedPos = this.graphicPosTrace[index].Length;
@@ -233,15 +233,15 @@ namespace RaltaLia.Instrument.IxbeRa
             this.graphicPosTrace[1].ItemColor = colorSettings.LastAcq2Color;
             // The setting stores a fraction of the screen height, 0.5 for the centre. The marker
             // itself (set above) uses axis units, 4.
-            instrumentSettings["Ch1Position"].Value = 0.5f;
-            instrumentSettings["Ch2Position"].Value = 0.5f;
+            instrumentSettings["Ch1Position"].Value = POS_TRACE_INIT;
+            instrumentSettings["Ch2Position"].Value = POS_TRACE_INIT;
 
             for (int index = nbChannel - 1; index >= 0; index--)
             {
                 this.graphicPosTraceM1[index].MoveabledAxis = this.graphicVAxis;
                 // Takes its bounds from graphicPosTrace, not graphicPosTraceM1. Both markers use
                 // graphicVAxis, so the result is the same value, 4.
-                this.graphicPosTraceM1[index].MoveabledPos = 0.5f * (this.graphicPosTrace[index].MoveabledAxis.Max - this.graphicPosTrace[index].MoveabledAxis.Min) + this.graphicPosTrace[index].MoveabledAxis.Min;
+                this.graphicPosTraceM1[index].MoveabledPos = POS_TRACE_INIT * (this.graphicPosTrace[index].MoveabledAxis.Max - this.graphicPosTrace[index].MoveabledAxis.Min) + this.graphicPosTrace[index].MoveabledAxis.Min;
                 this.graphicPosTraceM1[index].LockedAxis = this.graphicHAxis;
                 this.graphicPosTraceM1[index].LockedPos = this.graphicPosTraceM1[index].Length;
                 this.graphicPosTraceM1[index].LineWidth = 1f;
@@ -256,15 +256,15 @@ namespace RaltaLia.Instrument.IxbeRa
             this.graphicPosTraceM1[1].ItemColor = colorSettings.Mem1Ch2Color;
             // Memory positions are set through typed properties instead of the string keys used
             // for Ch1Position and Ch2Position.
-            instrumentSettings.Ch1M1Position = 0.5f;
-            instrumentSettings.Ch2M1Position = 0.5f;
+            instrumentSettings.Ch1M1Position = POS_TRACE_INIT;
+            instrumentSettings.Ch2M1Position = POS_TRACE_INIT;
 
             for (int index = nbChannel - 1; index >= 0; index--)
             {
                 this.graphicPosTraceM2[index].MoveabledAxis = this.graphicVAxis;
                 // Like memory 1, this reads its bounds from graphicPosTrace, which share
                 // graphicVAxis, and gives 4.
-                this.graphicPosTraceM2[index].MoveabledPos = 0.5f * (this.graphicPosTrace[index].MoveabledAxis.Max - this.graphicPosTrace[index].MoveabledAxis.Min) + this.graphicPosTrace[index].MoveabledAxis.Min;
+                this.graphicPosTraceM2[index].MoveabledPos = POS_TRACE_INIT * (this.graphicPosTrace[index].MoveabledAxis.Max - this.graphicPosTrace[index].MoveabledAxis.Min) + this.graphicPosTrace[index].MoveabledAxis.Min;
                 this.graphicPosTraceM2[index].LockedAxis = this.graphicHAxis;
                 this.graphicPosTraceM2[index].LockedPos = this.graphicPosTraceM2[index].Length;
                 this.graphicPosTraceM2[index].LineWidth = 1f;
@@ -277,11 +277,11 @@ namespace RaltaLia.Instrument.IxbeRa
             }
             this.graphicPosTraceM2[0].ItemColor = colorSettings.Mem2Ch1Color;
             this.graphicPosTraceM2[1].ItemColor = colorSettings.Mem2Ch2Color;
-            instrumentSettings.Ch1M2Position = 0.5f;
-            instrumentSettings.Ch2M2Position = 0.5f;
+            instrumentSettings.Ch1M2Position = POS_TRACE_INIT;
+            instrumentSettings.Ch2M2Position = POS_TRACE_INIT;
 
             this.graphicPosTraceMath.MoveabledAxis = this.graphicVAxis;
-            this.graphicPosTraceMath.MoveabledPos = 0.5f * (this.graphicPosTraceMath.MoveabledAxis.Max - this.graphicPosTraceMath.MoveabledAxis.Min) + this.graphicPosTraceMath.MoveabledAxis.Min;
+            this.graphicPosTraceMath.MoveabledPos = POS_TRACE_INIT * (this.graphicPosTraceMath.MoveabledAxis.Max - this.graphicPosTraceMath.MoveabledAxis.Min) + this.graphicPosTraceMath.MoveabledAxis.Min;
             this.graphicPosTraceMath.LockedAxis = this.graphicHAxis;
             this.graphicPosTraceMath.LockedPos = this.graphicPosTraceMath.Length;
             this.graphicPosTraceMath.LineWidth = 1f;
@@ -294,10 +294,10 @@ namespace RaltaLia.Instrument.IxbeRa
             this.graphicPosTraceMath.AxisRef = false;
             this.graphicPanel.AddDrawableToPanel(this.graphicPosTraceMath, Orientation.VerticalInverted);
             this.graphicPosTraceMath.ItemColor = colorSettings.MathColor;
-            instrumentSettings.ChMathPosition = 0.5f;
+            instrumentSettings.ChMathPosition = POS_TRACE_INIT;
 
             this.graphicPosTraceExt.MoveabledAxis = this.graphicVAxis;
-            this.graphicPosTraceExt.MoveabledPos = 0.5f * (this.graphicPosTraceExt.MoveabledAxis.Max - this.graphicPosTraceExt.MoveabledAxis.Min) + this.graphicPosTraceExt.MoveabledAxis.Min;
+            this.graphicPosTraceExt.MoveabledPos = POS_TRACE_INIT * (this.graphicPosTraceExt.MoveabledAxis.Max - this.graphicPosTraceExt.MoveabledAxis.Min) + this.graphicPosTraceExt.MoveabledAxis.Min;
             this.graphicPosTraceExt.LockedAxis = this.graphicHAxis;
             this.graphicPosTraceExt.LockedPos = this.graphicPosTraceExt.Length;
             this.graphicPosTraceExt.LineWidth = 1f;
@@ -308,7 +308,7 @@ namespace RaltaLia.Instrument.IxbeRa
             this.graphicPosTraceExt.AxisRef = false;
             this.graphicPanel.AddDrawableToPanel(this.graphicPosTraceExt, Orientation.VerticalInverted);
             this.graphicPosTraceExt.ItemColor = colorSettings.ExtColor;
-            instrumentSettings.ChEPostion = 0.5f;
+            instrumentSettings.ChEPostion = POS_TRACE_INIT;
 
             // Horizontal lines at each channel's zero level. Each starts at the same value as its
             // marker's MoveabledPos, so the line and the marker stay in line.
