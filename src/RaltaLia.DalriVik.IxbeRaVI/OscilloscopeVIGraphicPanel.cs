@@ -34,7 +34,7 @@ namespace RaltaLia.DalriVik.IxbeRaVI
         /// </summary>
         protected bool IsChannelDataOverscaled(int channel)
         {
-            bool flag = false;
+            bool isOverscaled = false;
             Instrument.IxbeRa.OscilloscopeSettings oscilloscopeSettings;
             if (RaltaLia.Instrument.Instrument.Current != (RaltaLia.Instrument.Instrument)null)
             {
@@ -54,26 +54,26 @@ namespace RaltaLia.DalriVik.IxbeRaVI
             float scaleValue = (float)oscilloscopeSettings["Ch" + (channel + 1).ToString() + "ScaleValue"].Value;
             // These are the scale limits: 8 divisions split into 256 steps, with the top limit one
             // step short. A scale of 1 gives 3.96875 and -4.
-            float num3 = 4f * scaleValue - ((8f * scaleValue) / 256f);
-            float num4 = -4f * scaleValue;
-            int num5 = 0;
+            float upperLimit = 4f * scaleValue - ((8f * scaleValue) / 256f);
+            float lowerLimit = -4f * scaleValue;
+            int samplesAtLimit = 0;
             for (int i = 0; i < ((LVGraphicCurve)this.curveCh[channel][0]).Data.Count; i++)
             {
-                PointF tf = (PointF)((LVGraphicCurve)this.curveCh[channel][0]).Data[i];
+                PointF point = (PointF)((LVGraphicCurve)this.curveCh[channel][0]).Data[i];
                 // The comparison uses exact float equality, so only samples lying exactly on a
                 // limit are counted.
-                if ((tf.Y == num3) || (tf.Y == num4))
+                if ((point.Y == upperLimit) || (point.Y == lowerLimit))
                 {
-                    num5++;
+                    samplesAtLimit++;
                 }
             }
             // More than 6% of samples at a limit means overscaled. With no samples, 0/0 is NaN,
             // which never compares greater, so the result is false.
-            if ((((float)num5) / ((float)((LVGraphicCurve)this.curveCh[channel][0]).Data.Count)) * 100f > 6f)
+            if ((((float)samplesAtLimit) / ((float)((LVGraphicCurve)this.curveCh[channel][0]).Data.Count)) * 100f > 6f)
             {
-                flag = true;
+                isOverscaled = true;
             }
-            return flag;
+            return isOverscaled;
         }
 
         private void SetOverscaleStatus()
