@@ -281,7 +281,7 @@ namespace RaltaLia.DalriVik.IxbeRaVI
                 OscilloscopeSettings.TimeBaseValues._200_ms
             }; //0,5  1 2  5 10  20  50  100  200 500 1000 2000 5000 10000 20000 50000 100000 200000
 
-            OscilloscopeSettings settings = (OscilloscopeSettings)Instrument.Current.GetSetting<OscilloscopeSettings>();
+            OscilloscopeSettings settings = Instrument.Current.GetSetting<OscilloscopeSettings>();
             // Update the time bases accordind to the 125020 module resolution
             settings["TimeBase"].AllowedEnumValues = timeBaseValues;
         }
@@ -569,7 +569,7 @@ namespace RaltaLia.DalriVik.IxbeRaVI
 
                         // TrigDelay is the number of pre-trigger points, e.g. 250 of 1000 gives
                         // 0.75, so 750 post points; the ratio is clamped to 0..1.
-                        float postTriggerPercentage = 1f - (float)TrigDelay / (float)nbPoints;
+                        float postTriggerPercentage = 1f - (float)TrigDelay / nbPoints;
                         if (postTriggerPercentage < 0f)
                         {
                             postTriggerPercentage = 0f;
@@ -595,7 +595,7 @@ namespace RaltaLia.DalriVik.IxbeRaVI
                             }
                             else
                             {
-                                calculatedSampleRate = numberOfPoints / (double)this.XySamplingValue;
+                                calculatedSampleRate = numberOfPoints / this.XySamplingValue;
                             }
 
                            // This is numberOfPoints / (rate * 20); in YT mode that reduces to

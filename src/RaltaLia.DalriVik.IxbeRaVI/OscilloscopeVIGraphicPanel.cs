@@ -36,7 +36,7 @@ namespace RaltaLia.DalriVik.IxbeRaVI
         {
             bool isOverscaled = false;
             Instrument.IxbeRa.OscilloscopeSettings oscilloscopeSettings;
-            if (RaltaLia.Instrument.Instrument.Current != (RaltaLia.Instrument.Instrument)null)
+            if (RaltaLia.Instrument.Instrument.Current != null)
             {
                 oscilloscopeSettings = RaltaLia.Instrument.Instrument.Current.GetSetting<Instrument.IxbeRa.OscilloscopeSettings>();
             }
@@ -57,9 +57,9 @@ namespace RaltaLia.DalriVik.IxbeRaVI
             float upperLimit = 4f * scaleValue - ((8f * scaleValue) / 256f);
             float lowerLimit = -4f * scaleValue;
             int samplesAtLimit = 0;
-            for (int i = 0; i < ((LVGraphicCurve)this.curveCh[channel][0]).Data.Count; i++)
+            for (int i = 0; i < this.curveCh[channel][0].Data.Count; i++)
             {
-                PointF point = (PointF)((LVGraphicCurve)this.curveCh[channel][0]).Data[i];
+                PointF point = this.curveCh[channel][0].Data[i];
                 // The comparison uses exact float equality, so only samples lying exactly on a
                 // limit are counted.
                 if ((point.Y == upperLimit) || (point.Y == lowerLimit))
@@ -69,7 +69,7 @@ namespace RaltaLia.DalriVik.IxbeRaVI
             }
             // More than 6% of samples at a limit means overscaled. With no samples, 0/0 is NaN,
             // which never compares greater, so the result is false.
-            if ((((float)samplesAtLimit) / ((float)((LVGraphicCurve)this.curveCh[channel][0]).Data.Count)) * 100f > 6f)
+            if ((((float)samplesAtLimit) / this.curveCh[channel][0].Data.Count) * 100f > 6f)
             {
                 isOverscaled = true;
             }
