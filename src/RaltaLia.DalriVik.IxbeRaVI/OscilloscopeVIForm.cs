@@ -97,13 +97,12 @@ namespace RaltaLia.DalriVik.IxbeRaVI
         // AcqThread callback to initialize the connection to the virtual instrument
         protected IAcqDataProvider InitializeAcq()
         {
-            int acqNbDevices;
             LVBasicAcqDataProvider acq =
                 (LVBasicAcqDataProvider)Instrument.Current.Factory.CreateMultipleInstance(
                 "OscilloscopeVIForm", typeof (LVBasicAcqDataProvider), new object[] { "FACTORY REFERENCE" });
             // One device is registered for reception, with payloads typed as OscilloscopeVIAcqData
             // so UpdateData can cast them.
-            acq.InitDataReception(typeof(OscilloscopeVIAcqData), acqNbDevices = 1);
+            acq.InitDataReception(typeof(OscilloscopeVIAcqData), 1);
 
             return acq;
         }
