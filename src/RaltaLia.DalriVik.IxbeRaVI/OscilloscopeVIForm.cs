@@ -493,7 +493,7 @@ namespace RaltaLia.DalriVik.IxbeRaVI
 
             if (vcontroller.Is1250Connected)
             {
-                double numberOfPointsUsedToTriggerIsConnected125020;
+                double effectiveTimeBase;
                 double calculatedSampleRate;
 
                 switch (name)
@@ -599,7 +599,7 @@ namespace RaltaLia.DalriVik.IxbeRaVI
 
                            // This is numberOfPoints / (rate * 20); in YT mode that reduces to
                            // TimeBaseValue.
-                           numberOfPointsUsedToTriggerIsConnected125020 = numberOfPoints / (calculatedSampleRate * 20);
+                           effectiveTimeBase = numberOfPoints / (calculatedSampleRate * 20);
 
                             vcontroller.SampleFrequency = calculatedSampleRate;
 
@@ -607,11 +607,11 @@ namespace RaltaLia.DalriVik.IxbeRaVI
                             {
                                 // The 1250-20 gets the same timeout divided by 1000, the 1250-10
                                 // gets it in full.
-                                vcontroller.TrigTimeOut = GetMinTimeBeforeTrig(numberOfPointsUsedToTriggerIsConnected125020) / 1000;
+                                vcontroller.TrigTimeOut = GetMinTimeBeforeTrig(effectiveTimeBase) / 1000;
                             }
                             else
                             {
-                                vcontroller.TrigTimeOut = GetMinTimeBeforeTrig(numberOfPointsUsedToTriggerIsConnected125020);
+                                vcontroller.TrigTimeOut = GetMinTimeBeforeTrig(effectiveTimeBase);
                             }
                         }
                         break;
