@@ -45,14 +45,14 @@ namespace RaltaLia.DalriVik.DortaTra
                 if (args.Length >= 5)
                 {
                     form = new DortaTraForm(new IntPtr(Convert.ToInt32(args[3])));
-                    DortaTra fg = new DortaTra(form, args[0], args[1], args[2], args[3], args[4]);
+                    DortaTra instrumentVI = new DortaTra(form, args[0], args[1], args[2], args[3], args[4]);
                 }
                 else
                 {
                     form = new DortaTraForm(IntPtr.Zero);
                     // Launched without host arguments: no window handle, English, stand-alone flag
                     // "1".
-                    DortaTra fg = new DortaTra(form, "", "", "en", "0","1");
+                    DortaTra instrumentVI = new DortaTra(form, "", "", "en", "0","1");
                 }
 
                 System.Windows.Forms.Application.EnableVisualStyles();

@@ -234,8 +234,8 @@ namespace RaltaLia.DalriVik.DortaTra
             i_e = i_b + 5;
             // Length is spectrum.Length / average_factor - 6 + 6 * average_factor; a spectrum of
             // 1000 bins with factor 10 gives 154 entries.
-            KeyValuePair<float, float>[] test = new KeyValuePair<float, float>[spectrum.Length / average_factor - (6) + (6 * average_factor)];
-            for (int i = 0; i < test.Length; i++)
+            KeyValuePair<float, float>[] averagedSpectrum = new KeyValuePair<float, float>[spectrum.Length / average_factor - (6) + (6 * average_factor)];
+            for (int i = 0; i < averagedSpectrum.Length; i++)
             {
                 // Entries past i_e + 6 * average_factor - 6 are shifted back by 6 * average_factor
                 // - 6 buckets to make room for the raw window.
@@ -245,7 +245,7 @@ namespace RaltaLia.DalriVik.DortaTra
                     {   
                         if (i >= i_b)
                         {
-                            test[i] = new KeyValuePair<float, float>(spectrum[(i_b * average_factor) + (i - i_b)].Key, spectrum[(i_b * average_factor) + (i - i_b)].Value);
+                            averagedSpectrum[i] = new KeyValuePair<float, float>(spectrum[(i_b * average_factor) + (i - i_b)].Key, spectrum[(i_b * average_factor) + (i - i_b)].Value);
                         }
                         else
                         {
@@ -256,7 +256,7 @@ namespace RaltaLia.DalriVik.DortaTra
                                 div_f += spectrum[(i * average_factor) + j].Key;
                                 div_m += spectrum[(i * average_factor) + j].Value;
                             }
-                            test[i] = new KeyValuePair<float, float>(div_f / average_factor, div_m / average_factor);
+                            averagedSpectrum[i] = new KeyValuePair<float, float>(div_f / average_factor, div_m / average_factor);
                         }
                     }
                     else
@@ -268,14 +268,14 @@ namespace RaltaLia.DalriVik.DortaTra
                             div_f += spectrum[((i - (6 * average_factor - 6)) * average_factor) + j].Key;
                             div_m += spectrum[((i - (6 * average_factor - 6)) * average_factor) + j].Value;
                         }
-                        test[i] = new KeyValuePair<float, float>(div_f / average_factor, div_m / average_factor);
+                        averagedSpectrum[i] = new KeyValuePair<float, float>(div_f / average_factor, div_m / average_factor);
                     }
                 }
-                else if (i + 1 <= test.Length)
+                else if (i + 1 <= averagedSpectrum.Length)
                 {
                     // Tail bucket: only bins inside the spectrum are summed, and the sum is
                     // divided by the number actually added.
-                    int tmp = 0;
+                    int binCount = 0;
                     div_f = 0;
                     div_m = 0;
                     for (int j = 0; j < average_factor; j++)
@@ -284,13 +284,13 @@ namespace RaltaLia.DalriVik.DortaTra
                             break;
                         div_f += spectrum[i * average_factor + j].Key;
                         div_m += spectrum[i * average_factor + j].Value;
-                        tmp++;
+                        binCount++;
                     }
-                    if (tmp > 0)
-                        test[i] = new KeyValuePair<float, float>(div_f / tmp, div_m / tmp);
+                    if (binCount > 0)
+                        averagedSpectrum[i] = new KeyValuePair<float, float>(div_f / binCount, div_m / binCount);
                 }
             }
-            return test;
+            return averagedSpectrum;
         }
         protected IAcqDataProvider InitializeAcq()
         {
