@@ -268,8 +268,8 @@ namespace RaltaLia.DalriVik.DortaTra
             long lowerBoundary = 0;
             long upperBoundary = (long)20e6;
 
-            maxSpanFreq = (long)centralFreq + (long)freqSpan*10/2;
-            minSpanFreq = (long)centralFreq - (long)freqSpan * 10 / 2;
+            maxSpanFreq = centralFreq + (long)freqSpan*10/2;
+            minSpanFreq = centralFreq - (long)freqSpan * 10 / 2;
 
             if (maxSpanFreq > upperBoundary)
                 return true;
