@@ -162,7 +162,7 @@ namespace RaltaLia.DalriVik.DortaTra
             {
                 // Input value 0 selects channel 1; any other value that is not Off selects channel
                 // 2.
-                float [] channel = (int)settings.Input == 0 ? ((SpectrumAnalyzerVIAcqData)aData[0]).getDataCh1() : ((SpectrumAnalyzerVIAcqData)aData[0]).getDataCh2();
+                float [] channel = settings.Input == SpectrumAnalyzerVISettings.InputChannel.Ch1 ? ((SpectrumAnalyzerVIAcqData)aData[0]).getDataCh1() : ((SpectrumAnalyzerVIAcqData)aData[0]).getDataCh2();
                 
                 // A new Spectrum is built for every update, sized to this acquisition's point
                 // count. It is disposed right after the FFT, so FftComputer is only usable inside
@@ -170,7 +170,7 @@ namespace RaltaLia.DalriVik.DortaTra
                 FftComputer = new Spectrum(((SpectrumAnalyzerVIAcqData)aData[0]).NbPoints);
                 FftComputer.Hamming = settings.TimeWindow == SpectrumAnalyzerSettings.TimeWindows.Hamming;
                 // The rate the settings gave the module: 50 MHz for a 1250-20, 38.46 MHz for a 1250-10.
-                double samplingFrequency = Is1250_20Connected() ? 50e6 : 38.4615385e6;
+                double samplingFrequency = Is1250_20Connected() ? SpectrumAnalyzerVISettings.SAMPLE_FREQUENCY_1250_20 : 38.4615385e6;
 
                 KeyValuePair<float, float>[] spectrum = CalculFFT(channel, (float)samplingFrequency);
                 FftComputer.Dispose();
