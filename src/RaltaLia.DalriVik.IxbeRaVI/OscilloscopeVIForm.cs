@@ -75,7 +75,7 @@ namespace RaltaLia.DalriVik.IxbeRaVI
 
             // Copies exactly 1000 samples per channel, matching the NbPoints of 1000 set in
             // OnLoad; shorter arrays would throw here.
-            for (int i = 0; i < 1000; i++)
+            for (int i = 0; i < OscilloscopeVIAcqData.NB_POINTS; i++)
             {
                 data[0][i] = lcdataCh1[i];
                 data[1][i] = lcdataCh2[i];
