@@ -898,27 +898,27 @@ namespace RaltaLia.Instrument.IxbeRa
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumScale5mV")]
       _5_mV = 5,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumScale10mV")]
-      _10_mV = 10, // 0x0000000A
+      _10_mV = 10,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumScale20mV")]
-      _20_mV = 20, // 0x00000014
+      _20_mV = 20,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumScale50mV")]
-      _50_mV = 50, // 0x00000032
+      _50_mV = 50,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumScale100mV")]
-      _100_mV = 100, // 0x00000064
+      _100_mV = 100,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumScale200mV")]
-      _200_mV = 200, // 0x000000C8
+      _200_mV = 200,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumScale500mV")]
-      _500_mV = 500, // 0x000001F4
+      _500_mV = 500,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumScale1V")]
-      _1_V = 1000, // 0x000003E8
+      _1_V = 1000,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumScale2V")]
-      _2_V = 2000, // 0x000007D0
+      _2_V = 2000,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumScale5V")]
-      _5_V = 5000, // 0x00001388
+      _5_V = 5000,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumScale10V")]
-      _10_V = 10000, // 0x00002710
+      _10_V = 10000,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumScale20V")]
-      _20_V = 20000, // 0x00004E20
+      _20_V = 20000,
     }
 
     public enum FormatTypes
@@ -952,7 +952,7 @@ namespace RaltaLia.Instrument.IxbeRa
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumPersistence8")]
       _8Trace = 7,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumPersistence16")]
-      _16Trace = 15, // 0x0000000F
+      _16Trace = 15,
     }
 
     public enum MemoriesDisplay
@@ -998,45 +998,45 @@ namespace RaltaLia.Instrument.IxbeRa
     public enum TimeBaseValues
     {
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumTimeBase100ns")]
-      _100_ns = 100, // 0x00000064
+      _100_ns = 100,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumTimeBase200ns")]
-      _200_ns = 200, // 0x000000C8
+      _200_ns = 200,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumTimeBase500ns")]
-      _500_ns = 500, // 0x000001F4
+      _500_ns = 500,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumTimeBase1us")]
-      _1_us = 1000, // 0x000003E8
+      _1_us = 1000,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumTimeBase2us")]
-      _2_us = 2000, // 0x000007D0
+      _2_us = 2000,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumTimeBase5us")]
-      _5_us = 5000, // 0x00001388
+      _5_us = 5000,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumTimeBase10us")]
-      _10_us = 10000, // 0x00002710
+      _10_us = 10000,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumTimeBase20us")]
-      _20_us = 20000, // 0x00004E20
+      _20_us = 20000,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumTimeBase50us")]
-      _50_us = 50000, // 0x0000C350
+      _50_us = 50000,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumTimeBase100us")]
-      _100_us = 100000, // 0x000186A0
+      _100_us = 100000,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumTimeBase200us")]
-      _200_us = 200000, // 0x00030D40
+      _200_us = 200000,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumTimeBase500us")]
-      _500_us = 500000, // 0x0007A120
+      _500_us = 500000,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumTimeBase1ms")]
-      _1_ms = 1000000, // 0x000F4240
+      _1_ms = 1000000,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumTimeBase2ms")]
-      _2_ms = 2000000, // 0x001E8480
+      _2_ms = 2000000,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumTimeBase5ms")]
-      _5_ms = 5000000, // 0x004C4B40
+      _5_ms = 5000000,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumTimeBase10ms")]
-      _10_ms = 10000000, // 0x00989680
+      _10_ms = 10000000,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumTimeBase20ms")]
-      _20_ms = 20000000, // 0x01312D00
+      _20_ms = 20000000,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumTimeBase50ms")]
-      _50_ms = 50000000, // 0x02FAF080
+      _50_ms = 50000000,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumTimeBase100ms")]
-      _100_ms = 100000000, // 0x05F5E100
+      _100_ms = 100000000,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumTimeBase200ms")]
-      _200_ms = 200000000, // 0x0BEBC200
+      _200_ms = 200000000,
     }
 
     /// <summary>
@@ -1046,41 +1046,41 @@ namespace RaltaLia.Instrument.IxbeRa
     public enum XYSamplingValues
     {
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumSampling5us")]
-      _5_us = 250, // 0x000000FA
+      _5_us = 250,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumSampling10us")]
-      _10_us = 500, // 0x000001F4
+      _10_us = 500,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumSampling20us")]
-      _20_us = 1000, // 0x000003E8
+      _20_us = 1000,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumSampling50us")]
-      _50_us = 2500, // 0x000009C4
+      _50_us = 2500,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumSampling100us")]
-      _100_us = 5000, // 0x00001388
+      _100_us = 5000,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumSampling200us")]
-      _200_us = 10000, // 0x00002710
+      _200_us = 10000,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumSampling500us")]
-      _500_us = 25000, // 0x000061A8
+      _500_us = 25000,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumSampling1ms")]
-      _1_ms = 50000, // 0x0000C350
+      _1_ms = 50000,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumSampling2ms")]
-      _2_ms = 100000, // 0x000186A0
+      _2_ms = 100000,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumSampling5ms")]
-      _5_ms = 250000, // 0x0003D090
+      _5_ms = 250000,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumSampling10ms")]
-      _10_ms = 500000, // 0x0007A120
+      _10_ms = 500000,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumSampling20ms")]
-      _20_ms = 1000000, // 0x000F4240
+      _20_ms = 1000000,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumSampling50ms")]
-      _50_ms = 2500000, // 0x0026259C
+      _50_ms = 2500000,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumSampling100ms")]
-      _100_ms = 5000000, // 0x004C4B40
+      _100_ms = 5000000,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumSampling200ms")]
-      _200_ms = 10000000, // 0x00989680
+      _200_ms = 10000000,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumSampling500ms")]
-      _500_mS = 25000000, // 0x017D7840
+      _500_mS = 25000000,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumSampling1s")]
-      _1_s = 50000000, // 0x02FAF080
+      _1_s = 50000000,
       [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", "EnumSampling2s")]
-      _2_s = 100000000, // 0x05F5E100
+      _2_s = 100000000,
     }
 
     public enum Slope
