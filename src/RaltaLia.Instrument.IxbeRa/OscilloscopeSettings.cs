@@ -24,53 +24,53 @@ namespace RaltaLia.Instrument.IxbeRa
     protected const int CATEGORY_CHANNEL_MATH_ORDER = 35;
     protected const int CATEGORY_CHANNEL_2_ORDER = 40;
     protected const int CATEGORY_CHANNEL_1_ORDER = 45;
-    private RaltaLia.Settings.OnOff ch1Input;
+    private OnOff ch1Input;
     /// <summary>
     /// The channel scales start at 50 mV, matching their DefaultValue attributes. Channel E's
     /// attribute says 5 mV instead.
     /// </summary>
-    private RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.Scale ch1Scale = RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.Scale._50_mV;
-    private RaltaLia.Settings.OnOff ch1Invert;
-    private RaltaLia.Settings.AcDc ch1Coupling = RaltaLia.Settings.AcDc.Dc;
+    private Scale ch1Scale = Scale._50_mV;
+    private OnOff ch1Invert;
+    private AcDc ch1Coupling = AcDc.Dc;
     private float ch1Position;
     private float ch1PositionX;
-    private RaltaLia.Settings.OnOff ch2Input;
-    private RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.Scale ch2Scale = RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.Scale._50_mV;
-    private RaltaLia.Settings.OnOff ch2Invert;
-    private RaltaLia.Settings.AcDc ch2Coupling = RaltaLia.Settings.AcDc.Dc;
+    private OnOff ch2Input;
+    private Scale ch2Scale = Scale._50_mV;
+    private OnOff ch2Invert;
+    private AcDc ch2Coupling = AcDc.Dc;
     private float ch2Position;
-    private RaltaLia.Settings.OnOff chEInput;
-    private RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.Scale chEScale = RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.Scale._50_mV;
-    private RaltaLia.Settings.AcDc chECoupling = RaltaLia.Settings.AcDc.Dc;
+    private OnOff chEInput;
+    private Scale chEScale = Scale._50_mV;
+    private AcDc chECoupling = AcDc.Dc;
     private float chEPostion;
-    private RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.ChannelMath chMath;
+    private ChannelMath chMath;
     private float chMathPosition;
-    private RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.FormatTypes format;
+    private FormatTypes format;
     /// <summary>
     /// Any initial value set here has to agree with the DefaultValue attribute on the property, or
     /// the property will read as changed from its default.
     /// </summary>
-    private RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.Modes displayMode = RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.Modes.Normal;
-    private RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.Persistences persistence;
-    private RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.MemoriesDisplay viewMemories;
+    private Modes displayMode = Modes.Normal;
+    private Persistences persistence;
+    private MemoriesDisplay viewMemories;
     private float ch1M1PositionX;
     private float ch1M1Position;
     private float ch1M2Position;
     private float ch1M2PositionX;
     private float ch2M1Position;
     private float ch2M2Position;
-    private RaltaLia.Settings.OnOff showLastAcq = RaltaLia.Settings.OnOff.On;
-    private RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.CursorsDisplay cursors;
-    private RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.CurrentDisplayData currentData;
+    private OnOff showLastAcq = OnOff.On;
+    private CursorsDisplay cursors;
+    private CurrentDisplayData currentData;
     /// <summary>
     /// The time base starts at 100 µs and XY sampling at 10 µs, matching their DefaultValue
     /// attributes.
     /// </summary>
-    private RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.TimeBaseValues timeBase = RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.TimeBaseValues._100_us;
-    private RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.XYSamplingValues xySampling = RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.XYSamplingValues._10_us;
-    private RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.Source trigSource;
+    private TimeBaseValues timeBase = TimeBaseValues._100_us;
+    private XYSamplingValues xySampling = XYSamplingValues._10_us;
+    private Source trigSource;
     private float trigLevel;
-    private RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.Slope trigSlope;
+    private Slope trigSlope;
     private float trigPosition;
     private int trigDelay;
     
@@ -79,12 +79,12 @@ namespace RaltaLia.Instrument.IxbeRa
     /// the Ch2Input setter must keep the same rule.
     /// </summary>
     [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_CHANNEL_1_ORDER, "CategoryChannel1", "Ch1InputName", "Ch1InputDesc")]
-    [DefaultValue(RaltaLia.Settings.OnOff.Off)]
+    [DefaultValue(OnOff.Off)]
     [Localizable(true)]
     [Browsable(true)]
     [ReadOnly(false)]
     [TypeConverter(typeof (EnumerationConverter))]
-    public RaltaLia.Settings.OnOff Ch1Input
+    public OnOff Ch1Input
     {
       get
       {
@@ -94,7 +94,7 @@ namespace RaltaLia.Instrument.IxbeRa
       {
         // This compares the incoming value with the stored channel 2 field. Format and ChMath are
         // unlocked only when both inputs will be On.
-        if (value == RaltaLia.Settings.OnOff.On && this.ch2Input == RaltaLia.Settings.OnOff.On)
+        if (value == OnOff.On && this.ch2Input == OnOff.On)
         {
           this["Format"].ReadOnly = false;
           this["ChMath"].ReadOnly = false;
@@ -103,9 +103,9 @@ namespace RaltaLia.Instrument.IxbeRa
         {
           // When either input is Off, both entries are reset and locked. This way no two-channel
           // format or math choice remains active with a single input.
-          this["Format"].Value = RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.FormatTypes.Normal;
+          this["Format"].Value = FormatTypes.Normal;
           this["Format"].ReadOnly = true;
-          this["ChMath"].Value = RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.ChannelMath.None;
+          this["ChMath"].Value = ChannelMath.None;
           this["ChMath"].ReadOnly = true;
         }
         // The field is stored last, so the check above uses the new value for this channel and the
@@ -115,12 +115,12 @@ namespace RaltaLia.Instrument.IxbeRa
     }
 
     [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_CHANNEL_1_ORDER, "CategoryChannel1", "Ch1InvertName", "Ch1InvertDesc")]
-    [DefaultValue(RaltaLia.Settings.OnOff.Off)]
+    [DefaultValue(OnOff.Off)]
     [Localizable(true)]
     [Browsable(true)]
     [ReadOnly(false)]
     [TypeConverter(typeof (EnumerationConverter))]
-    public RaltaLia.Settings.OnOff Ch1Invert
+    public OnOff Ch1Invert
     {
       get
       {
@@ -133,12 +133,12 @@ namespace RaltaLia.Instrument.IxbeRa
     }
 
     [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_CHANNEL_1_ORDER, "CategoryChannel1", "Ch1ScaleName", "Ch1ScaleDesc")]
-    [DefaultValue(RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.Scale._50_mV)]
+    [DefaultValue(Scale._50_mV)]
     [Localizable(true)]
     [Browsable(true)]
     [ReadOnly(false)]
     [TypeConverter(typeof (EnumerationConverter))]
-    public RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.Scale Ch1Scale
+    public Scale Ch1Scale
     {
       get
       {
@@ -167,12 +167,12 @@ namespace RaltaLia.Instrument.IxbeRa
     }
 
     [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_CHANNEL_1_ORDER, "CategoryChannel1", "Ch1CouplingName", "Ch1CouplingDesc")]
-    [DefaultValue(RaltaLia.Settings.AcDc.Dc)]
+    [DefaultValue(AcDc.Dc)]
     [Localizable(true)]
     [Browsable(true)]
     [ReadOnly(false)]
     [TypeConverter(typeof (EnumerationConverter))]
-    public RaltaLia.Settings.AcDc Ch1Coupling
+    public AcDc Ch1Coupling
     {
       get
       {
@@ -223,12 +223,12 @@ namespace RaltaLia.Instrument.IxbeRa
     }
 
     [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_CHANNEL_2_ORDER, "CategoryChannel2", "Ch2InputName", "Ch2InputDesc")]
-    [DefaultValue(RaltaLia.Settings.OnOff.Off)]
+    [DefaultValue(OnOff.Off)]
     [Localizable(true)]
     [Browsable(true)]
     [ReadOnly(false)]
     [TypeConverter(typeof (EnumerationConverter))]
-    public RaltaLia.Settings.OnOff Ch2Input
+    public OnOff Ch2Input
     {
       get
       {
@@ -238,7 +238,7 @@ namespace RaltaLia.Instrument.IxbeRa
       {
         // This mirrors the Ch1Input rule with the roles swapped. Both setters lock or unlock the
         // same two entries.
-        if (value == RaltaLia.Settings.OnOff.On && this.ch1Input == RaltaLia.Settings.OnOff.On)
+        if (value == OnOff.On && this.ch1Input == OnOff.On)
         {
           this["Format"].ReadOnly = false;
           this["ChMath"].ReadOnly = false;
@@ -246,9 +246,9 @@ namespace RaltaLia.Instrument.IxbeRa
         else
         {
           // Both Format and ChMath are forced off and made read-only here.
-          this["Format"].Value = RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.FormatTypes.Normal;
+          this["Format"].Value = FormatTypes.Normal;
           this["Format"].ReadOnly = true;
-          this["ChMath"].Value = RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.ChannelMath.None;
+          this["ChMath"].Value = ChannelMath.None;
           this["ChMath"].ReadOnly = true;
         }
         // The field is written after the shared entries are updated, the same order used in
@@ -258,12 +258,12 @@ namespace RaltaLia.Instrument.IxbeRa
     }
 
     [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_CHANNEL_2_ORDER, "CategoryChannel2", "Ch2InvertName", "Ch2InvertDesc")]
-    [DefaultValue(RaltaLia.Settings.OnOff.Off)]
+    [DefaultValue(OnOff.Off)]
     [Localizable(true)]
     [Browsable(true)]
     [ReadOnly(false)]
     [TypeConverter(typeof (EnumerationConverter))]
-    public RaltaLia.Settings.OnOff Ch2Invert
+    public OnOff Ch2Invert
     {
       get
       {
@@ -276,12 +276,12 @@ namespace RaltaLia.Instrument.IxbeRa
     }
 
     [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_CHANNEL_2_ORDER, "CategoryChannel2", "Ch2ScaleName", "Ch2ScaleDesc")]
-    [DefaultValue(RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.Scale._50_mV)]
+    [DefaultValue(Scale._50_mV)]
     [Localizable(true)]
     [Browsable(true)]
     [ReadOnly(false)]
     [TypeConverter(typeof (EnumerationConverter))]
-    public RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.Scale Ch2Scale
+    public Scale Ch2Scale
     {
       get
       {
@@ -307,12 +307,12 @@ namespace RaltaLia.Instrument.IxbeRa
     }
 
     [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_CHANNEL_2_ORDER, "CategoryChannel2", "Ch2CouplingName", "Ch2CouplingDesc")]
-    [DefaultValue(RaltaLia.Settings.AcDc.Dc)]
+    [DefaultValue(AcDc.Dc)]
     [Localizable(true)]
     [Browsable(true)]
     [ReadOnly(false)]
     [TypeConverter(typeof (EnumerationConverter))]
-    public RaltaLia.Settings.AcDc Ch2Coupling
+    public AcDc Ch2Coupling
     {
       get
       {
@@ -342,12 +342,12 @@ namespace RaltaLia.Instrument.IxbeRa
     }
 
     [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_CHANNEL_EXT_ORDER, "CategoryChannelE", "ChEInputName", "ChEInputDesc")]
-    [DefaultValue(RaltaLia.Settings.OnOff.Off)]
+    [DefaultValue(OnOff.Off)]
     [Localizable(true)]
     [Browsable(true)]
     [ReadOnly(false)]
     [TypeConverter(typeof (EnumerationConverter))]
-    public RaltaLia.Settings.OnOff ChEInput
+    public OnOff ChEInput
     {
       get
       {
@@ -360,12 +360,12 @@ namespace RaltaLia.Instrument.IxbeRa
     }
 
     [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_CHANNEL_EXT_ORDER, "CategoryChannelE", "ChEScaleName", "ChEScaleDesc")]
-    [DefaultValue(RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.Scale._5_mV)]
+    [DefaultValue(Scale._5_mV)]
     [Localizable(true)]
     [Browsable(true)]
     [ReadOnly(false)]
     [TypeConverter(typeof (EnumerationConverter))]
-    public RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.Scale ChEScale
+    public Scale ChEScale
     {
       get
       {
@@ -389,12 +389,12 @@ namespace RaltaLia.Instrument.IxbeRa
     }
 
     [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_CHANNEL_EXT_ORDER, "CategoryChannelE", "ChECouplingName", "ChECouplingDesc")]
-    [DefaultValue(RaltaLia.Settings.AcDc.Dc)]
+    [DefaultValue(AcDc.Dc)]
     [Localizable(true)]
     [Browsable(true)]
     [ReadOnly(false)]
     [TypeConverter(typeof (EnumerationConverter))]
-    public RaltaLia.Settings.AcDc ChECoupling
+    public AcDc ChECoupling
     {
       get
       {
@@ -427,12 +427,12 @@ namespace RaltaLia.Instrument.IxbeRa
     /// setters unlock it.
     /// </summary>
     [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_CHANNEL_MATH_ORDER, "CategoryChannelM", "ChMInputName", "ChMInputDesc")]
-    [DefaultValue(RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.ChannelMath.None)]
+    [DefaultValue(ChannelMath.None)]
     [Localizable(true)]
     [Browsable(true)]
     [ReadOnly(true)]
     [TypeConverter(typeof (EnumerationConverter))]
-    public RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.ChannelMath ChMath
+    public ChannelMath ChMath
     {
       get
       {
@@ -465,12 +465,12 @@ namespace RaltaLia.Instrument.IxbeRa
     /// are On.
     /// </summary>
     [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_DISPLAY_ORDER, "CategoryDisplay", "FormatName", "FormatDesc")]
-    [DefaultValue(RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.FormatTypes.Normal)]
+    [DefaultValue(FormatTypes.Normal)]
     [Localizable(true)]
     [Browsable(true)]
     [ReadOnly(true)]
     [TypeConverter(typeof (EnumerationConverter))]
-    public RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.FormatTypes Format
+    public FormatTypes Format
     {
       get
       {
@@ -480,7 +480,7 @@ namespace RaltaLia.Instrument.IxbeRa
       {
         // XY format replaces the time base with XY sampling in the grid, so only one of the two
         // horizontal settings is ever visible.
-        if (value == RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.FormatTypes.XY)
+        if (value == FormatTypes.XY)
         {
           this["TimeBase"].Visible = false;
           // XySampling is declared Browsable(false), which matches the default Normal format. This
@@ -499,12 +499,12 @@ namespace RaltaLia.Instrument.IxbeRa
     }
 
     [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_DISPLAY_ORDER, "CategoryDisplay", "ModeName", "ModeDesc")]
-    [DefaultValue(RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.Modes.Normal)]
+    [DefaultValue(Modes.Normal)]
     [Localizable(true)]
     [Browsable(true)]
     [ReadOnly(false)]
     [TypeConverter(typeof (EnumerationConverter))]
-    public RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.Modes DisplayMode
+    public Modes DisplayMode
     {
       get
       {
@@ -517,12 +517,12 @@ namespace RaltaLia.Instrument.IxbeRa
     }
 
     [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_DISPLAY_ORDER, "CategoryDisplay", "PersistenceName", "PersistenceDesc")]
-    [DefaultValue(RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.Persistences.Off)]
+    [DefaultValue(Persistences.Off)]
     [Localizable(true)]
     [Browsable(true)]
     [ReadOnly(false)]
     [TypeConverter(typeof (EnumerationConverter))]
-    public RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.Persistences Persistence
+    public Persistences Persistence
     {
       get
       {
@@ -535,12 +535,12 @@ namespace RaltaLia.Instrument.IxbeRa
     }
 
     [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_SHOW_ORDER, "CategoryShow", "MemoriesName", "MemoriesDesc")]
-    [DefaultValue(RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.MemoriesDisplay.Off)]
+    [DefaultValue(MemoriesDisplay.Off)]
     [Localizable(true)]
     [Browsable(true)]
     [ReadOnly(false)]
     [TypeConverter(typeof (EnumerationConverter))]
-    public RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.MemoriesDisplay ViewMemories
+    public MemoriesDisplay ViewMemories
     {
       get
       {
@@ -655,12 +655,12 @@ namespace RaltaLia.Instrument.IxbeRa
     }
 
     [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_SHOW_ORDER, "CategoryShow", "ShowLastAcqName", "ShowLastAcqDesc")]
-    [DefaultValue(RaltaLia.Settings.OnOff.On)]
+    [DefaultValue(OnOff.On)]
     [Localizable(true)]
     [Browsable(true)]
     [ReadOnly(false)]
     [TypeConverter(typeof (EnumerationConverter))]
-    public RaltaLia.Settings.OnOff ShowLastAcq
+    public OnOff ShowLastAcq
     {
       get
       {
@@ -673,12 +673,12 @@ namespace RaltaLia.Instrument.IxbeRa
     }
 
     [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_SHOW_ORDER, "CategoryShow", "CursorsName", "CursorsDesc")]
-    [DefaultValue(RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.CursorsDisplay.Off)]
+    [DefaultValue(CursorsDisplay.Off)]
     [Localizable(true)]
     [Browsable(true)]
     [ReadOnly(false)]
     [TypeConverter(typeof (EnumerationConverter))]
-    public RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.CursorsDisplay Cursors
+    public CursorsDisplay Cursors
     {
       get
       {
@@ -691,12 +691,12 @@ namespace RaltaLia.Instrument.IxbeRa
     }
 
     [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_SHOW_ORDER, "CategoryShow", "CurrentDataName", "CurrentDataDesc")]
-    [DefaultValue(RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.CurrentDisplayData.LastAcquisition)]
+    [DefaultValue(CurrentDisplayData.LastAcquisition)]
     [Localizable(true)]
     [Browsable(true)]
     [ReadOnly(false)]
     [TypeConverter(typeof (EnumerationConverter))]
-    public RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.CurrentDisplayData CurrentData
+    public CurrentDisplayData CurrentData
     {
       get
       {
@@ -709,12 +709,12 @@ namespace RaltaLia.Instrument.IxbeRa
     }
 
     [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_TIMEBASE_ORDER, "CategoryTimeBase", "TimeBaseName", "TimeBaseDesc")]
-    [DefaultValue(RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.TimeBaseValues._100_us)]
+    [DefaultValue(TimeBaseValues._100_us)]
     [Localizable(true)]
     [Browsable(true)]
     [ReadOnly(false)]
     [TypeConverter(typeof (EnumerationConverter))]
-    public RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.TimeBaseValues TimeBase
+    public TimeBaseValues TimeBase
     {
       get
       {
@@ -746,12 +746,12 @@ namespace RaltaLia.Instrument.IxbeRa
     /// This is hidden by default and shown only by the Format setter when XY is chosen.
     /// </summary>
     [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_XY_SAMPLING_ORDER, "CategoryXySampling", "XYSamplingName", "XYSamplingDesc")]
-    [DefaultValue(RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.XYSamplingValues._10_us)]
+    [DefaultValue(XYSamplingValues._10_us)]
     [Localizable(true)]
     [Browsable(false)]
     [ReadOnly(false)]
     [TypeConverter(typeof (EnumerationConverter))]
-    public RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.XYSamplingValues XySampling
+    public XYSamplingValues XySampling
     {
       get
       {
@@ -781,12 +781,12 @@ namespace RaltaLia.Instrument.IxbeRa
     /// The trigger source can be either input channel or the external input.
     /// </summary>
     [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_TRIGGER_ORDER, "CategoryTrigger", "TrigSourceName", "TrigSourceDesc")]
-    [DefaultValue(RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.Source.Ch1)]
+    [DefaultValue(Source.Ch1)]
     [Localizable(true)]
     [Browsable(true)]
     [ReadOnly(false)]
     [TypeConverter(typeof (EnumerationConverter))]
-    public RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.Source TrigSource
+    public Source TrigSource
     {
       get
       {
@@ -824,12 +824,12 @@ namespace RaltaLia.Instrument.IxbeRa
     }
 
     [Translation("RaltaLia.Instrument.IxbeRa.Resources.Translation.Strings", CATEGORY_TRIGGER_ORDER, "CategoryTrigger", "TrigSlopeName", "TrigSlopeDesc")]
-    [DefaultValue(RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.Slope.Rising)]
+    [DefaultValue(Slope.Rising)]
     [Localizable(true)]
     [Browsable(true)]
     [ReadOnly(false)]
     [TypeConverter(typeof (EnumerationConverter))]
-    public RaltaLia.Instrument.IxbeRa.OscilloscopeSettings.Slope TrigSlope
+    public Slope TrigSlope
     {
       get
       {
