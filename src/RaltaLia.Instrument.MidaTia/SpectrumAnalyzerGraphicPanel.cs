@@ -224,7 +224,6 @@ namespace RaltaLia.Instrument.MidaTia
 			const int width = 90;
 			int y, yNum;
 			const int height = 33;
-			int gridWidth = width, gridHeight = height;
 			SolidBrush brush;
 			Pen pen;
 			Font fontNormalSize, fontBigSize;
@@ -241,17 +240,17 @@ namespace RaltaLia.Instrument.MidaTia
 			fontBigSize = new System.Drawing.Font("Microsoft Sans Serif", 12f, FontStyle.Bold, GraphicsUnit.Point, ((byte)(0)));
 
 			//lines
-			g.DrawLine(pen, x, y, x + 4 * gridWidth, y);
-			g.DrawLine(pen, x, y + gridHeight, x + 4 * gridWidth, y + gridHeight);
-			g.DrawLine(pen, x, y + 2 * gridHeight, x + 4 * gridWidth, y + 2 * gridHeight);
-			g.DrawLine(pen, x, y + 3 * gridHeight, x + 4 * gridWidth, y + 3 * gridHeight);
+			g.DrawLine(pen, x, y, x + 4 * width, y);
+			g.DrawLine(pen, x, y + height, x + 4 * width, y + height);
+			g.DrawLine(pen, x, y + 2 * height, x + 4 * width, y + 2 * height);
+			g.DrawLine(pen, x, y + 3 * height, x + 4 * width, y + 3 * height);
 
 			//verticals lines
-			g.DrawLine(pen, x, y, x, y + 3 * gridHeight);
-			g.DrawLine(pen, x + gridWidth, y, x + gridWidth, y + 3 * gridHeight);
-			g.DrawLine(pen, x + 2 * gridWidth, y, x + 2 * gridWidth, y + 3 * gridHeight);
-			g.DrawLine(pen, x + 3 * gridWidth, y, x + 3 * gridWidth, y + 3 * gridHeight);
-			g.DrawLine(pen, x + 4 * gridWidth, y, x + 4 * gridWidth, y + 3 * gridHeight);
+			g.DrawLine(pen, x, y, x, y + 3 * height);
+			g.DrawLine(pen, x + width, y, x + width, y + 3 * height);
+			g.DrawLine(pen, x + 2 * width, y, x + 2 * width, y + 3 * height);
+			g.DrawLine(pen, x + 3 * width, y, x + 3 * width, y + 3 * height);
+			g.DrawLine(pen, x + 4 * width, y, x + 4 * width, y + 3 * height);
 
 			//print 
 			g.DrawString(dataPanel.TxtCursor1, fontBigSize, brush, xNum + width, yNum);
